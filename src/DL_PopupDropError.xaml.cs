@@ -1,0 +1,45 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+using NGApplicationManager;
+using NGSolutionGlobals;
+
+namespace NGDialogs
+{
+    public partial class DL_PopupDropError : UserControl
+    {
+        public DL_PopupDropError()
+        {
+            InitializeComponent();
+        }
+
+        #region Save and Cancel
+        /// <summary>
+        /// The OK button is the only choice, so dismissing the drop error always reports
+        /// CancelClick.
+        /// </summary>
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.CancelClick);
+        }
+
+        #region Raise NGMessageDialogRoutedEvent
+        /// <summary>
+        /// The host learns of the user's choice only through this routed event, and Action tells it
+        /// which button was pressed.
+        /// </summary>
+        private void RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType action)
+        {
+            NGMessageRoutedEventArgs newEventArgs = new NGMessageRoutedEventArgs();
+            newEventArgs.Action = action;
+            newEventArgs.RoutedEvent = NGMessageRoutedEvents.NGMessageRoutedEvent;
+            RaiseEvent(newEventArgs);
+        }
+        #endregion
+
+        #endregion
+
+    }
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Ink;
+using System.Windows.Media.Animation;
+
+namespace NGDialogs
+{
+    public partial class MessageImportPluginSuccess : UserControl
+    {
+        public MessageImportPluginSuccess()
+        {
+            InitializeComponent();
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseNGMessageDialogRoutedEvent(NGSolutionGlobals.GlobalEnumerations.MessageActionType.NGMessage_Cancel);
+        }
+
+        public void SetPlugInFileName(string FileName, string Firmware)
+        {
+            tbFileName.Text = FileName;
+            // An empty firmware string collapses the firmware row to zero height; the row is never
+            // restored, so a later non-empty call stays hidden.
+            if (Firmware == "") firmwareRow.Height = new GridLength(0);
+            tbFirmware.Text = Firmware;
+        }
+
+        /// <summary>
+        /// Raises the shared routed event with the chosen action for the host dialog.
+        /// </summary>
+        private void RaiseNGMessageDialogRoutedEvent(NGSolutionGlobals.GlobalEnumerations.MessageActionType action)
+        {
+            NGMessageRoutedEventArgs eventArgs = new NGMessageRoutedEventArgs();
+            eventArgs.Action = action;
+            eventArgs.RoutedEvent = NGMessageRoutedEvents.NGMessageRoutedEvent;
+            RaiseEvent(eventArgs);
+        }
+
+        string copyMessage = "";
+        private void btnCopy_Click(object sender, RoutedEventArgs e)
+        {
+            // The copied text is built from fixed wording plus the current file name and firmware,
+            // not read from the displayed message block.
+            copyMessage = "Your plug-in updated successfully.\r\n\r\nPlug-in name:" + tbFileName.Text
+                + "\r\nFirmware:" + tbFirmware.Text + "\r\n\r\nYou are now able to create configurations and update firmware" +
+                " for scanners supported by the plug-in above.";
+            Clipboard.SetText(copyMessage);
+        }
+    }
+}
