@@ -195,13 +195,9 @@ namespace NGDialogs
         {
             Mouse.OverrideCursor = Cursors.Wait;
 
-            // For SingleBarcodeReport the barcode argument becomes the pairing value passed to
-            // InitializeSingleBarcodeReport. For every other type it is kept in _SingleBarcode,
-            // and the pairing value stays at DEFAULT_PAIRING_VALUE.
-            if (ReportType == GlobalEnumerations.ReportTypes.SingleBarcodeReport)
-                this._DefaultPairingBarcode = Barcode;
-            else
-                this._SingleBarcode = Barcode;
+            // The barcode argument becomes the pairing value passed to InitializeSingleBarcodeReport
+            // and RefreshSingleBarcodeReport, whatever the report type.
+            this._DefaultPairingBarcode = Barcode;
 
             this._BarcodeReportType = ReportType;
 
@@ -242,8 +238,24 @@ namespace NGDialogs
                 // Report types not listed here do nothing when printing.
                 default:
                     break;
+                case GlobalEnumerations.ReportTypes.CustomBarCodes:
+                case GlobalEnumerations.ReportTypes.ReportMissedbarCodePrintOut:
                 case GlobalEnumerations.ReportTypes.FullBarcodeReport:
                     AppMgr.PrintBarcodeReport(); break;
+                case GlobalEnumerations.ReportTypes.ConfigurationInfo:
+                case GlobalEnumerations.ReportTypes.HoldConfigurationResults:
+                case GlobalEnumerations.ReportTypes.PerformNowConfigurationResults:
+                case GlobalEnumerations.ReportTypes.RulesLibrary:
+                case GlobalEnumerations.ReportTypes.ActionsLibrary:
+                case GlobalEnumerations.ReportTypes.HostTransmitRules:
+                case GlobalEnumerations.ReportTypes.HostTransmitActions:
+                case GlobalEnumerations.ReportTypes.DataEditAdvanced:
+                case GlobalEnumerations.ReportTypes.DataEditTransmitControl:
+                case GlobalEnumerations.ReportTypes.DataEditKeyTransmit:
+                case GlobalEnumerations.ReportTypes.ManufSettings:
+                case GlobalEnumerations.ReportTypes.ReportSELFDESCRIBE:
+                case GlobalEnumerations.ReportTypes.ReportUPCSETTINGS:
+                case GlobalEnumerations.ReportTypes.ReportCOMPORTSETTINGS:
                 case GlobalEnumerations.ReportTypes.ErrorBarcodeReport:
                     AppMgr.PrintSummaryBarcodeReport(); break;
                 case GlobalEnumerations.ReportTypes.ActivityReport:
@@ -264,12 +276,20 @@ namespace NGDialogs
                     AppMgr.PrintSingleBarcodeReport(); break;
                 case GlobalEnumerations.ReportTypes.DefaultParamsSettings:
                     AppMgr.PrintSingleBarcodeReport(); break;
+                case GlobalEnumerations.ReportTypes.USBOPOSBarCodes:
+                case GlobalEnumerations.ReportTypes.RebootBarcode:
+                case GlobalEnumerations.ReportTypes.SerialModeBarcode:
                 case GlobalEnumerations.ReportTypes.MenuCodesList:
                     AppMgr.PrintSingleBarcodeReport(); break;
                 case GlobalEnumerations.ReportTypes.MenuCodesSerialScan:
                     AppMgr.PrintSingleBarcodeReport(); break;
                 case GlobalEnumerations.ReportTypes.MenuCodesListRSM:
                     AppMgr.PrintSingleBarcodeReport(); break;
+                case GlobalEnumerations.ReportTypes.DataEditFormat:
+                case GlobalEnumerations.ReportTypes.DataEditTruncation:
+                case GlobalEnumerations.ReportTypes.DataEditValidation:
+                case GlobalEnumerations.ReportTypes.DataEditSubstitution:
+                case GlobalEnumerations.ReportTypes.DataEditMacroPDF:
                 case GlobalEnumerations.ReportTypes.DataViewReport:
                     AppMgr.PrintDataViewReport(); break;
                 case GlobalEnumerations.ReportTypes.HistoryReport:
@@ -302,12 +322,28 @@ namespace NGDialogs
             {
                 default:
                     break;
+                case GlobalEnumerations.ReportTypes.CustomBarCodes:
+                case GlobalEnumerations.ReportTypes.ReportMissedbarCodePrintOut:
                 case GlobalEnumerations.ReportTypes.FullBarcodeReport:
                     string BarcodeReportTitle = "Programming Barcode_" + this._Scanner.Family + "_" + this._Scanner.ConfigName;
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ReportPath, BarcodeReportTitle, MSWordExtension, MSWordFilter);
                     // A null path means the user cancelled the save dialog, so nothing is written.
                     if (file == null) return;
                     AppMgr.SaveBarcodeReport(file); break;
+                case GlobalEnumerations.ReportTypes.ConfigurationInfo:
+                case GlobalEnumerations.ReportTypes.HoldConfigurationResults:
+                case GlobalEnumerations.ReportTypes.PerformNowConfigurationResults:
+                case GlobalEnumerations.ReportTypes.RulesLibrary:
+                case GlobalEnumerations.ReportTypes.ActionsLibrary:
+                case GlobalEnumerations.ReportTypes.HostTransmitRules:
+                case GlobalEnumerations.ReportTypes.HostTransmitActions:
+                case GlobalEnumerations.ReportTypes.DataEditAdvanced:
+                case GlobalEnumerations.ReportTypes.DataEditTransmitControl:
+                case GlobalEnumerations.ReportTypes.DataEditKeyTransmit:
+                case GlobalEnumerations.ReportTypes.ManufSettings:
+                case GlobalEnumerations.ReportTypes.ReportSELFDESCRIBE:
+                case GlobalEnumerations.ReportTypes.ReportUPCSETTINGS:
+                case GlobalEnumerations.ReportTypes.ReportCOMPORTSETTINGS:
                 case GlobalEnumerations.ReportTypes.ErrorBarcodeReport:
                     string SumBarcodeReportTitle = "Parameter Settings_" + this._Scanner.Family + "_" + this._Scanner.ConfigName;
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ReportPath, SumBarcodeReportTitle, MSWordExtension, MSWordFilter);
@@ -360,6 +396,9 @@ namespace NGDialogs
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ReportPath, this.SaveReportTitle, MSWordExtension, MSWordFilter);
                     if (file == null) return;
                     AppMgr.SaveSingleBarcodeReport(file); break;
+                case GlobalEnumerations.ReportTypes.USBOPOSBarCodes:
+                case GlobalEnumerations.ReportTypes.RebootBarcode:
+                case GlobalEnumerations.ReportTypes.SerialModeBarcode:
                 case GlobalEnumerations.ReportTypes.MenuCodesList:
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ReportPath, this.SaveReportTitle, MSWordExtension, MSWordFilter);
                     if (file == null) return;
@@ -372,6 +411,11 @@ namespace NGDialogs
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ReportPath, this.SaveReportTitle, MSWordExtension, MSWordFilter);
                     if (file == null) return;
                     AppMgr.SaveSingleBarcodeReport(file); break;
+                case GlobalEnumerations.ReportTypes.DataEditFormat:
+                case GlobalEnumerations.ReportTypes.DataEditTruncation:
+                case GlobalEnumerations.ReportTypes.DataEditValidation:
+                case GlobalEnumerations.ReportTypes.DataEditSubstitution:
+                case GlobalEnumerations.ReportTypes.DataEditMacroPDF:
                 case GlobalEnumerations.ReportTypes.DataViewReport:
                     // This needs _ScannerConfigData, which only the ReportConfigData constructor
                     // sets.
@@ -427,7 +471,8 @@ namespace NGDialogs
 
         private void UpdatePairingBarcode()
         {
-            // This rebuilds the report with whatever the current _DefaultPairingBarcode holds.
+            // This rebuilds the report with the pairing value typed into the binder.
+            this._DefaultPairingBarcode = this.PrintBINDER.PairingBarcode;
             this.RefreshReport();
         }
 
@@ -449,6 +494,8 @@ namespace NGDialogs
             switch (this._BarcodeReportType)
             {
                 // Full barcode report
+                case GlobalEnumerations.ReportTypes.CustomBarCodes:
+                case GlobalEnumerations.ReportTypes.ReportMissedbarCodePrintOut:
                 case GlobalEnumerations.ReportTypes.FullBarcodeReport:
                     // Left side tabs
                     this.PrintBINDER.ConfigName = this._Scanner.Plugin.FullName;   // Configuration Settings Report 
@@ -472,6 +519,20 @@ namespace NGDialogs
                     }
                     break;
                 // Summary(errors) barcode report
+                case GlobalEnumerations.ReportTypes.ConfigurationInfo:
+                case GlobalEnumerations.ReportTypes.HoldConfigurationResults:
+                case GlobalEnumerations.ReportTypes.PerformNowConfigurationResults:
+                case GlobalEnumerations.ReportTypes.RulesLibrary:
+                case GlobalEnumerations.ReportTypes.ActionsLibrary:
+                case GlobalEnumerations.ReportTypes.HostTransmitRules:
+                case GlobalEnumerations.ReportTypes.HostTransmitActions:
+                case GlobalEnumerations.ReportTypes.DataEditAdvanced:
+                case GlobalEnumerations.ReportTypes.DataEditTransmitControl:
+                case GlobalEnumerations.ReportTypes.DataEditKeyTransmit:
+                case GlobalEnumerations.ReportTypes.ManufSettings:
+                case GlobalEnumerations.ReportTypes.ReportSELFDESCRIBE:
+                case GlobalEnumerations.ReportTypes.ReportUPCSETTINGS:
+                case GlobalEnumerations.ReportTypes.ReportCOMPORTSETTINGS:
                 case GlobalEnumerations.ReportTypes.ErrorBarcodeReport:
                     // Left side tabs
                     this.PrintBINDER.ConfigName = this._Scanner.Plugin.FullName;   // Configuration Settings Report
@@ -625,6 +686,9 @@ namespace NGDialogs
 
                     break;
                     // MenuCodesList Report
+                case GlobalEnumerations.ReportTypes.USBOPOSBarCodes:
+                case GlobalEnumerations.ReportTypes.RebootBarcode:
+                case GlobalEnumerations.ReportTypes.SerialModeBarcode:
                 case GlobalEnumerations.ReportTypes.MenuCodesList:
                     // Left side tabs
                     this.PrintBINDER.ConfigName = "";   // Configuration Settings Report 
@@ -781,6 +845,11 @@ namespace NGDialogs
                     this.ucPrintButtonBar.btnSaveReport.Content = this.SaveCSVButtonCaption;
                     this.NGReportTabMenu.chkEraseAllRules.Visibility = Visibility.Collapsed;
                     break;
+                case GlobalEnumerations.ReportTypes.DataEditFormat:
+                case GlobalEnumerations.ReportTypes.DataEditTruncation:
+                case GlobalEnumerations.ReportTypes.DataEditValidation:
+                case GlobalEnumerations.ReportTypes.DataEditSubstitution:
+                case GlobalEnumerations.ReportTypes.DataEditMacroPDF:
                 case GlobalEnumerations.ReportTypes.DataViewReport:
                     this.PrintBINDER.ConfigName = "N/A";
                     this.PrintBINDER.HeaderImage = null;
@@ -839,9 +908,25 @@ namespace NGDialogs
 
             switch (this._BarcodeReportType)
             {
+                case GlobalEnumerations.ReportTypes.CustomBarCodes:
+                case GlobalEnumerations.ReportTypes.ReportMissedbarCodePrintOut:
                 case GlobalEnumerations.ReportTypes.FullBarcodeReport:
                     AppMgr.InitializePrintDialog(this._Scanner, ref PrintBINDER); 
                     break;
+                case GlobalEnumerations.ReportTypes.ConfigurationInfo:
+                case GlobalEnumerations.ReportTypes.HoldConfigurationResults:
+                case GlobalEnumerations.ReportTypes.PerformNowConfigurationResults:
+                case GlobalEnumerations.ReportTypes.RulesLibrary:
+                case GlobalEnumerations.ReportTypes.ActionsLibrary:
+                case GlobalEnumerations.ReportTypes.HostTransmitRules:
+                case GlobalEnumerations.ReportTypes.HostTransmitActions:
+                case GlobalEnumerations.ReportTypes.DataEditAdvanced:
+                case GlobalEnumerations.ReportTypes.DataEditTransmitControl:
+                case GlobalEnumerations.ReportTypes.DataEditKeyTransmit:
+                case GlobalEnumerations.ReportTypes.ManufSettings:
+                case GlobalEnumerations.ReportTypes.ReportSELFDESCRIBE:
+                case GlobalEnumerations.ReportTypes.ReportUPCSETTINGS:
+                case GlobalEnumerations.ReportTypes.ReportCOMPORTSETTINGS:
                 case GlobalEnumerations.ReportTypes.ErrorBarcodeReport:
                     AppMgr.InitializeSummaryReportPrintDialog(this._Scanner, ref PrintBINDER); 
                     break;
@@ -857,6 +942,11 @@ namespace NGDialogs
                 case GlobalEnumerations.ReportTypes.OfflineInventoryReport:
                     AppMgr.InitializeOfflineStagingScannerListReportPrintDialog(ref PrintBINDER); 
                     break;
+                case GlobalEnumerations.ReportTypes.DataEditFormat:
+                case GlobalEnumerations.ReportTypes.DataEditTruncation:
+                case GlobalEnumerations.ReportTypes.DataEditValidation:
+                case GlobalEnumerations.ReportTypes.DataEditSubstitution:
+                case GlobalEnumerations.ReportTypes.DataEditMacroPDF:
                 case GlobalEnumerations.ReportTypes.DataViewReport:
                     AppMgr.InitializeDataViewReportPrintDialog(ref PrintBINDER); 
                     break;
@@ -871,6 +961,11 @@ namespace NGDialogs
                     break;
                 case GlobalEnumerations.ReportTypes.DefaultParamsSettings:
                     AppMgr.InitializeSingleBarcodeReport(GlobalEnumerations.ReportTypes.DefaultParamsSettings, this._DefaultPairingBarcode, ref PrintBINDER); 
+                    break;
+                case GlobalEnumerations.ReportTypes.USBOPOSBarCodes:
+                case GlobalEnumerations.ReportTypes.RebootBarcode:
+                case GlobalEnumerations.ReportTypes.SerialModeBarcode:
+                    AppMgr.InitializeSingleBarcodeReport(this._BarcodeReportType, this._DefaultPairingBarcode, ref PrintBINDER);
                     break;
                 case GlobalEnumerations.ReportTypes.MenuCodesList:
                     AppMgr.InitializeSingleBarcodeReport(GlobalEnumerations.ReportTypes.MenuCodesList, this._DefaultPairingBarcode, ref PrintBINDER);
@@ -1019,10 +1114,26 @@ namespace NGDialogs
 
                 switch (this._BarcodeReportType)
                 {
+                    case GlobalEnumerations.ReportTypes.CustomBarCodes:
+                    case GlobalEnumerations.ReportTypes.ReportMissedbarCodePrintOut:
                     case GlobalEnumerations.ReportTypes.FullBarcodeReport:
                         AppMgr.RefreshPrintDialog(this._Scanner, ref PrintBINDER);
                         Thread.Sleep(300);
                         break;
+                    case GlobalEnumerations.ReportTypes.ConfigurationInfo:
+                    case GlobalEnumerations.ReportTypes.HoldConfigurationResults:
+                    case GlobalEnumerations.ReportTypes.PerformNowConfigurationResults:
+                    case GlobalEnumerations.ReportTypes.RulesLibrary:
+                    case GlobalEnumerations.ReportTypes.ActionsLibrary:
+                    case GlobalEnumerations.ReportTypes.HostTransmitRules:
+                    case GlobalEnumerations.ReportTypes.HostTransmitActions:
+                    case GlobalEnumerations.ReportTypes.DataEditAdvanced:
+                    case GlobalEnumerations.ReportTypes.DataEditTransmitControl:
+                    case GlobalEnumerations.ReportTypes.DataEditKeyTransmit:
+                    case GlobalEnumerations.ReportTypes.ManufSettings:
+                    case GlobalEnumerations.ReportTypes.ReportSELFDESCRIBE:
+                    case GlobalEnumerations.ReportTypes.ReportUPCSETTINGS:
+                    case GlobalEnumerations.ReportTypes.ReportCOMPORTSETTINGS:
                     case GlobalEnumerations.ReportTypes.ErrorBarcodeReport:
                         AppMgr.RefreshSummaryReportPrintDialog(this._Scanner, ref PrintBINDER);
                         Thread.Sleep(300);
@@ -1043,6 +1154,11 @@ namespace NGDialogs
                         AppMgr.RefreshOfflineStagingScannerListReportPrintDialog(this._ScannerConfigData, ref PrintBINDER);
                         Thread.Sleep(300);
                         break;
+                    case GlobalEnumerations.ReportTypes.DataEditFormat:
+                    case GlobalEnumerations.ReportTypes.DataEditTruncation:
+                    case GlobalEnumerations.ReportTypes.DataEditValidation:
+                    case GlobalEnumerations.ReportTypes.DataEditSubstitution:
+                    case GlobalEnumerations.ReportTypes.DataEditMacroPDF:
                     case GlobalEnumerations.ReportTypes.DataViewReport:
                         AppMgr.RefreshDataViewReportPrintDialog(this._ScannerConfigData, ref PrintBINDER);
                         Thread.Sleep(300);
@@ -1061,6 +1177,11 @@ namespace NGDialogs
                         break;
                     case GlobalEnumerations.ReportTypes.DefaultParamsSettings:
                         AppMgr.RefreshSingleBarcodeReport(GlobalEnumerations.ReportTypes.DefaultParamsSettings, this._DefaultPairingBarcode, ref PrintBINDER);
+                        break;
+                    case GlobalEnumerations.ReportTypes.USBOPOSBarCodes:
+                    case GlobalEnumerations.ReportTypes.RebootBarcode:
+                    case GlobalEnumerations.ReportTypes.SerialModeBarcode:
+                        AppMgr.RefreshSingleBarcodeReport(this._BarcodeReportType, this._DefaultPairingBarcode, ref PrintBINDER);
                         break;
                     case GlobalEnumerations.ReportTypes.MenuCodesList:
                         AppMgr.RefreshSingleBarcodeReport(GlobalEnumerations.ReportTypes.MenuCodesList, this._DefaultPairingBarcode, ref PrintBINDER);

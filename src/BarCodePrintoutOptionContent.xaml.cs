@@ -2,9 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
-using NGClient.Dialogs;
-using NGCompositeControls.UserControlBaseClasses;
-using NGSolutionGlobals.QueryEnumerations;
 
 namespace NGDialogs
 {

@@ -12,7 +12,7 @@ using System.Windows.Threading;
 namespace NGDialogs {
     public partial class BarCodePrintoutPreviewDisplay : UserControl {
         public delegate void LoadDialogTitleValueDelegate(String TitleValue);
-        private delegate void UpdateUI(XpsDocument fDoc);
+        private delegate void UpdateUI(FixedDocument fDoc);
 
         private String DialogTitle = "Bar code print page preview";
         /// <summary>
@@ -64,7 +64,8 @@ namespace NGDialogs {
             this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Delegate)new UpdateUI(UpdateReportUI), fDoc);
         }
 
-        private void UpdateReportUI(XpsDocument xDoc) {
+        private void UpdateReportUI(FixedDocument fixedDoc) {
+            dw.Document = fixedDoc;
         }
 
         #endregion

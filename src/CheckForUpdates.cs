@@ -33,8 +33,7 @@ namespace NGDialogs
 
         /// <summary>
         /// Shared by every instance and kept across dialogs, so the last Finish decides the value;
-        /// the default constructor resets it to false, the info constructor leaves the previous
-        /// value.
+        /// both constructors reset it to false.
         /// </summary>
         static private bool _restartRequired = false;
 
@@ -55,10 +54,12 @@ namespace NGDialogs
         LoadDialogTitleValueDelegate dr;
         NGCheckForUpdates.CheckForUpdatesData CheckForUpdatesDataBINDER = null;
         private string DialogTitle = "123Scan² Updater";
+        // Set when the first step starts by itself; it runs once the control is loaded.
+        private bool StartOnLoad = false;
 
         /// <summary>
-        /// Builds the updater with no info object and starts the first step at once, so the check
-        /// runs while the control is still being constructed.
+        /// Builds the updater with no info object; the first step starts by itself once the control
+        /// is loaded, after the host has subscribed CloseDialog.
         /// </summary>
         public CheckForUpdates()
         {
@@ -72,14 +73,12 @@ namespace NGDialogs
             CheckForUpdatesDataBINDER = new NGCheckForUpdates.CheckForUpdatesData(null);
             CreateBinder();
             RestartRequired = false;
-            // Starts the check immediately; this has to come after CreateBinder so the error
-            // events are already hooked when the check reports a failure.
-            btnC4UActionButtonsContinue_Click(this, new RoutedEventArgs());
+            StartOnLoad = true;
         }
 
         /// <summary>
-        /// Builds the updater from caller-supplied info; only Skip mode starts the check at once,
-        /// other modes wait for the user to press Continue.
+        /// Builds the updater from caller-supplied info; only Skip mode starts the check by itself
+        /// (once loaded), other modes wait for the user to press Continue.
         /// </summary>
         public CheckForUpdates(NGSolutionGlobals.CheckForUpdatesInfo cInfo)
         {
@@ -88,11 +87,12 @@ namespace NGDialogs
             GenerateEventHandlers();
             CheckForUpdatesDataBINDER = new NGCheckForUpdates.CheckForUpdatesData(cInfo);
             CreateBinder();
+            RestartRequired = false;
 
             // cInfo is dereferenced here, so this constructor needs a non-null info object.
             if (cInfo.AutoInstallMode == CheckForUpdatesInfo.CheckForUpdatesMode.Skip)
             {
-                btnC4UActionButtonsContinue_Click(this, new RoutedEventArgs());
+                StartOnLoad = true;
             }
         }
 
@@ -183,6 +183,18 @@ namespace NGDialogs
             BinderIUtilPerCompleteProgMsg.Mode = BindingMode.TwoWay;
             ucCheckForUpdatesInstall.ucCheckForUpdatesInstallProgressUtility.tbkC4UDownloadStats.SetBinding(TextBlock.TextProperty, BinderIUtilPerCompleteProgMsg);
 
+            // Check Result Binder
+            Binding BinderCheckResult = new Binding();
+            BinderCheckResult.Path = new PropertyPath("CheckResultMessage");
+            ucCheckForUpdatesStart.tbkC4UStartMessage.SetBinding(TextBlock.TextProperty, BinderCheckResult);
+
+            // Introduction texts
+            ucCheckForUpdatesIntro.tbkUserMessage.Text = "The updater looks for new plug-ins and a new version of the application, then downloads and installs them.";
+            ucCheckForUpdatesIntro.tbkStep1Title.Text = "1. Check for updates";
+            ucCheckForUpdatesIntro.tbkStep2Title.Text = "2. Download the updates";
+            ucCheckForUpdatesIntro.tbkStep3Title.Text = "3. Install the updates";
+            ucCheckForUpdatesIntro.tbkRebootUserMessage.Text = "When the application itself is updated, it restarts to finish the update.";
+
             // Screen Binder
             gdContentCheck4Updates.DataContext = CheckForUpdatesDataBINDER;
 
@@ -204,6 +216,14 @@ namespace NGDialogs
             dr(DialogTitle);
 
             CheckBox();
+
+            // The first step starts after the window has been drawn, so the user sees it waiting.
+            if (StartOnLoad)
+            {
+                StartOnLoad = false;
+                Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.ApplicationIdle,
+                    new Action(delegate { btnC4UActionButtonsContinue_Click(this, new RoutedEventArgs()); }));
+            }
         }
 
         private void CheckBox()
@@ -229,14 +249,6 @@ namespace NGDialogs
             {
                 dr -= value;
             }
-        }
-
-        /// <summary>
-        /// Handler for the visible "Test" button in the XAML.
-        /// </summary>
-        private void button1_Click(object sender, RoutedEventArgs e)
-        {
-            CheckForUpdatesDataBINDER.Test();
         }
 
         /// <summary>
@@ -267,12 +279,9 @@ namespace NGDialogs
             else
             {
                 // Code to Continue the Install
+                CheckForUpdatesDataBINDER.PauseInstall = false;
                 CheckForUpdatesDataBINDER.ProcessPendingInstalls();
             }
-
-            // Also runs after the Yes branch, so the pause flag is always cleared even once the
-            // updater has been cancelled.
-            CheckForUpdatesDataBINDER.PauseInstall = false;
         }
 
         /// <summary>
@@ -325,7 +334,7 @@ namespace NGDialogs
                 case GlobalEnumerations.CheckForUpdatesScreenState.Download:
                     {
                         // Code to Begin the Download
-                        // The application will remain in the Download() function until done
+                        // The download and install run on a worker; the bindings show their progress
                         CheckForUpdatesDataBINDER.StartDownload();
                     }
                     break;

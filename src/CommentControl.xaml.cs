@@ -386,7 +386,7 @@ namespace NGDialogs
          */
         public void ShowRS232ActivityButton()
         {
-
+            this._ButtonState.RS232Activity = Visibility.Visible;
         }
         /*
          * This is a ui button display state.

@@ -44,6 +44,10 @@ namespace NGDialogs
         private object _DataObject;
         private object _ReturnDataObject;
         private GlobalEnumerations.LoadDialogType _DialogType;
+        /// <summary>
+        /// True while a FindScannerMulti batch loads, from its ActionStarted to its ActionCompleted.
+        /// </summary>
+        private bool _IsMultiLoading;
 
         #region initialize
         public ConfigPopupDialog()
@@ -119,7 +123,7 @@ namespace NGDialogs
                     // can start a fresh USB scan from inside the dialog.
                     TempDialog.UpdateAnother += new FindScannerFirmwareSingleFound.UpdateAnotherDelegate(TempDialog2_UpdateAnother);
                     gdChildContainer.Children.Add(TempDialog);
-                    this.DataObject = DataObject;
+                    this.DataObject = DataObject1;
                     break;
                 case GlobalEnumerations.LoadDialogType.FindScannerUpdateFirmware:
                     NGHelp.NGHelpProvider.SetTabScreenState(NGHelp.NGHelpProvider.CurrentTab, HelpScreenState.FindScannerBeginUpdate);
@@ -128,7 +132,7 @@ namespace NGDialogs
                     // Applies the DSL mode to the control before it is placed in the visual tree.
                     TempDialog1.SwitchToDSLMode();
                     gdChildContainer.Children.Add(TempDialog1);
-                    this.DataObject = DataObject;
+                    this.DataObject = DataObject1;
                     break;
                 case GlobalEnumerations.LoadDialogType.FindScannerInstructAlert:
                     NGHelp.NGHelpProvider.SetTabScreenState(NGHelp.NGHelpProvider.CurrentTab, HelpScreenState.FindScannerBeginUpdate);
@@ -138,7 +142,7 @@ namespace NGDialogs
                     // The multiple mode is set after the DSL mode, so it builds on that state.
                     TempDialog2.SwtichToMultipleMode();
                     gdChildContainer.Children.Add(TempDialog2);
-                    this.DataObject = DataObject;
+                    this.DataObject = DataObject1;
                     break;
                 case GlobalEnumerations.LoadDialogType.SelectCompatibleFW:
                     NGHelp.NGHelpProvider.SetTabScreenState(NGHelp.NGHelpProvider.CurrentTab, HelpScreenState.FindScannerBeginUpdate);
@@ -754,7 +758,10 @@ namespace NGDialogs
                     gdChildContainer.Children.Add(USBSettings);
                     break;
                 case GlobalEnumerations.LoadDialogType.DataEditFormattingPrintOut:
-                    BarCodePrintoutContent DataEdtingFormattingPrintOut = new BarCodePrintoutContent((Scanner)DataObject, GlobalEnumerations.ReportTypes.DataEditFormat);
+                    // DataEditFormat is a data view report: its configuration goes in ReportConfigData.
+                    ReportConfigData DataEdtingFormattingData = new ReportConfigData();
+                    DataEdtingFormattingData.DataViewScannerObj = (Scanner)DataObject;
+                    BarCodePrintoutContent DataEdtingFormattingPrintOut = new BarCodePrintoutContent(DataEdtingFormattingData, GlobalEnumerations.ReportTypes.DataEditFormat);
                     DataEdtingFormattingPrintOut.LoadDialogTitleValue += new BarCodePrintoutContent.LoadDialogTitleValueDelegate(Dialog_LoadDialogTitleValue);
                     DataEdtingFormattingPrintOut.CloseDialog += new BarCodePrintoutContent.CloseDialogDelegate(Exit);
                     gdChildContainer.Children.Add(DataEdtingFormattingPrintOut);
@@ -765,6 +772,32 @@ namespace NGDialogs
                     DataCollectionStatistics.LoadDialogTitleValue += new BarCodePrintoutContent.LoadDialogTitleValueDelegate(Dialog_LoadDialogTitleValue);
                     DataCollectionStatistics.CloseDialog += new BarCodePrintoutContent.CloseDialogDelegate(Exit);
                     gdChildContainer.Children.Add(DataCollectionStatistics);
+                    break;
+                case GlobalEnumerations.LoadDialogType.Session:
+                case GlobalEnumerations.LoadDialogType.GenerateActiveReport:
+                case GlobalEnumerations.LoadDialogType.HardwareActivityReport:
+                    NGHelp.NGHelpProvider.SetTabScreenState(NGHelp.NGHelpProvider.CurrentTab, HelpScreenState.PrintPreview);
+                    // The session's activity report takes ReportConfigData as its payload.
+                    BarCodePrintoutContent ActivityReport = new BarCodePrintoutContent((ReportConfigData)DataObject, GlobalEnumerations.ReportTypes.ActivityReport);
+                    ActivityReport.LoadDialogTitleValue += new BarCodePrintoutContent.LoadDialogTitleValueDelegate(Dialog_LoadDialogTitleValue);
+                    ActivityReport.CloseDialog += new BarCodePrintoutContent.CloseDialogDelegate(Exit);
+                    gdChildContainer.Children.Add(ActivityReport);
+                    break;
+                case GlobalEnumerations.LoadDialogType.FWRebootBarcode:
+                    NGHelp.NGHelpProvider.SetTabScreenState(NGHelp.NGHelpProvider.CurrentTab, HelpScreenState.PrintPreview);
+                    BarCodePrintoutContent RebootBarcode = new BarCodePrintoutContent((Scanner)DataObject, GlobalEnumerations.ReportTypes.RebootBarcode);
+                    RebootBarcode.LoadDialogTitleValue += new BarCodePrintoutContent.LoadDialogTitleValueDelegate(Dialog_LoadDialogTitleValue);
+                    RebootBarcode.CloseDialog += new BarCodePrintoutContent.CloseDialogDelegate(Exit);
+                    gdChildContainer.Children.Add(RebootBarcode);
+                    break;
+                case GlobalEnumerations.LoadDialogType.PrintRS232Barcode:
+                case GlobalEnumerations.LoadDialogType.ctlPrintReport:
+                    NGHelp.NGHelpProvider.SetTabScreenState(NGHelp.NGHelpProvider.CurrentTab, HelpScreenState.PrintPreview);
+                    // The serial-mode barcode that GetSPCIBarcode shows, as a printable sheet.
+                    BarCodePrintoutContent SerialModeBarcode = new BarCodePrintoutContent((Scanner)DataObject, GlobalEnumerations.ReportTypes.SerialModeBarcode);
+                    SerialModeBarcode.LoadDialogTitleValue += new BarCodePrintoutContent.LoadDialogTitleValueDelegate(Dialog_LoadDialogTitleValue);
+                    SerialModeBarcode.CloseDialog += new BarCodePrintoutContent.CloseDialogDelegate(Exit);
+                    gdChildContainer.Children.Add(SerialModeBarcode);
                     break;
             }
         }
@@ -910,6 +943,38 @@ namespace NGDialogs
                     (gdChildContainer.Children[0] as FindScannerFirmwareSingleFound).StopListner();
                     (gdChildContainer.Children[0] as FindScannerFirmwareSingleFound).CancelUpdate();
             }
+            else if (gdChildContainer.Children[0].GetType().ToString().EndsWith("NGDialogs.FindScannerMulti"))
+            {
+                    (gdChildContainer.Children[0] as FindScannerMulti).StopListners();
+            }
+        }
+
+        private void FindScannerMulti_ActionStarted()
+        {
+            _IsMultiLoading = true;
+        }
+
+        private void FindScannerMulti_ActionCompleted(bool Status)
+        {
+            _IsMultiLoading = false;
+        }
+
+        /// <summary>
+        /// The batch view's Refresh lists the scanners attached now, in a new view built as for
+        /// AutoDetectMode.
+        /// </summary>
+        private void FindScannerMulti_Refresh()
+        {
+            List<RSMScanner> ScannerList;
+            RSMStatus status = ApplicationManager.GetManager().RSMControl.GetLocalScanners(out ScannerList);
+            if (status == RSMStatus.Success && ScannerList != null)
+            {
+                RemoveFindScannerHandlers();
+                NGFindScannerRoutedEventArgs RefreshArgs = new NGFindScannerRoutedEventArgs();
+                RefreshArgs.FindScannerAction = GlobalEnumerations.FindScannerAction.AutoDetectMode;
+                RefreshArgs.RSMScanners = ScannerList;
+                OnScannerAction(this, RefreshArgs);
+            }
         }
 
         /// <summary>
@@ -941,12 +1006,16 @@ namespace NGDialogs
                     FindScannerMulti TempFindScannerMultipleSelection = new FindScannerMulti();
                     TempFindScannerMultipleSelection.FileName = (DataObject as FindScannerFlow).ConfigurationFile;
                     TempFindScannerMultipleSelection.SetScannerList((args as NGFindScannerRoutedEventArgs).RSMScanners);                    
-                    // The steps run in this order: the list is set before CreateBinder, and the
-                    // mode and context are set before SetListView.
+                    // The steps run in this order: the list, the configuration and the context are
+                    // set before CreateBinder, and the mode before SetListView.
+                    TempFindScannerMultipleSelection.SetScanner((DataObject as FindScannerFlow).ScannerObject);
+                    TempFindScannerMultipleSelection.SetScannerContext((DataObject as FindScannerFlow).Conntext);
                     TempFindScannerMultipleSelection.CreateBinder();
                     TempFindScannerMultipleSelection.SetScannerAction(GlobalEnumerations.FindScannerMode.Single);
-                    TempFindScannerMultipleSelection.SetScannerContext((DataObject as FindScannerFlow).Conntext);
                     TempFindScannerMultipleSelection.SetListView();
+                    TempFindScannerMultipleSelection.ActionStarted += new FindScannerMulti.ActionStartedDelegte(FindScannerMulti_ActionStarted);
+                    TempFindScannerMultipleSelection.ActionCompleted += new FindScannerMulti.ActionCompletedDelegte(FindScannerMulti_ActionCompleted);
+                    TempFindScannerMultipleSelection.Refresh += new FindScannerMulti.RefreshDelegate(FindScannerMulti_Refresh);
                     gdChildContainer.Children.Add(TempFindScannerMultipleSelection);
                     break;
                 case GlobalEnumerations.FindScannerAction.AutoDetectMode:
@@ -954,14 +1023,18 @@ namespace NGDialogs
                     FindScannerMulti TempFindScannerMultiple = new FindScannerMulti();
                     TempFindScannerMultiple.FileName = (DataObject as FindScannerFlow).ConfigurationFile;
                     TempFindScannerMultiple.SetScannerList((args as NGFindScannerRoutedEventArgs).RSMScanners);                    
+                    TempFindScannerMultiple.SetScanner((DataObject as FindScannerFlow).ScannerObject);
+                    TempFindScannerMultiple.SetScannerContext((DataObject as FindScannerFlow).Conntext);
                     TempFindScannerMultiple.CreateBinder();
                     TempFindScannerMultiple.SetScannerAction(GlobalEnumerations.FindScannerMode.AutoDetect);
-                    TempFindScannerMultiple.SetScannerContext((DataObject as FindScannerFlow).Conntext);
                     TempFindScannerMultiple.SetListView();
+                    TempFindScannerMultiple.ActionStarted += new FindScannerMulti.ActionStartedDelegte(FindScannerMulti_ActionStarted);
+                    TempFindScannerMultiple.ActionCompleted += new FindScannerMulti.ActionCompletedDelegte(FindScannerMulti_ActionCompleted);
+                    TempFindScannerMultiple.Refresh += new FindScannerMulti.RefreshDelegate(FindScannerMulti_Refresh);
                     gdChildContainer.Children.Add(TempFindScannerMultiple);
                     break;
                 case GlobalEnumerations.FindScannerAction.ClosewithTroubleshootSelectedMessage:
-                    SetDialogDisplayType(GlobalEnumerations.LoadDialogType.PrintUSBOPOSBarcode, null);
+                    PrintUSBOPOSBarcode();
                     break;
                 // The firmware update data is the result. Listeners are removed while the child is
                 // still present.
@@ -999,8 +1072,9 @@ namespace NGDialogs
                 case GlobalEnumerations.LoadDialogType.FindScannerLoad:
                     FindScannerSelectConnection TempConn = gdChildContainer.Children[0] as FindScannerSelectConnection;
                     // While parameters are still loading the user is asked. Only No keeps the
-                    // window open, and any other answer allows the close.
-                    if (TempConn.IsLoading == true)
+                    // window open, and any other answer allows the close. Once a scanner choice
+                    // has put FindScannerMulti in its place, its batch is what is loading.
+                    if ((TempConn != null) ? TempConn.IsLoading == true : _IsMultiLoading)
                     {
                         MessageDialog md = new MessageDialog();
                         md.SetMessageDialogType(GlobalEnumerations.MessageDialogType.FindScannerLoadingParameters, null);
@@ -1022,6 +1096,8 @@ namespace NGDialogs
                         return true;
                     }                                        
                 case GlobalEnumerations.LoadDialogType.FindScannerNewFirmware:
+                case GlobalEnumerations.LoadDialogType.FindScannerUpdateFirmware:
+                case GlobalEnumerations.LoadDialogType.FindScannerInstructAlert:
                     // The firmware flow may only close when CancelFirmwareUpdate agrees.
                     if (!CancelFirmwareUpdate())
                     {

@@ -59,7 +59,7 @@ namespace NGDialogs
                     SeparatorList_DateFormat.SelectedItem = SeparatorList_DateFormat.Items[i];
                     SelectedSepItem = DOMScannerObj.DLParsingParameterCat.DateSeperator;
                     // Display names are mapped to real separator text. Keep this mapping the same
-                    // as in separatorLabel_MouseDown.
+                    // as in SeparatorList_DateFormat_SelectionChanged.
                     if (item.Name == "No Seperator")
                     {
                         selectedDateSeparator = "";
@@ -201,14 +201,18 @@ namespace NGDialogs
         }
 
         /// <summary>
-        /// Content is the separator's display name. SelectedSepItem keeps the field object that
-        /// Save stores.
+        /// The highlighted separator, however it was chosen, is the one Save stores. Name is the
+        /// separator's display name.
         /// </summary>
-        private void separatorLabel_MouseDown(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        private void SeparatorList_DateFormat_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            Label temp = ((Label)sender);
-            SelectedSepItem = (DLParsingField)temp.DataContext;
-            selectedDateSeparator = temp.Content.ToString();
+            DLParsingField temp = SeparatorList_DateFormat.SelectedItem as DLParsingField;
+            if (temp == null)
+            {
+                return;
+            }
+            SelectedSepItem = temp;
+            selectedDateSeparator = temp.Name;
             if (selectedDateSeparator == "No Seperator")
             {
                 selectedDateSeparator = "";

@@ -5,13 +5,9 @@ using System.Windows.Documents;
 using System.Windows.Input;
 using System.Windows.Media;
 using NGApplicationManager;
-using NGCommonHelpFiles;
 using NGCompositeControls;
-using NGDiagnostics;
-using NGMessageBox;
 using NGReporter;
 using NGSolutionGlobals;
-using NGSolutionGlobals.WPF;
 using System.Windows.Documents.Serialization;
 using System.Windows.Xps;
 using System.Windows.Xps.Packaging;
@@ -93,6 +89,12 @@ namespace NGDialogs
             InitializeComponent();
 
             GenerateEventHandlers();
+
+            // An empty handler keeps LoadDialogTitleValue raisable in PrintDialog_Loaded when the
+            // host has not subscribed.
+            LoadDialogTitleValue += delegate(string TitleValue) { return; };
+
+            CreateBinder();
         }
 
         /// <summary>

@@ -11,7 +11,7 @@ using NGScannerCommunication;
 using System.Collections.Generic;
 using NGApplicationManager;
 using NGSolutionGlobals;
-using NGSolutionGlobals.GlobalEnumerations;
+using static NGSolutionGlobals.GlobalEnumerations;
 using System.Windows.Threading;
 
 namespace NGDialogs
@@ -101,10 +101,10 @@ namespace NGDialogs
             ucFirmwareForm.ResetFirmwareForm();
             _Scanner = scanner;
             _ScannerPlugIn = plugin;
-            // These two subscriptions attach to the outgoing binder. CreateBinder subscribes again
-            // on the new binder it creates.
-            UpdateScannerDataBINDER.ScanerRebootTimeout += new ScannerUpdateData.ScanerRebootTimeoutDelegate(UpdateScannerDataBINDER_ScanerRebootTimeout);
-            UpdateScannerDataBINDER.ScanerAutoConfigTimeout += new ScannerUpdateData.ScanerAutoConfigTimeoutDelegate(UpdateScannerDataBINDER_ScanerAutoConfigTimeout);
+            // These two subscriptions are removed from the outgoing binder. CreateBinder subscribes
+            // again on the new binder it creates.
+            UpdateScannerDataBINDER.ScanerRebootTimeout -= new ScannerUpdateData.ScanerRebootTimeoutDelegate(UpdateScannerDataBINDER_ScanerRebootTimeout);
+            UpdateScannerDataBINDER.ScanerAutoConfigTimeout -= new ScannerUpdateData.ScanerAutoConfigTimeoutDelegate(UpdateScannerDataBINDER_ScanerAutoConfigTimeout);
             CreateBinder();
         }
 
@@ -133,8 +133,9 @@ namespace NGDialogs
                 _IsInitialized = true;
 
                 StartListner();
-                CreateBinder();
+                // The session starts before CreateBinder records the first scanner in it.
                 InitSession();
+                CreateBinder();
 
                 LoadDialogTitleValue(this.DialogTitle);
             }
@@ -188,14 +189,19 @@ namespace NGDialogs
                 }
 
                 // For InMajor/InMinor download capability, the details stay hidden and the
-                // configuration type is left as it was. Every other case forces the Firmware
-                // (reset to defaults) type and enables the current-settings option.
+                // configuration type is the form's (keep current settings), or multiple mode's.
+                // Every other case forces the Firmware (reset to defaults) type and enables the
+                // current-settings option.
                 if (_Scanner.PlugIn.IsAvailable)
                 {
                     if (_Scanner.LatestPlugIn.FirmwareDownloadCapability == FirmwareDownloadCapabilities.InMajorFirmwareUpdate ||
                         _Scanner.LatestPlugIn.FirmwareDownloadCapability == FirmwareDownloadCapabilities.InMinorFirmwareUpdate)
                     {
                         UpdateScannerDataBINDER.ShowDetails = System.Windows.Visibility.Hidden;
+                        if (!_IsMultiple)
+                        {
+                            UpdateScannerDataBINDER.ConfigurationType = ConfigurationTypes.Settings;
+                        }
                     }
                     else
                     {
@@ -254,6 +260,7 @@ namespace NGDialogs
 
         void UpdateMessage()
         {
+            this.tblScannerNotDiscoverable.Text = UpdateScannerDataBINDER.UpdateProgressMessage;
             this.ucFindScannerSingleUpdateFirmwareProgress.Visibility = System.Windows.Visibility.Hidden;
             this.tblScannerNotDiscoverable.Visibility = System.Windows.Visibility.Visible;           
         }

@@ -103,12 +103,11 @@ namespace NGDialogs
             // str must not be null, since Trim throws on it.
             str = str.Trim();
 
-            // The first number in the string is taken, for example "COM12" gives 12.
-            Match match = Regex.Match(str, @"(\d+\.?\d*|\.\d+)");
+            // The first run of digits in the string is taken, for example "COM12" gives 12. A name
+            // without digits gives 0, a port no scanner answers on.
+            Match match = Regex.Match(str, @"\d+");
 
-            // With no digits the match value is empty, and a first number with a decimal part such
-            // as "1.5" is not an integer; either way Convert.ToInt32 throws FormatException.
-            return Convert.ToInt32(match.Value);
+            return match.Success ? Convert.ToInt32(match.Value) : 0;
         }
         #endregion
 

@@ -96,6 +96,8 @@ namespace NGDialogs
         {
             
             StartListner();
+            // The progress panel's "Reboot scanners" reboots the scanners of the batch.
+            this.ucFindScannerSingleLoadProgress.Reboot += new FindScannerSingleLoadProgress.RebootDelegate(ucFindScannerSingleLoadProgress_Reboot);
         }
 
         #endregion
@@ -119,6 +121,11 @@ namespace NGDialogs
             FindScannerDataBINDER.Context = this.Context;
 
             FindScannerDataBINDER.ConfigurationName = this._ScannerObject.ConfigName;
+
+            // Keeps "Load to all" enabled only while at least one row exists, from the first row on.
+            FindScannerDataBINDER.OnlineScannerList.CollectionChanged
+                    += OnlineScannerList_CollectionChanged;
+
             for (int i = 0; i < ScannerList.Count; i++)
             {
                 if (ApplicationManager.GetManager().RSMScannerCompatibility(ScannerList[i], this._ScannerObject) 
@@ -135,9 +142,8 @@ namespace NGDialogs
             // make the context look into the data model
             this.gdContentFindScannerMulti.DataContext = FindScannerDataBINDER;
 
-            // Keeps "Load to all" enabled only while at least one row exists.
-            FindScannerDataBINDER.OnlineScannerList.CollectionChanged
-                    += OnlineScannerList_CollectionChanged;
+            // Hot swap: scanners plugged in from now on are added to the list.
+            StartHotSwapListner();
         }
 
         private void OnlineScannerList_CollectionChanged(object sender, 
@@ -924,7 +930,7 @@ namespace NGDialogs
                 // so its already in the dataview...check if self is first so that we can say "self"
                 for (int i = 0; i < FindScannerDataBINDER.OnlineScannerList.Count; i++)
                 {
-                    if (FindScannerDataBINDER.OnlineScannerList[0].ParentScannerID <= 0)
+                    if (FindScannerDataBINDER.OnlineScannerList[i].ParentScannerID <= 0)
                     {
                         
                         if (ApplicationManager.GetManager().IsSelectedInDataView(FindScannerDataBINDER.OnlineScannerList[i]) || ApplicationManager.GetManager().IsSelectedInStatsView(FindScannerDataBINDER.OnlineScannerList[i]))

@@ -6,11 +6,8 @@ using System.Windows.Input;
 using System.Windows.Media;
 using NGApplicationManager;
 using NGCompositeControls;
-using NGMessageBox;
-using NGMiniDemo1;
 using NGScannerCommunication;
 using NGSolutionGlobals;
-using NGSolutionGlobals.WPF;
 
 namespace NGDialogs
 {

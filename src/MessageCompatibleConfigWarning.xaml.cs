@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using NGSolutionGlobals;
-using NGSolutionGlobals.DialogData;
 namespace NGDialogs
 {
 

@@ -1321,6 +1321,201 @@ namespace NGDialogs
                 }
                 break;
 
+                case GlobalEnumerations.MessageDialogType.FindScannerDeviceNotSupported:
+                {
+                    MessageDeviceNotSupportedError mdnse = new MessageDeviceNotSupportedError();
+                    mdnse.Margin = new Thickness(0, 16, 10, 0);
+                    // DataObject must be an RSMScanner; its plug-in is not read, since a scanner
+                    // with no plug-in is the reason for this message.
+                    RSMScanner scanner = DataObject as RSMScanner;
+                    mdnse.SetScannerDetails(scanner.Model, scanner.SerialNumber);
+                    this.Title = mdnse.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mdnse);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.FindScannerDeviceNotSupportedByProductReleaseSettings:
+                {
+                    MessageDeviceNotSupportedError mdnse = new MessageDeviceNotSupportedError();
+                    mdnse.Margin = new Thickness(0, 16, 10, 0);
+                    RSMScanner scanner = DataObject as RSMScanner;
+                    mdnse.SetScannerDetails(scanner.Model, scanner.SerialNumber);
+                    // Same panel as FindScannerDeviceNotSupported, switched to the
+                    // product-release-settings wording before its title is read.
+                    mdnse.SwitchToProductReleaseSettingsMode();
+                    this.Title = mdnse.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mdnse);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.FindScannerLoadingParameters:
+                {
+                    MessageFindScannerLoadingParametersWarning mfslpw = new MessageFindScannerLoadingParametersWarning();
+                    mfslpw.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mfslpw.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mfslpw);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.PreferenceChangesCouldNotFlashTheScanner:
+                {
+                    MessagePreferenceChangesNotFlashedWarning mpcnfw = new MessagePreferenceChangesNotFlashedWarning();
+                    mpcnfw.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mpcnfw.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mpcnfw);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.USBOrVISLoadReminder:
+                {
+                    MessageUSBOrVISLoadReminder muvlr = new MessageUSBOrVISLoadReminder();
+                    muvlr.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = muvlr.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(muvlr);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.OemKeyboardToUSBHID:
+                {
+                    MessageOemKeyboardToUSBHIDWarning mokuw = new MessageOemKeyboardToUSBHIDWarning();
+                    mokuw.Margin = new Thickness(0, 16, 10, 0);
+                    // DataObject must be the ScannerEx row the configuration is loaded into.
+                    ScannerEx scanner = DataObject as ScannerEx;
+                    mokuw.SetScannerDetails(scanner.Model, scanner.SerialNumber);
+                    this.Title = mokuw.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mokuw);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.ScannerAlreadyInConfigDialog:
+                {
+                    MessageScannerAlreadyInUseError msaiue = new MessageScannerAlreadyInUseError();
+                    msaiue.Margin = new Thickness(0, 16, 10, 0);
+                    // DataObject must be the ScannerEx row that is open elsewhere.
+                    ScannerEx scanner = DataObject as ScannerEx;
+                    msaiue.SetScannerDetails(scanner.Model, scanner.SerialNumber);
+                    this.Title = msaiue.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(msaiue);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.FW_UPDATE_INFO_MSG_02_20128433337E:
+                {
+                    MessageFirmwareUpdateDetailsInfo mfudi = new MessageFirmwareUpdateDetailsInfo();
+                    mfudi.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mfudi.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mfudi);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.FW_UPDATE_INFO_MSG_03_20132153E:
+                {
+                    // An unboxing cast: DataObject must be a boxed Boolean, true when several
+                    // scanners are selected.
+                    MessageFirmwareKeepSettingsInfo mfksi = new MessageFirmwareKeepSettingsInfo((Boolean)DataObject);
+                    mfksi.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mfksi.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mfksi);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.DSLConfigError:
+                {
+                    MessageDSLConfigError mdce = new MessageDSLConfigError();
+                    mdce.Margin = new Thickness(0, 16, 10, 0);
+                    mdce.SetConfigurationFileName(DataObject as string);
+                    this.Title = mdce.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mdce);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.DSLConfigPlugInMismatchCanNotUpdate:
+                {
+                    MessageDSLConfigPlugInMismatchWarning mdcpmw = new MessageDSLConfigPlugInMismatchWarning();
+                    mdcpmw.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mdcpmw.tbkMessageTitle.Text.ToString();
+                    this.gdChildContainer.Children.Add(mdcpmw);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.FileNotFound:
+                {
+                    // Same IOCategory parsing by name as the disk-space case, with the same
+                    // exceptions on null or an unknown name.
+                    MessageFileNotFoundError mfnfe = new MessageFileNotFoundError(
+                        (GlobalEnumerations.IOCategory)Enum.Parse(typeof(GlobalEnumerations.IOCategory),
+                        DataObject.ToString()));
+                    mfnfe.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mfnfe.GetMessageTitle();
+                    this.gdChildContainer.Children.Add(mfnfe);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.FileAccessError:
+                {
+                    // Same IOCategory parsing by name as the disk-space case, with the same
+                    // exceptions on null or an unknown name.
+                    MessageFileAccessDeniedError mfade = new MessageFileAccessDeniedError(
+                        (GlobalEnumerations.IOCategory)Enum.Parse(typeof(GlobalEnumerations.IOCategory),
+                        DataObject.ToString()));
+                    mfade.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mfade.GetMessageTitle();
+                    this.gdChildContainer.Children.Add(mfade);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.FileAlreadyExists:
+                {
+                    // Same IOCategory parsing by name as the disk-space case, with the same
+                    // exceptions on null or an unknown name.
+                    MessageFileAlreadyExistsError mfaee = new MessageFileAlreadyExistsError(
+                        (GlobalEnumerations.IOCategory)Enum.Parse(typeof(GlobalEnumerations.IOCategory),
+                        DataObject.ToString()));
+                    mfaee.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mfaee.GetMessageTitle();
+                    this.gdChildContainer.Children.Add(mfaee);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.FileError:
+                {
+                    // Same IOCategory parsing by name as the disk-space case, with the same
+                    // exceptions on null or an unknown name.
+                    MessageFileIOError mfioe = new MessageFileIOError(
+                        (GlobalEnumerations.IOCategory)Enum.Parse(typeof(GlobalEnumerations.IOCategory),
+                        DataObject.ToString()));
+                    mfioe.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mfioe.GetMessageTitle();
+                    this.gdChildContainer.Children.Add(mfioe);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.WarningInvalidFileName:
+                {
+                    // Same IOCategory parsing by name as the disk-space case, with the same
+                    // exceptions on null or an unknown name.
+                    MessageInvalidFileNameError mifne = new MessageInvalidFileNameError(
+                        (GlobalEnumerations.IOCategory)Enum.Parse(typeof(GlobalEnumerations.IOCategory),
+                        DataObject.ToString()));
+                    mifne.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mifne.GetMessageTitle();
+                    this.gdChildContainer.Children.Add(mifne);
+                }
+                break;
+
+                case GlobalEnumerations.MessageDialogType.WarningFileTooLargeToOpen:
+                {
+                    // Same IOCategory parsing by name as the disk-space case, with the same
+                    // exceptions on null or an unknown name.
+                    MessageFileTooLargeError mftle = new MessageFileTooLargeError(
+                        (GlobalEnumerations.IOCategory)Enum.Parse(typeof(GlobalEnumerations.IOCategory),
+                        DataObject.ToString()));
+                    mftle.Margin = new Thickness(0, 16, 10, 0);
+                    this.Title = mftle.GetMessageTitle();
+                    this.gdChildContainer.Children.Add(mftle);
+                }
+                break;
+
                 default:
                 break;
             }
@@ -1334,6 +1529,15 @@ namespace NGDialogs
             Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
         }
 
+        /// <summary>
+        /// For message types that take no data: the same as the two-argument form with a null
+        /// DataObject.
+        /// </summary>
+        public void SetMessageDialogType(GlobalEnumerations.MessageDialogType MessageToShow)
+        {
+            this.SetMessageDialogType(MessageToShow, null);
+        }
+
         public void SetMessageDialogType(GlobalEnumerations.MessageDialogType DialogToShow, Object DataObject1, Object DataObject2)
         {
             switch (DialogToShow)
@@ -1343,7 +1547,7 @@ namespace NGDialogs
                     {
                         MessageConfigOpenPlugInNotFoundError mcopnfe = new MessageConfigOpenPlugInNotFoundError();
                         mcopnfe.Margin = new Thickness(0, 16, 10, 0);
-                        mcopnfe.SetConfigurationFileName(DataObject as string);
+                        mcopnfe.SetConfigurationFileName(DataObject1 as string);
                         this.Title = mcopnfe.tbkMessageTitle.Text.ToString();
                         this.gdChildContainer.Children.Add(mcopnfe);
                     }
@@ -1352,6 +1556,7 @@ namespace NGDialogs
                 default:
                     break;
             }//switch end
+            this.labDialogTitle.Content = this.Title;
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Controls;
-using NGSolutionGlobals.GlobalEnumerations;
+using static NGSolutionGlobals.GlobalEnumerations;
 
 namespace NGDialogs
 {

@@ -13,10 +13,6 @@ namespace NGDialogs
             InitializeComponent();
         }
 
-        /// <summary>
-        /// Not wired in this control's markup; the USB choice is only raised if a button is hooked
-        /// to this handler.
-        /// </summary>
         private void btnUSB_Click(object sender, RoutedEventArgs e)
         {
             RaiseNGMessageDialogRoutedEvent(NGSolutionGlobals.GlobalEnumerations.MessageActionType.NGMessage_USB);

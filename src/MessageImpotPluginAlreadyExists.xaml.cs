@@ -41,11 +41,9 @@ namespace NGDialogs
         string copyMessage = "";
         private void btnCopy_Click(object sender, RoutedEventArgs e)
         {
-            // The copied text uses fixed wording plus the current file name and firmware rather
-            // than the message shown on screen.
-            copyMessage = "Your plug-in updated successfully.\r\n\r\nPlug-in name:" + tbFileName.Text
-                + "\r\nFirmware:" + tbFirmware.Text + "\r\n\r\nYou are now able to create configurations and update firmware" +
-                " for scanners supported by the plug-in above.";
+            // The copied text is the message shown on screen plus the current file name and firmware.
+            copyMessage = tbkUserMessage.Text + "\r\n\r\nPlug-in name:" + tbFileName.Text
+                + "\r\nFirmware:" + tbFirmware.Text;
             Clipboard.SetText(copyMessage);
         }
     }

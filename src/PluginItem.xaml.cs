@@ -78,10 +78,8 @@ namespace NGDialogs
             txtReleaseNotesContent.Text = _CurrentPlugin.ReleaseNotes;
 
             //LoadModelList
-            if (_CurrentPlugin.Models != null && _CurrentPlugin.Models.Count > 1)
+            if (_CurrentPlugin.Models != null && _CurrentPlugin.Models.Count > 0)
             {
-                // Models are loaded only when there are two or more; a single model leaves the
-                // Models tab empty.
                 LoadModelList();
             }
 
@@ -232,8 +230,7 @@ namespace NGDialogs
         }
 
         /// <summary>
-        /// Only the listed codes show a dialog; any other code returns silently. Every case uses
-        /// the Open category even though this is called after a save.
+        /// Only the listed codes show a dialog; any other code returns silently.
         /// </summary>
         private void ShowFileIOError(GlobalEnumerations.IOReturnCodes ErrorCode)
         {
@@ -245,26 +242,26 @@ namespace NGDialogs
 
                 case GlobalEnumerations.IOReturnCodes.FileNotFound:
 
-                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningFileNotFound, GlobalEnumerations.IOCategory.Open);
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningFileNotFound, GlobalEnumerations.IOCategory.Save);
                     break;
 
                 // file permission error
                 case GlobalEnumerations.IOReturnCodes.File_AccessDenied:
-                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningFileAccessDenied, GlobalEnumerations.IOCategory.Open);
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningFileAccessDenied, GlobalEnumerations.IOCategory.Save);
                     break;
 
                 // file name is invalid
                 case GlobalEnumerations.IOReturnCodes.File_InvalidName:
-                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningInvalidFileName, GlobalEnumerations.IOCategory.Open);
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningInvalidFileName, GlobalEnumerations.IOCategory.Save);
                     break;
 
                 // the path could not be found
                 case GlobalEnumerations.IOReturnCodes.PathNotFound:
-                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningInvalidPath, GlobalEnumerations.IOCategory.Open);
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningInvalidPath, GlobalEnumerations.IOCategory.Save);
                     break;
                 // The file size exceeds the limit allowed and cannot be saved
                 case GlobalEnumerations.IOReturnCodes.File_FileSizeTooLarge:
-                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningFileTooLargeToOpen, GlobalEnumerations.IOCategory.Open);
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.FileSaveError, GlobalEnumerations.IOCategory.Save);
                     break;
                 default:
                     // Not shown; leaving here skips setting the owner and calling ShowDialog.

@@ -77,14 +77,17 @@ namespace NGDialogs
 
         /// <summary>
         /// Persists preferences, empties the backup and disables Apply, which also clears
-        /// IsModified. Always returns true.
+        /// IsModified. Returns false, keeping the backup and Apply, when saving failed.
         /// </summary>
         public bool SaveChanges()
         {
             ApplicationManager AppMgr = ApplicationManager.GetManager();
 
             // save changes
-            AppMgr.Resources.PreferencesSave();
+            if (!AppMgr.Resources.PreferencesSave())
+            {
+                return false;
+            }
 
             // reset backup because changes have been saved
             this._PreferencesBackup.Clear();

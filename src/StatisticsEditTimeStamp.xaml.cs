@@ -73,11 +73,13 @@ namespace NGDialogs
         private void radioButton1_Checked(object sender, RoutedEventArgs e)
         {
             AMPM = "AM";
+            CheckToEnableOKOption();
         }
 
         private void radioButton2_Checked(object sender, RoutedEventArgs e)
         {
             AMPM = "PM";
+            CheckToEnableOKOption();
         }
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
@@ -170,8 +172,7 @@ namespace NGDialogs
                 try
                 {
                     // Parsed only at four characters, so partial years are never reset. Years
-                    // outside 1900 to the current year become "0001", which still counts as four
-                    // characters for enabling OK.
+                    // outside 1900 to the current year become "0001", which does not enable OK.
                     if (tbkYear.Text.Length == 4)
                     {
                         int yy = int.Parse(tbkYear.Text);
@@ -232,16 +233,22 @@ namespace NGDialogs
 
 
         /// <summary>
-        /// OK needs a month, a day and a four-character year, plus a selected AM or PM. Hour and
-        /// minute may be empty.
+        /// OK needs a month from 1 to 12, a day from 1 to 31 and a year from 1900 to the current
+        /// year, plus a selected AM or PM. Hour and minute may be empty.
         /// </summary>
         private void CheckToEnableOKOption()
         {
-            if ((tbkMon.Text != "") && (tbkDate.Text != "") && (tbkYear.Text != "" && tbkYear.Text.Length == 4) && 
+            if (IsInRange(tbkMon.Text, 1, 12) && IsInRange(tbkDate.Text, 1, 31) && IsInRange(tbkYear.Text, 1900, DateTime.Now.Year) && 
                 ((radioButton1.IsChecked == true) || (radioButton2.IsChecked == true)))
                 btnOK.IsEnabled = true;
             else
                 btnOK.IsEnabled = false;
+        }
+
+        private bool IsInRange(string Text, int Min, int Max)
+        {
+            int val;
+            return int.TryParse(Text, out val) && val >= Min && val <= Max;
         }
     }
 }

@@ -212,8 +212,7 @@ namespace NGDialogs
 
         /// <summary>
         /// The year is only checked once it has four characters, so partial typing is left alone. A
-        /// year before 1900 or after the current year becomes "0001", which still has four digits
-        /// and so still enables Import.
+        /// year before 1900 or after the current year becomes "0001", which does not enable Import.
         /// </summary>
         private void tbkYear_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -245,12 +244,12 @@ namespace NGDialogs
         }
 
         /// <summary>
-        /// Import is enabled only with a selected file, no placeholder left in month, day or year,
-        /// a four-character year, and AM or PM chosen. Hours and minutes are not checked here.
+        /// Import is enabled only with a selected file, a month from 1 to 12, a day from 1 to 31, a
+        /// year from 1900 to the current year, and AM or PM chosen. Hours and minutes are not checked here.
         /// </summary>
         private void CheckToEnableImportOption()
         {
-            if ((lvFileList.SelectedItem != null) && (tbkMon.Text != "MM") && (tbkDate.Text != "DD") && (tbkYear.Text != "YYYY") && (tbkYear.Text.Length == 4) && ((radioButton1.IsChecked == true) || (radioButton2.IsChecked == true)))
+            if ((lvFileList.SelectedItem != null) && IsInRange(tbkMon.Text, 1, 12) && IsInRange(tbkDate.Text, 1, 31) && IsInRange(tbkYear.Text, 1900, DateTime.Now.Year) && ((radioButton1.IsChecked == true) || (radioButton2.IsChecked == true)))
             {
                 btnImportStatsFile.IsEnabled = true;
                 togglebtnImportStatFileToolTip();
@@ -261,6 +260,12 @@ namespace NGDialogs
                 togglebtnImportStatFileToolTip();
             }
 
+        }
+
+        private bool IsInRange(String Text, int Min, int Max)
+        {
+            int val;
+            return int.TryParse(Text, out val) && val >= Min && val <= Max;
         }
 
         private void togglebtnImportStatFileToolTip()
@@ -304,7 +309,7 @@ namespace NGDialogs
         }
 
         /// <summary>
-        /// Minutes above 60 or non-numeric text reset to "00". A complete two-digit minute moves
+        /// Minutes above 59 or non-numeric text reset to "00". A complete two-digit minute moves
         /// focus to AM and checks it if it isn't checked, so a choice is always made before Import.
         /// </summary>
         private void tbkTimeMin_TextChanged(object sender, TextChangedEventArgs e)
@@ -314,7 +319,7 @@ namespace NGDialogs
                 try
                 {
                     int val = int.Parse(tbkTimeMin.Text);
-                    if (val < 0 || val > 60)
+                    if (val < 0 || val > 59)
                     {
                         tbkTimeMin.Text = "00";
                     }
@@ -343,8 +348,8 @@ namespace NGDialogs
         
         #region LostFocus Helper
         /// <summary>
-        /// A year left shorter than four characters becomes "0001" so it still meets the
-        /// four-character rule in CheckToEnableImportOption.
+        /// A year left shorter than four characters becomes "0001", which CheckToEnableImportOption
+        /// rejects.
         /// </summary>
         private void tbkYear_LostFocus(object sender, RoutedEventArgs e)
         {
@@ -374,10 +379,9 @@ namespace NGDialogs
                 DateTime TimeStampValue = selectedItem.TimeStamp;
                 if (TimeStampValue.Year.ToString() != "1")
                 {
-                    // The format comes from the current culture's short date and time patterns.
-                    // SetTimeStamp expects month/day/year and an hour:minute time, with AM/PM
-                    // after a space.
-                    Date = selectedItem.TimeStamp.ToShortDateString() + ", " + selectedItem.TimeStamp.ToShortTimeString();
+                    // Written in the month/day/year, hour:minute AM/PM form SetTimeStamp reads,
+                    // whatever the culture.
+                    Date = selectedItem.TimeStamp.ToString("M/d/yyyy,h:mm tt", System.Globalization.CultureInfo.InvariantCulture);
                     SetTimeStamp(Date);
                     CheckToEnableImportOption();
                     
@@ -498,7 +502,7 @@ namespace NGDialogs
         {
             if (tbkDate.Text == "")
             {
-                tbkDate.Text = "";
+                tbkDate.Text = "01";
             }
         }
 

@@ -6,7 +6,6 @@ using System.Windows.Controls;
 
 using NGSolutionGlobals;
 
-using NGSolutionGlobals.Properties;
 #endregion Namespace Inclusions
 
 namespace NGDialogs

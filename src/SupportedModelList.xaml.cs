@@ -35,8 +35,9 @@ namespace NGDialogs
                 Result = ApplicationManager.GetManager().SaveAsTextFile(FilePath, txtModelList.Text);
                 switch(Result)
                 {
-                    // Path and file not-found results pass without a message. Every other result,
-                    // including any code not listed here, shows the same error.
+                    // Success and the path and file not-found results pass without a message. Every
+                    // other result, including any code not listed here, shows the same error.
+                    case GlobalEnumerations.IOReturnCodes.Success:
                     case GlobalEnumerations.IOReturnCodes.Path_Not_Found:
                     case GlobalEnumerations.IOReturnCodes.File_Not_Found:
                         break;

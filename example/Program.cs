@@ -1,0 +1,93 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using NGApplicationManager;
+using NGDialogs;
+using NGSolutionGlobals;
+
+namespace NGDialogsExample
+{
+    /// <summary>
+    /// The host's part: makes its window the manager's main window, opens the dialog that the
+    /// command line names and writes the answer to the console.
+    /// Usage: NGDialogsExample MessageDialogType | LoadDialogType [report]
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static int Main(string[] args)
+        {
+            if (args.Length == 0)
+            {
+                Console.WriteLine("Usage: NGDialogsExample <MessageDialogType | LoadDialogType> [report]");
+                return 1;
+            }
+            Application app = new Application();
+            Window mainWindow = new Window { Title = "NGDialogs example", Width = 900, Height = 700 };
+            ApplicationManager manager = ApplicationManager.GetManager();
+            manager.MainWindowObject = mainWindow;
+            mainWindow.Loaded += (sender, e) =>
+            {
+                Console.WriteLine(Open(args[0], args.Length > 1 && args[1] == "report", mainWindow));
+                mainWindow.Close();
+            };
+            app.Run(mainWindow);
+            return 0;
+        }
+
+        private static string Open(string name, bool report, Window owner)
+        {
+            GlobalEnumerations.MessageDialogType messageType;
+            if (Enum.TryParse(name, out messageType))
+            {
+                MessageDialog md = new MessageDialog();
+                md.SetMessageDialogType(messageType);
+                md.Owner = owner;
+                md.ShowDialog();
+                return "ActionType: " + md.ActionType;
+            }
+
+            GlobalEnumerations.LoadDialogType dialogType = (GlobalEnumerations.LoadDialogType)Enum.Parse(typeof(GlobalEnumerations.LoadDialogType), name);
+            ApplicationManager manager = ApplicationManager.GetManager();
+            List<RSMScanner> scanners;
+            manager.RSMControl.GetLocalScanners(out scanners);
+            RSMScanner scanner = scanners.Count > 0 ? scanners[0] : null;
+            ScannerPlugIn plugIn = scanner != null ? manager.GetSupportedPlugin(scanner) : null;
+
+            ConfigPopupDialog dialog = new ConfigPopupDialog();
+            dialog.Owner = owner;
+            if (report)
+            {
+                dialog.SetReportDialogDisplayType(dialogType, manager.GetScanner(scanner));
+            }
+            else
+            {
+                switch (dialogType)
+                {
+                    case GlobalEnumerations.LoadDialogType.FindScannerNewFirmware:
+                    case GlobalEnumerations.LoadDialogType.FindScannerUpdateFirmware:
+                    case GlobalEnumerations.LoadDialogType.FindScannerInstructAlert:
+                    case GlobalEnumerations.LoadDialogType.SelectCompatibleFW:
+                        dialog.SetDialogDisplayType(dialogType, scanner, plugIn);
+                        break;
+                    case GlobalEnumerations.LoadDialogType.SelectScannerOfTypeCategory:
+                    case GlobalEnumerations.LoadDialogType.SelectScannerOfTypeDSL:
+                        dialog.SetDialogDisplayType(dialogType, scanners);
+                        break;
+                    case GlobalEnumerations.LoadDialogType.FindScannerLoad:
+                    case GlobalEnumerations.LoadDialogType.FindScannerSPCIFromLoad:
+                        FindScannerFlow flow = new FindScannerFlow();
+                        flow.ScannerObject = manager.GetScanner(scanner);
+                        flow.ConfigurationFile = manager.SaveScannerConfiguration(flow.ScannerObject);
+                        dialog.SetDialogDisplayType(dialogType, flow);
+                        break;
+                    default:
+                        dialog.SetDialogDisplayType(dialogType, null);
+                        break;
+                }
+            }
+            dialog.ShowDialog();
+            return "ReturnDataObject: " + dialog.ReturnDataObject + ", DataObject: " + dialog.DataObject;
+        }
+    }
+}

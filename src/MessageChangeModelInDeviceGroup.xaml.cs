@@ -1,0 +1,43 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using NGSolutionGlobals;
+
+namespace NGDialogs
+{
+    /// <summary>
+    /// Interaction logic for MessageChangeModelInDeviceGroup.xaml
+    /// </summary>
+    public partial class MessageChangeModelInDeviceGroup : UserControl
+    {
+        public MessageChangeModelInDeviceGroup()
+        {
+            InitializeComponent();
+        }
+
+        #region Ui Event Handling
+        private void btnYes_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.Yes);
+        }
+
+        private void btnNo_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.No);
+        }
+        #endregion
+
+        /// <summary>
+        /// Raise a custom NGMessage routed event.
+        /// </summary>
+        /// <param name="action">An action type (ex. Yes or No) to report back to the message dialog.</param>
+        private void RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType action)
+        {
+            // RoutedEvent must be set before RaiseEvent; without it WPF throws.
+            NGMessageRoutedEventArgs ngMessageRoutedEvntArgs = new NGMessageRoutedEventArgs();
+            ngMessageRoutedEvntArgs.Action = action;
+            ngMessageRoutedEvntArgs.RoutedEvent = NGMessageRoutedEvents.NGMessageRoutedEvent;
+            RaiseEvent(ngMessageRoutedEvntArgs);
+        }
+    }
+}

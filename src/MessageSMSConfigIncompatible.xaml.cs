@@ -1,0 +1,43 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using NGSolutionGlobals;
+
+namespace NGDialogs
+{
+    /// <summary>
+    /// Interaction logic for MessageSMSConfigIncompatible.xaml
+    /// </summary>
+    public partial class MessageSMSConfigIncompatible : UserControl
+    {
+        /// <summary>
+        /// Both names are shown in the message as soon as the panel is made.
+        /// </summary>
+        public MessageSMSConfigIncompatible(string ConfigurationName, string DeviceName)
+        {
+            InitializeComponent();
+            this.spnConfigurationName.Inlines.Add(ConfigurationName);
+            this.spnDeviceName.Inlines.Add(DeviceName);
+        }
+
+        #region Ui Event Handling
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.Cancel);
+        }
+        #endregion
+
+        /// <summary>
+        /// Raise a custom NGMessage routed event.
+        /// </summary>
+        /// <param name="action">An action type (ex. Cancel) to report back to the message dialog.</param>
+        private void RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType action)
+        {
+            // RoutedEvent must be set before RaiseEvent; without it WPF throws.
+            NGMessageRoutedEventArgs ngMessageRoutedEvntArgs = new NGMessageRoutedEventArgs();
+            ngMessageRoutedEvntArgs.Action = action;
+            ngMessageRoutedEvntArgs.RoutedEvent = NGMessageRoutedEvents.NGMessageRoutedEvent;
+            RaiseEvent(ngMessageRoutedEvntArgs);
+        }
+    }
+}

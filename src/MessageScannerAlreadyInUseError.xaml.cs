@@ -1,0 +1,49 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using NGSolutionGlobals;
+
+namespace NGDialogs
+{
+    /// <summary>
+    /// Interaction logic for MessageScannerAlreadyInUseError.xaml
+    /// </summary>
+    public partial class MessageScannerAlreadyInUseError : UserControl
+    {
+        public MessageScannerAlreadyInUseError()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Replaces the spans' inlines, so a second call shows only the latest scanner.
+        /// </summary>
+        public void SetScannerDetails(string Model, string SerialNumber)
+        {
+            this.spnModel.Inlines.Clear();
+            this.spnModel.Inlines.Add(Model);
+            this.spnSerialNumber.Inlines.Clear();
+            this.spnSerialNumber.Inlines.Add(SerialNumber);
+        }
+
+        #region Ui Event Handling
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.Cancel);
+        }
+        #endregion
+
+        /// <summary>
+        /// Raise a custom NGMessage routed event.
+        /// </summary>
+        /// <param name="action">An action type (ex. Cancel) to report back to the message dialog.</param>
+        private void RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType action)
+        {
+            // RoutedEvent must be set before RaiseEvent; without it WPF throws.
+            NGMessageRoutedEventArgs ngMessageRoutedEvntArgs = new NGMessageRoutedEventArgs();
+            ngMessageRoutedEvntArgs.Action = action;
+            ngMessageRoutedEvntArgs.RoutedEvent = NGMessageRoutedEvents.NGMessageRoutedEvent;
+            RaiseEvent(ngMessageRoutedEvntArgs);
+        }
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using NGSolutionGlobals;
+
+namespace NGDialogs
+{
+    /// <summary>
+    /// Interaction logic for MessageUpdateFWSetToDefaultWarning.xaml
+    /// </summary>
+    public partial class MessageUpdateFWSetToDefaultWarning : UserControl
+    {
+        public MessageUpdateFWSetToDefaultWarning()
+        {
+            InitializeComponent();
+        }
+
+        #region Ui Event Handling
+        /// <summary>
+        /// Continue lets the caller start the update that resets the scanner; Cancel stops it.
+        /// </summary>
+        private void btnContinue_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.Continue);
+        }
+
+        private void btnCancel_Click(object sender, RoutedEventArgs e)
+        {
+            RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.Cancel);
+        }
+        #endregion
+
+        /// <summary>
+        /// Raise a custom NGMessage routed event.
+        /// </summary>
+        /// <param name="action">An action type (ex. Continue or Cancel) to report back to the message dialog.</param>
+        private void RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType action)
+        {
+            // RoutedEvent must be set before RaiseEvent; without it WPF throws.
+            NGMessageRoutedEventArgs ngMessageRoutedEvntArgs = new NGMessageRoutedEventArgs();
+            ngMessageRoutedEvntArgs.Action = action;
+            ngMessageRoutedEvntArgs.RoutedEvent = NGMessageRoutedEvents.NGMessageRoutedEvent;
+            RaiseEvent(ngMessageRoutedEvntArgs);
+        }
+    }
+}
