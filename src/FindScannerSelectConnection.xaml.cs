@@ -362,12 +362,14 @@ namespace NGDialogs
         #endregion
 
         /// <summary>
-        /// A load has started, in the USB list or on the serial port.
+        /// A load has started, in the USB list or on the serial port. Once the USB list has loaded,
+        /// the page stays on USB, so the serial port link goes.
         /// </summary>
         private void Scanner_ActionStarted()
         {
             _IsLoading = true;
             spUSBModes.IsEnabled = false;
+            tbkSerialPort.Visibility = Visibility.Collapsed;
             ucFindScannerButtons.SwitchUIToLoadingMode();
         }
 
