@@ -3,8 +3,6 @@ using System.Windows.Controls;
 
 using NGScannerCommunication;
 using NGApplicationManager;
-using NGCheckForUpdates;
-using NGCheckForUpdates.UpdateFIrmware;
 using NGSolutionGlobals;
 
 namespace NGDialogs

@@ -5,7 +5,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using NGApplicationManager;
-using NGCheckForUpdates;
 
 using NGSolutionGlobals;
 
