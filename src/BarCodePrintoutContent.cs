@@ -219,6 +219,7 @@ namespace NGDialogs
             this.ucPrintButtonBar.PrintReport += new BarCodePrintoutButtonBar.PrintReportDelegate(PrintReport);
             this.ucPrintButtonBar.SaveReport += new BarCodePrintoutButtonBar.SaveReportDelegate(SaveReport);
             this.ucPrintButtonBar.CancelPrint += new BarCodePrintoutButtonBar.CancelPrintDelegate(CancelPrint);
+            this.NGReportTabMenu.ucPairingLayout.UpdatePairingBarcode += new BarCodePairing.UpdatePairingBarcodeDelegate(UpdatePairingBarcode);
         }
 
         private void ucNavigation_MoveLast() { }
@@ -1449,9 +1450,9 @@ namespace NGDialogs
             set
             {
                 this._PairingTab = value;
-                // Only the pairing row in this control is toggled; the tab menu is not changed
-                // here.
+                // The pairing row and the pairing control of the tab menu show together.
                 this.pnlTabPairing.Visibility = value;
+                this.NGReportTabMenu.ucPairingLayout.Visibility = value;
             }
         }
 
