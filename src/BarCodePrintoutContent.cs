@@ -215,6 +215,7 @@ namespace NGDialogs
         {
             /// Attach the loaded event for this control
             this.Loaded += new RoutedEventHandler(PrintDialog_Loaded);
+            this.Unloaded += new RoutedEventHandler(PrintDialog_Unloaded);
 
             this.ucPrintButtonBar.PrintReport += new BarCodePrintoutButtonBar.PrintReportDelegate(PrintReport);
             this.ucPrintButtonBar.SaveReport += new BarCodePrintoutButtonBar.SaveReportDelegate(SaveReport);
@@ -1033,6 +1034,15 @@ namespace NGDialogs
                 DialogTitle = "DL Parsing Preview";
             // The title defaults to "Print"; only the DL parsing report changes it.
             this.LoadDialogTitleValue(this.DialogTitle);
+        }
+
+        /// <summary>
+        /// Called when this user control is unloaded (its dialog closed). The report object is
+        /// shared, so a closed preview stops taking the documents made for the next one.
+        /// </summary>
+        private void PrintDialog_Unloaded(object sender, RoutedEventArgs e)
+        {
+            ((Report)ApplicationManager.GetManager().BarcodeReportObj).ReportGenCompleteEvent -= new ReportGenEventHandler(OnReportUpdate);
         }
 
         public GlobalEnumerations.ReportTypes BarcodeReportType

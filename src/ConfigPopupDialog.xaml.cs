@@ -1087,6 +1087,7 @@ namespace NGDialogs
                         }
                         else
                         {
+                            RemoveFindScannerHandlers();
                             return true;
                         }
                     }

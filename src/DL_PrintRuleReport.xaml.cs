@@ -104,6 +104,7 @@ namespace NGDialogs
         private void GenerateEventHandlers()
         {
             this.Loaded += new RoutedEventHandler(PrintDialog_Loaded);
+            this.Unloaded += new RoutedEventHandler(PrintDialog_Unloaded);
             ucPrintButtonBar.PrintReport += new BarCodePrintoutButtonBar.PrintReportDelegate(PrintReport);
             ucPrintButtonBar.SaveReport += new BarCodePrintoutButtonBar.SaveReportDelegate(SaveReport);
             ucPrintButtonBar.CancelPrint += new BarCodePrintoutButtonBar.CancelPrintDelegate(CancelPrint);
@@ -232,6 +233,12 @@ namespace NGDialogs
         private void PrintDialog_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
+        }
+
+        //on unload, stop taking the shared report object's documents
+        private void PrintDialog_Unloaded(object sender, RoutedEventArgs e)
+        {
+            NGApplicationManager.ApplicationManager.GetManager().BarcodeReportObj.ReportGenCompleteEvent -= new ReportGenEventHandler(OnReportUpdate);
         }
 
         //refresh report object and display the updated report

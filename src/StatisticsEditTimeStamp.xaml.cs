@@ -136,14 +136,13 @@ namespace NGDialogs
                 {
                     tbkMon.Text = "01";
                 }
-                CheckToEnableOKOption();
             }
+            CheckToEnableOKOption();
         }
 
         private void tbkDate_TextChanged(object sender, TextChangedEventArgs e)
         {
-            // Skips the "DD" placeholder. An empty box is not checked, so clearing it leaves the
-            // OK state unchanged until the next edit.
+            // Skips the "DD" placeholder. An empty box disables OK.
             if (tbkDate.Text != "DD" && tbkDate.Text.Length > 0)
             {
                 try
@@ -160,8 +159,8 @@ namespace NGDialogs
                 {
                     tbkDate.Text = "01";
                 }
-                CheckToEnableOKOption();
             }
+            CheckToEnableOKOption();
 
         }
 

@@ -456,8 +456,8 @@ namespace NGCheckForUpdates
 
         /// <summary>
         /// Every plug-in without info; else the plug-in of the version (PluginVersion), the plug-in
-        /// of the version or one serving the model (ScannerManual), or one offering the firmware
-        /// (Firmware).
+        /// of the version or one serving the model (ScannerManual), or the plug-in that offers or
+        /// has installed the firmware (Firmware).
         /// </summary>
         private bool IsAskedFor(UpdatePlugInEntry entry)
         {
@@ -472,7 +472,7 @@ namespace NGCheckForUpdates
                 case GlobalEnumerations.CheckForUpdatesType.ScannerManual:
                     return (this._Info.PluginVersion != null && this._Info.PluginVersion.PluginName == entry.Name) || entry.Models.Contains(this._Info.Model);
                 case GlobalEnumerations.CheckForUpdatesType.Firmware:
-                    return entry.Firmwares.Contains(this._Info.Firmware);
+                    return entry.Firmwares.Contains(this._Info.Firmware) || this._PlugInStore.PlugIns.Exists(delegate(ScannerPlugIn p) { return p.PluginName == entry.Name && p.ScannerPlugInVersionList.ContainsKey(this._Info.Firmware); });
             }
             return true;
         }

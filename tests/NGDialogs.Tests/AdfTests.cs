@@ -82,7 +82,9 @@ namespace NGDialogs.Tests
             Assert.All(data.SpecialKeys, k => Assert.NotEqual(string.Empty, k.Description));
 
             Assert.Equal(new[] { "Control Characters", "Function Keys", "Special Keys" }, data.KeyCodeGroups.Values.Select(g => g.Name));
-            Assert.Equal("13", data.KeyCodeGroups["Special Keys"].KeyCodes["Enter"].KeyCodeASCII.ToString());
+            // The key-code picker finds the current key by KeyCodeASCII alone, across all tabs.
+            List<int> asciiCodes = data.KeyCodeGroups.Values.SelectMany(g => g.KeyCodes.Values).Select(k => k.KeyCodeASCII).ToList();
+            Assert.Equal(asciiCodes.Count, asciiCodes.Distinct().Count());
 
             Assert.Contains("QR Code", data.BarcodeTypes.Keys);
             Assert.Equal("Code 39", data.BarcodeTypes["Code 39"].Name);

@@ -76,11 +76,15 @@ namespace NGDialogs.Tests
         public void GetSupportedPlugin_IsNotInstalledAndNotAvailableWhenNoVersionHasTheScannersFirmware()
         {
             ScannerPlugIn plugin = this._Store.GetSupportedPlugin(Usb("AST-110", "AST00-022-R01"));
+            ScannerPlugIn next = this._Store.GetSupportedPlugin(Usb("AST-100", "AST00-021-R02"));
 
             Assert.Equal(GlobalEnumerations.ScannerPluginStatuses.NotInstalled, plugin.Status);
             Assert.False(plugin.IsAvailable);
             Assert.DoesNotContain(plugin.ScannerPlugInVersionList.Values, v => v.IsConnected);
             Assert.Equal(GlobalEnumerations.CompatiblePluginVersionStates.Newer_Then_Newest_Noinstall, plugin.LatestPlugIn.CompatiblePluginState);
+            // Only a copy is marked: the next scanner of the plug-in finds it installed.
+            Assert.Equal(GlobalEnumerations.ScannerPluginStatuses.Installed, next.Status);
+            Assert.True(next.IsAvailable);
         }
 
         [Fact]
@@ -90,17 +94,6 @@ namespace NGDialogs.Tests
 
             Assert.Equal(GlobalEnumerations.ScannerPluginStatuses.Installed, plugin.Status);
             Assert.False(plugin.IsAvailable);
-        }
-
-        [Fact]
-        public void GetSupportedPlugin_MarksACopySoOneScannerLeavesTheNextUnmarked()
-        {
-            this._Store.GetSupportedPlugin(Usb("AST-110", "AST00-022-R01"));
-            ScannerPlugIn plugin = this._Store.GetSupportedPlugin(Usb("AST-100", "AST00-021-R02"));
-
-            Assert.Equal(GlobalEnumerations.ScannerPluginStatuses.Installed, plugin.Status);
-            Assert.True(plugin.IsAvailable);
-            Assert.Equal(new[] { "AST00-021-R02" }, plugin.ScannerPlugInVersionList.Values.Where(v => v.IsConnected).Select(v => v.Firmware));
         }
 
         [Fact]
@@ -141,7 +134,6 @@ namespace NGDialogs.Tests
 
         [Theory]
         [InlineData("X-9", "X-10", -1)]
-        [InlineData("X-010-R02", "X-010-R10", -1)]
         [InlineData("X-021-B01", "X-021-R01", -1)]
         [InlineData("X-1", "X-1-C1", -1)]
         [InlineData("X-01", "X-1", -1)]

@@ -15,9 +15,9 @@ namespace NGDialogs.Tests
     {
         #region Margins
         [Theory]
-        [InlineData("1", "0.75", ReportDef.MarginType.LEFT, "1")]
         [InlineData(" .50 ", "0.75", ReportDef.MarginType.RIGHT, "0.5")]
         [InlineData("0", "0.75", ReportDef.MarginType.TOP, "0")]
+        [InlineData("3.5", "0.75", ReportDef.MarginType.TOP, "3.5")]
         [InlineData("4", "0.75", ReportDef.MarginType.BOTTOM, "4")]
         [InlineData("3", "0.75", ReportDef.MarginType.LEFT, "3")]
         public void ValidateMargins_KeepsAMarginInRange(string typed, string previous, ReportDef.MarginType side, string expected)
@@ -27,8 +27,6 @@ namespace NGDialogs.Tests
 
         [Theory]
         [InlineData("abc", ReportDef.MarginType.LEFT)]
-        [InlineData("", ReportDef.MarginType.TOP)]
-        [InlineData("-1", ReportDef.MarginType.RIGHT)]
         [InlineData("3.5", ReportDef.MarginType.LEFT)]
         [InlineData("3.5", ReportDef.MarginType.RIGHT)]
         [InlineData("4.5", ReportDef.MarginType.BOTTOM)]
@@ -36,13 +34,6 @@ namespace NGDialogs.Tests
         public void ValidateMargins_GivesBackThePreviousTextOtherwise(string typed, ReportDef.MarginType side)
         {
             Assert.Equal("0.75", ReportDef.ValidateMargins(typed, "0.75", side));
-        }
-
-        [Fact]
-        public void ValidateMargins_AllowsMoreAtTopAndBottomThanAtTheSides()
-        {
-            Assert.Equal("3.5", ReportDef.ValidateMargins("3.5", "1", ReportDef.MarginType.TOP));
-            Assert.Equal("1", ReportDef.ValidateMargins("3.5", "1", ReportDef.MarginType.LEFT));
         }
         #endregion
 

@@ -207,6 +207,18 @@ namespace NGDialogs.Tests
         }
 
         [Fact]
+        public void GetScanner_OfAScannerHoldingAValueItsPlugInDoesNotAllow_ReportsAnInvalidConfiguration()
+        {
+            // The firmware page stops a "keep current settings" update on this state, before it sends firmware.
+            Dictionary<string, string> values = new Dictionary<string, string>();
+            values["BEEPER_VOLUME"] = "Deafening";
+            this.PlayScanner("TST-BAD-01", "AST00-021-R02", "Odd", values);
+
+            Scanner configuration = ApplicationManager.GetManager().GetScanner(FindScanner("TST-BAD-01"));
+            Assert.Equal(GlobalEnumerations.ScannerObjectStates.InvalidConfigurationFile, configuration.State);
+        }
+
+        [Fact]
         public void GetScannerAndRefreshConfigName_OfAScannerNoLongerConnected_ReportAFailedRead()
         {
             ApplicationManager manager = ApplicationManager.GetManager();

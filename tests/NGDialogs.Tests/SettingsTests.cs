@@ -40,30 +40,34 @@ namespace NGDialogs.Tests
         }
 
         #region appconfig
-        [Theory]
-        [InlineData("/appconfig/settings/file/configuration/location")]
-        [InlineData("/appconfig/settings/file/configuration/filter")]
-        [InlineData("/appconfig/settings/file/miscellaneous/location")]
-        [InlineData("/appconfig/settings/file/miscellaneous/extension")]
-        [InlineData("/appconfig/settings/file/miscellaneous/filter")]
-        [InlineData("/appconfig/settings/file/statistics-CSV/extension")]
-        public void GetSettingNode_ReadsEverySettingTheDialogsUse(string xpath)
-        {
-            Resources resources = new Resources(Resources.DefaultAppConfigPath);
-
-            Assert.False(string.IsNullOrEmpty(resources.GetSettingNode(xpath)));
-        }
-
         [Fact]
-        public void GetSettingNode_GivesExtensionsWithTheirDotAndFiltersInPairs()
+        public void GetSettingNode_ShippedAppConfigHoldsEverySettingTheCodeReads()
         {
-            // the dialogs append the extension to a bare name and hand the filter to a file dialog
+            // every xpath src/ and the manager read; the dialogs append an extension to a bare name
+            // and hand a filter to a file dialog
+            string[] xpaths = new string[]
+            {
+                "/appconfig/settings/file/configuration/location", "/appconfig/settings/file/configuration/extension",
+                "/appconfig/settings/file/configuration/filter", "/appconfig/settings/file/miscellaneous/location",
+                "/appconfig/settings/file/miscellaneous/extension", "/appconfig/settings/file/miscellaneous/filter",
+                "/appconfig/settings/file/statistics/extension", "/appconfig/settings/file/statistics-CSV/extension",
+                "/appconfig/settings/plugins/location", "/appconfig/settings/help/location",
+                "/appconfig/settings/preferences/location", "/appconfig/settings/updates/address"
+            };
             Resources resources = new Resources(Resources.DefaultAppConfigPath);
 
+            foreach (string xpath in xpaths)
+            {
+                Assert.False(string.IsNullOrEmpty(resources.GetSettingNode(xpath)), xpath);
+            }
             Assert.StartsWith(".", resources.GetSettingNode("/appconfig/settings/file/miscellaneous/extension"));
             Assert.StartsWith(".", resources.GetSettingNode("/appconfig/settings/file/statistics-CSV/extension"));
             Assert.Equal(0, resources.GetSettingNode("/appconfig/settings/file/miscellaneous/filter").Split('|').Length % 2);
             Assert.Equal(0, resources.GetSettingNode("/appconfig/settings/file/configuration/filter").Split('|').Length % 2);
+            Assert.False(string.IsNullOrEmpty(Paths.ReportPath));
+            Assert.False(string.IsNullOrEmpty(Paths.ActivityReportPath));
+            Assert.False(string.IsNullOrEmpty(Paths.DataViewReportPath));
+            Assert.False(string.IsNullOrEmpty(Paths.StatisticsPath));
         }
 
         [Fact]
@@ -80,20 +84,11 @@ namespace NGDialogs.Tests
         {
             Assert.Null(this.TemporaryResources().GetSettingNode("/appconfig/settings/file/nothing/location"));
         }
-
-        [Fact]
-        public void Paths_NameFoldersForEveryReportKind()
-        {
-            Assert.False(string.IsNullOrEmpty(Paths.ReportPath));
-            Assert.False(string.IsNullOrEmpty(Paths.ActivityReportPath));
-            Assert.False(string.IsNullOrEmpty(Paths.DataViewReportPath));
-            Assert.False(string.IsNullOrEmpty(Paths.StatisticsPath));
-        }
         #endregion
 
         #region Preferences
         [Fact]
-        public void Preferences_AChangeSavedIsThereAfterReloading()
+        public void Preferences_AChangeSavedIsThereAfterReloadingAndAResetSavesTheDefaults()
         {
             Resources resources = this.TemporaryResources();
             Assert.IsType<ParameterGroup>(resources.Preferences[0].Item);
@@ -110,22 +105,13 @@ namespace NGDialogs.Tests
             Assert.Equal(20, reloaded.PreferencesDictionary["RecentFilesCount"].Maximum);
             Assert.Equal(5, reloaded.PreferencesDictionary["Language"].Choices.Count);
             Assert.Equal(resources.PreferencesDictionary.Count, reloaded.PreferencesDictionary.Count);
-        }
 
-        [Fact]
-        public void Preferences_DefaultsSetAgainAreSaved()
-        {
-            Resources resources = this.TemporaryResources();
-            resources.PreferencesDictionary["Language"].SetCurrentValue("Deutsch");
-            resources.PreferencesSave();
-
-            // what a reset raises for each parameter: its default as the new value
-            Resources changed = this.TemporaryResources();
-            foreach (Parameter parameter in changed.PreferencesDictionary.Values)
+            // what a reset raises for each parameter, and Preferences writes: its default as the new value
+            foreach (Parameter parameter in reloaded.PreferencesDictionary.Values)
             {
                 parameter.SetCurrentValue(parameter.DefaultValue);
             }
-            Assert.True(changed.PreferencesSave());
+            Assert.True(reloaded.PreferencesSave());
 
             foreach (Parameter parameter in this.TemporaryResources().PreferencesDictionary.Values)
             {

@@ -203,6 +203,26 @@ namespace NGDialogs.Tests
         }
 
         [Fact]
+        public void CheckUpdates_ForAFirmwareFindsOnlyThePlugInThatHasItInstalled()
+        {
+            this.ServeManifest(
+                "<manifest>" +
+                "<plugin name=\"aster\" package=\"aster.zip\"><firmware>AST00-022-R01</firmware></plugin>" +
+                "<plugin name=\"corvid\" package=\"corvid.zip\"><firmware>CRV10-009-R01</firmware></plugin>" +
+                "</manifest>");
+            CheckForUpdatesInfo info = new CheckForUpdatesInfo();
+            info.UpdateType = GlobalEnumerations.CheckForUpdatesType.Firmware;
+            info.Firmware = "AST00-020-R05";
+            CheckForUpdatesData updater = new CheckForUpdatesData(info, this._Resources, this._Store, InstalledApplication);
+
+            updater.CheckUpdates();
+
+            UpdateItem found = Assert.Single(updater.Updates);
+            Assert.Equal("aster", found.Name);
+            Assert.Equal("AST00-022-R01", found.OfferedVersion);
+        }
+
+        [Fact]
         public void CheckUpdates_ReachesTheWebServiceErrorForABadManifest()
         {
             this.ServeManifest("<manifest><plugin name=\"aster\" package=\"aster.zip\"><firmware>AST00-022-R01</firmware>");
@@ -214,6 +234,35 @@ namespace NGDialogs.Tests
             Assert.Empty(updater.Updates);
             Assert.Equal(GlobalEnumerations.CheckForUpdatesScreenState.Introduction, updater.GetScreenState());
             Assert.False(updater.CheckForUpdatesInProgress);
+        }
+
+        [Fact]
+        public void CheckUpdates_ReachesTheConnectionErrorWhenTheServiceIsDown()
+        {
+            this.ServeManifest("<manifest/>");
+            this._Server.Stop();
+            CheckForUpdatesData updater = this.Updater();
+
+            updater.CheckUpdates();
+
+            Assert.Equal(new[] { "connection" }, this._Errors);
+            Assert.Equal(GlobalEnumerations.CheckForUpdatesScreenState.Introduction, updater.GetScreenState());
+        }
+
+        [Fact]
+        public void StartDownload_ReachesTheInstallErrorForAPackageThatLacksTheOfferedFirmware()
+        {
+            this.ServeAsterWith("AST00-022-R01");
+            this.ServeManifest("<manifest><plugin name=\"aster\" package=\"aster.zip\"><firmware>AST00-023-R01</firmware></plugin></manifest>");
+            CheckForUpdatesData updater = this.Updater();
+            updater.CheckUpdates();
+
+            DownloadAndWait(updater);
+
+            Assert.Equal(new[] { "install" }, this._Errors);
+            Assert.StartsWith("Failed", updater.Updates.Single().Result);
+            Assert.False(updater.CheckForUpdatesInProgress);
+            Assert.Equal("AST00-021-R02", this._Store.PlugIns.Single(p => p.PluginName == "aster").LatestPlugIn.Firmware);
         }
     }
 }
