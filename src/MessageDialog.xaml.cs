@@ -1357,15 +1357,6 @@ namespace NGDialogs
                 }
                 break;
 
-                case GlobalEnumerations.MessageDialogType.PreferenceChangesCouldNotFlashTheScanner:
-                {
-                    MessagePreferenceChangesNotFlashedWarning mpcnfw = new MessagePreferenceChangesNotFlashedWarning();
-                    mpcnfw.Margin = new Thickness(0, 16, 10, 0);
-                    this.Title = mpcnfw.tbkMessageTitle.Text.ToString();
-                    this.gdChildContainer.Children.Add(mpcnfw);
-                }
-                break;
-
                 case GlobalEnumerations.MessageDialogType.USBOrVISLoadReminder:
                 {
                     MessageUSBOrVISLoadReminder muvlr = new MessageUSBOrVISLoadReminder();
