@@ -107,10 +107,6 @@ namespace NGSolutionGlobals
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public ADFActionGroup()
-        {
-        }
-
         public ADFActionGroup(string name)
         {
             this._Name = name;

@@ -8,8 +8,5 @@ namespace NGSolutionGlobals
     /// </summary>
     public class AutoUpdateCheckEventArgs : EventArgs
     {
-        public AutoUpdateCheckEventArgs()
-        {
-        }
     }
 }

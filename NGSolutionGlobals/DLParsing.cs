@@ -110,11 +110,6 @@ namespace NGSolutionGlobals
         {
         }
 
-        public DLParsingParameterCategory(DLParsingGlobalData globalData)
-        {
-            this._GlobalData = globalData;
-        }
-
         /// <summary>
         /// The category over a configuration's parameters (the list itself, not a copy)
         /// </summary>

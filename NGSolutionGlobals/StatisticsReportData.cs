@@ -11,10 +11,6 @@ namespace NGSolutionGlobals
     {
         private StatScanner _StatScanner;
 
-        public StatisticsReportData()
-        {
-        }
-
         public StatisticsReportData(StatScanner statScanner)
         {
             this._StatScanner = statScanner;
@@ -86,10 +82,6 @@ namespace NGSolutionGlobals
         #endregion
 
         #region Constructors
-        public ScannerFileItem()
-        {
-        }
-
         /// <summary>
         /// Takes the file's full path; the name without extension is taken from it.
         /// </summary>

@@ -56,6 +56,14 @@ namespace NGDialogsExample
 
             ConfigPopupDialog dialog = new ConfigPopupDialog();
             dialog.Owner = owner;
+            dialog.AddActionFromLibary += action => Console.WriteLine("AddActionFromLibary: " + action.Name);
+            dialog.EditActionFromLibary += action => Console.WriteLine("EditActionFromLibary: " + action.Name);
+            dialog.OpenSelectedStatistics += file => Console.WriteLine("OpenSelectedStatistics: " + string.Join(", ", file));
+            dialog.OpenFolderBrowser += () => Console.WriteLine("OpenFolderBrowser");
+            dialog.EditDateTime += stamp => Console.WriteLine("EditDateTime: " + stamp);
+            dialog.OpenSelectedFlashDr += path => Console.WriteLine("OpenSelectedFlashDr: " + path);
+            dialog.BackSelectedFlashDr += () => Console.WriteLine("BackSelectedFlashDr");
+            ADFRule rule = new ADFRule(plugIn != null ? manager.GetADFGlobalData(plugIn.LatestPlugIn) : null);
             if (report)
             {
                 dialog.SetReportDialogDisplayType(dialogType, manager.GetScanner(scanner));
@@ -80,6 +88,22 @@ namespace NGDialogsExample
                         flow.ScannerObject = manager.GetScanner(scanner);
                         flow.ConfigurationFile = manager.SaveScannerConfiguration(flow.ScannerObject);
                         dialog.SetDialogDisplayType(dialogType, flow);
+                        break;
+                    case GlobalEnumerations.LoadDialogType.ModifyDataActionType:
+                        dialog.SetDialogDisplayType(dialogType, null, rule);
+                        break;
+                    case GlobalEnumerations.LoadDialogType.ModifyDataCodeSelect:
+                        dialog.SetDialogDisplayType(dialogType, rule);
+                        break;
+                    case GlobalEnumerations.LoadDialogType.ModifyDataPrefixSuffixCodes:
+                        dialog.LoadPrefixSuffixDialog(dialogType, rule.GlobalData, GlobalEnumerations.CodeListType.Prefix, string.Empty);
+                        break;
+                    case GlobalEnumerations.LoadDialogType.StatisticsImportFiles:
+                    case GlobalEnumerations.LoadDialogType.FindStagingSPCI:
+                        dialog.SetDialogDisplayType(dialogType, Paths.StatisticsPath);
+                        break;
+                    case GlobalEnumerations.LoadDialogType.HexAnalyazer:
+                        dialog.SetDialogDisplayType(dialogType, new ScanData(new int[] { 0x02, 0x41, 0x42, 0x43, 0x0D }));
                         break;
                     default:
                         dialog.SetDialogDisplayType(dialogType, null);

@@ -41,14 +41,6 @@ namespace NGReporter
         {
             get { return this._fixedDoc; }
         }
-
-        /// <summary>
-        /// The content of the last generated document, for saving
-        /// </summary>
-        public ReportModel LastModel
-        {
-            get { return this._LastModel; }
-        }
         #endregion ---------------------------------------------------------------
 
         #region Methods

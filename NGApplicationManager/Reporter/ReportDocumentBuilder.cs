@@ -20,7 +20,6 @@ namespace NGReporter
         private const double DEFAULT_MARGIN = 0.75;
         private const double ROW_HEIGHT = 18;
         private const double TEXT_LINE_HEIGHT = 18;
-        private const double HEADING_HEIGHT = 30;
         private const double CAPTION_HEIGHT = 18;
         private const double BLOCK_GAP = 12;
         private const double HEADER_IMAGE_HEIGHT = 48;
@@ -60,11 +59,6 @@ namespace NGReporter
             {
                 switch (block.Kind)
                 {
-                    case ReportBlockKind.Heading:
-                        Room(state, HEADING_HEIGHT);
-                        AddText(state, block.Text, 16, FontWeights.Bold, state.Left, state.Y, state.Right - state.Left);
-                        state.Y += HEADING_HEIGHT;
-                        break;
                     case ReportBlockKind.Text:
                         double height = TextHeight(block.Text, state.Right - state.Left);
                         Room(state, height);

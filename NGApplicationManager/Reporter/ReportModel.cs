@@ -9,7 +9,6 @@ namespace NGReporter
     /// </summary>
     public enum ReportBlockKind
     {
-        Heading,
         Text,
         Table,
         Barcode
@@ -23,10 +22,6 @@ namespace NGReporter
         private string _Caption = string.Empty;
         private string _Data = string.Empty;
         private ZXing.BarcodeFormat _Format = ZXing.BarcodeFormat.CODE_128;
-
-        public ReportBarcode()
-        {
-        }
 
         public ReportBarcode(string caption, string data, ZXing.BarcodeFormat format)
         {
@@ -77,13 +72,6 @@ namespace NGReporter
         public ReportBlock(ReportBlockKind kind)
         {
             this._Kind = kind;
-        }
-
-        public static ReportBlock Heading(string text)
-        {
-            ReportBlock block = new ReportBlock(ReportBlockKind.Heading);
-            block.Text = text;
-            return block;
         }
 
         public static ReportBlock Line(string text)
@@ -204,25 +192,6 @@ namespace NGReporter
         {
             get { return this._BarcodesPerPage; }
             set { this._BarcodesPerPage = value; }
-        }
-
-        /// <summary>
-        /// The barcodes of the report, in order
-        /// </summary>
-        public List<ReportBarcode> Barcodes
-        {
-            get
-            {
-                List<ReportBarcode> barcodes = new List<ReportBarcode>();
-                foreach (ReportBlock block in this._Blocks)
-                {
-                    if (block.Kind == ReportBlockKind.Barcode)
-                    {
-                        barcodes.Add(block.Barcode);
-                    }
-                }
-                return barcodes;
-            }
         }
     }
 }

@@ -14,10 +14,6 @@ namespace NGReporter
         private string _Value = string.Empty;
         private string _DefaultValue = string.Empty;
 
-        public ReportParameter()
-        {
-        }
-
         public ReportParameter(string id, string name, string category, string value, string defaultValue)
         {
             this._Id = id;

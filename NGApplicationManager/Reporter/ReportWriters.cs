@@ -25,7 +25,6 @@ namespace NGReporter
             {
                 switch (block.Kind)
                 {
-                    case ReportBlockKind.Heading:
                     case ReportBlockKind.Text:
                         AppendLine(csv, new string[] { block.Text });
                         break;
@@ -113,9 +112,6 @@ namespace NGReporter
             {
                 switch (block.Kind)
                 {
-                    case ReportBlockKind.Heading:
-                        rtf.Append("{\\pard\\b\\fs28 ").Append(Escape(block.Text)).Append("\\par}\r\n");
-                        break;
                     case ReportBlockKind.Text:
                         rtf.Append("{\\pard\\fs20 ").Append(Escape(block.Text)).Append("\\par}\r\n");
                         break;

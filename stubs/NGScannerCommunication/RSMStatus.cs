@@ -25,8 +25,6 @@ namespace NGScannerCommunication
         Success,
         COMPLETE = Success,
         NoScannerFound,
-        PortNotAvailable,
-        CmdCancelled,
         TransactionFailed,
         FileNotFound
     }

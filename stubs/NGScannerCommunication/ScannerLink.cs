@@ -96,14 +96,6 @@ namespace NGScannerCommunication
         internal event Action<ScannerDevice[]> DevicesLost;
 
         /// <summary>
-        /// Milliseconds a rebooting scanner stays away.
-        /// </summary>
-        public int RebootDelay
-        {
-            get { return this._RebootDelay; }
-        }
-
-        /// <summary>
         /// The data of the barcode that switches the scanners to the serial (SPCI) host mode.
         /// </summary>
         public string SerialModeBarcode

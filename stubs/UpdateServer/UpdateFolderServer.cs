@@ -47,14 +47,6 @@ namespace UpdateServer
 
         #region Properties
         /// <summary>
-        /// The port it listens on, once started
-        /// </summary>
-        public int Port
-        {
-            get { return this._Port; }
-        }
-
-        /// <summary>
         /// The address to give the updater (appconfig's /appconfig/settings/updates/address)
         /// </summary>
         public string Address

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using NGReporter;
 using NGSolutionGlobals;
@@ -272,7 +273,7 @@ namespace NGDialogs.Tests
             ReportOptions options = Options(false, true);
             options.BarcodesPerPage = 2;
             ReportModel model = ReportContent.ProgrammingBarcodeReport(GlobalEnumerations.ReportTypes.FullBarcodeReport, Parameters(), options);
-            Assert.Equal(5, model.Barcodes.Count);
+            Assert.Equal(5, model.Blocks.Count(b => b.Kind == ReportBlockKind.Barcode));
 
             string rtf = ReportRtfWriter.ToRtf(model);
 
