@@ -102,12 +102,12 @@ namespace NGDialogs
 
             basicCableReport = basicCableRpt;
 
+            // The wait document is built once and shown on every refresh, the first included.
+            waitMsgDoc = rptObj.GenerateWaitMessageReport();
+
             // CreateBinder sets up the tabs, initializes the report and starts the first refresh.
             // All fields it reads must already be assigned above.
             this.CreateBinder();
-
-            // The wait document is built once and shown again on every refresh.
-            waitMsgDoc = rptObj.GenerateWaitMessageReport();
 
             // The viewer's context menu is disabled, leaving the Print button in the template as
             // the print path.
@@ -133,9 +133,9 @@ namespace NGDialogs
             // before CreateBinder runs.
             this.imageSettingsReport = imageSettingsReport;
 
-            this.CreateBinder();
-
             waitMsgDoc = rptObj.GenerateWaitMessageReport();
+
+            this.CreateBinder();
 
             this.docViewer.ContextMenu.IsEnabled = false;
         }
@@ -153,9 +153,9 @@ namespace NGDialogs
 
             this.LoadDialogTitleValue += delegate(string TitleValue){return;};
 
-            this.CreateBinder();
-
             waitMsgDoc = rptObj.GenerateWaitMessageReport();
+
+            this.CreateBinder();
         }
 
         public BarCodePrintoutContent(ReportConfigData scannerConfigData, GlobalEnumerations.ReportTypes ReportType)
@@ -169,6 +169,8 @@ namespace NGDialogs
             this.GenerateEventHandlers();
 
             this.LoadDialogTitleValue += delegate(string TitleValue){return;};
+
+            waitMsgDoc = rptObj.GenerateWaitMessageReport();
 
             this.CreateBinder();
         }
@@ -188,6 +190,8 @@ namespace NGDialogs
 
             this.LoadDialogTitleValue += delegate(string TitleValue){return;};
 
+            waitMsgDoc = rptObj.GenerateWaitMessageReport();
+
             this.CreateBinder();
         }
 
@@ -205,6 +209,8 @@ namespace NGDialogs
             this.GenerateEventHandlers();
 
             this.LoadDialogTitleValue += delegate(string TitleValue){return;};
+
+            waitMsgDoc = rptObj.GenerateWaitMessageReport();
 
             this.CreateBinder();
         }

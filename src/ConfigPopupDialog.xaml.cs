@@ -87,6 +87,7 @@ namespace NGDialogs
 
         private void ConfigPopupDialog_Closing(object sender, CancelEventArgs e)
         {
+            NGHelp.NGHelpProvider.SetTabScreenState(NGHelpProvider.CurrentTab, PrevScreenState);
             if (_DialogType == GlobalEnumerations.LoadDialogType.CheckForUpdates)
                 if (ChkUpdatesDlg != null)
                     ChkUpdatesDlg.ClosingDialog();
@@ -166,6 +167,7 @@ namespace NGDialogs
         /// </summary>
         public void LoadPrefixSuffixDialog(GlobalEnumerations.LoadDialogType DialogToShow, ADFGlobalData GlobalData, GlobalEnumerations.CodeListType ListType, string KeyCode)
         {
+            PrevScreenState = NGHelp.NGHelpProvider.GetTabScreenState(NGHelpProvider.CurrentTab);
             _DialogType = DialogToShow;
             ModifyDataPrefixSuffixCodes PSFrule = new ModifyDataPrefixSuffixCodes();
             PSFrule.SetGlobalData(GlobalData);
@@ -323,8 +325,8 @@ namespace NGDialogs
         /// </summary>
         public void SetDialogDisplayType(GlobalEnumerations.LoadDialogType DialogToShow, object DataObject)
         {
-            // Saves the current help screen state before any case replaces it. The close button
-            // restores it.
+            // Saves the current help screen state before any case replaces it. Closing the
+            // window restores it.
             PrevScreenState = NGHelp.NGHelpProvider.GetTabScreenState(NGHelpProvider.CurrentTab);
 
             _DialogType = DialogToShow;
@@ -1051,12 +1053,10 @@ namespace NGDialogs
         }
 
         /// <summary>
-        /// Escape and Alt+F4 also reach this method through OnPreviewKeyDown. The help state is
-        /// restored even if CloseThisDialog then keeps the window open.
+        /// Escape and Alt+F4 also reach this method through OnPreviewKeyDown.
         /// </summary>
         private void btnDialogClose_Click(object sender, RoutedEventArgs e)
         {
-            NGHelp.NGHelpProvider.SetTabScreenState(NGHelpProvider.CurrentTab, PrevScreenState);
             if (CloseThisDialog())
                 this.Close();
         }
@@ -1174,11 +1174,12 @@ namespace NGDialogs
                     {
                         md = null;
                         // A running firmware download is cancelled only while it is in progress.
-                        // The wait cursor is set here and not reset in this method.
+                        // The wait cursor covers only the cancel request.
                         if (TempConn.IsBusyDuringFWLoad())
                         {
                             Mouse.OverrideCursor = Cursors.Wait;
                             TempConn.CancelUpdate();  //If the Firmware download has already started this will stop it
+                            Mouse.OverrideCursor = Cursors.Arrow;
                         }
                         return true;
                     }

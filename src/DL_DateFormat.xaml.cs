@@ -50,6 +50,8 @@ namespace NGDialogs
             // The list is bound to the grouped default view, so Items below follows view order and
             // index i always matches an entry of SeparatorList_DateFormat.Items.
             ICollectionView view = System.Windows.Data.CollectionViewSource.GetDefaultView(allSeparatorsFields);
+            // The default view is shared by every opening, so its grouping is set afresh.
+            view.GroupDescriptions.Clear();
             view.GroupDescriptions.Add(new PropertyGroupDescription("FieldType"));
             this.SeparatorList_DateFormat.ItemsSource = view;
             foreach (DLParsingField item in SeparatorList_DateFormat.Items)

@@ -190,7 +190,7 @@ namespace NGDialogs
 
                 // For InMajor/InMinor download capability, the details stay hidden and the
                 // configuration type is the form's (keep current settings), or multiple mode's.
-                // Every other case forces the Firmware (reset to defaults) type and enables the
+                // Every other case forces the Firmware (reset to defaults) type and disables the
                 // current-settings option.
                 if (_Scanner.PlugIn.IsAvailable)
                 {
@@ -206,7 +206,7 @@ namespace NGDialogs
                     else
                     {
                         UpdateScannerDataBINDER.ShowDetails = System.Windows.Visibility.Visible;
-                        this.ucFirmwareForm.DisableCurrentSettingsOption(false);
+                        this.ucFirmwareForm.DisableCurrentSettingsOption(_IsMultiple);
                         UpdateScannerDataBINDER.ConfigurationType = ConfigurationTypes.Firmware;
 
                     }
@@ -214,7 +214,7 @@ namespace NGDialogs
                 else 
                 {
                     UpdateScannerDataBINDER.ShowDetails = System.Windows.Visibility.Visible;
-                    this.ucFirmwareForm.DisableCurrentSettingsOption(false);
+                    this.ucFirmwareForm.DisableCurrentSettingsOption(_IsMultiple);
                     UpdateScannerDataBINDER.ConfigurationType = ConfigurationTypes.Firmware;
 
                 }
@@ -244,6 +244,7 @@ namespace NGDialogs
         /// </summary>
         void UpdateScannerDataBINDER_ScanerRebootTimeout(string SerailNumber, string Model)
         {
+            _IsDone = true;
             UpdateScannerDataBINDER.TimeoutMessage = "";
             UpdateScannerDataBINDER.UpdateProgressMessage = "Scanner not discoverable. Reconnect scanner and try again.";
             UpdateScannerDataBINDER.BarberPoleState = "STOP";
@@ -525,10 +526,12 @@ namespace NGDialogs
                             if (this.ucFirmwareForm.rbUpFirmScanSetKeep.IsEnabled)
                             {
                                 this.ucFirmwareForm.UndoSelection(ConfigurationTypes.Settings, "");
+                                ucFirmwareForm_SetConfigurationType(ConfigurationTypes.Settings);
                             }
                             else
                             {
                                 this.ucFirmwareForm.UndoSelection(ConfigurationTypes.Firmware, "");
+                                ucFirmwareForm_SetConfigurationType(ConfigurationTypes.Firmware);
                             }
                         }
                         dlgMsg = null;
@@ -961,16 +964,16 @@ namespace NGDialogs
             autoEvent.Set();
         }
         /// <summary>
-        /// Loads a configuration file into _ScannerObject. On invalid file or missing plug-in it
-        /// shows the error, clears the object and returns false. A null result returns false
-        /// without a message.
+        /// Loads a configuration file into _ScannerObject. On an invalid or unreadable file or a
+        /// missing plug-in it shows the error, clears the object and returns false. A null result
+        /// returns false without a message.
         /// </summary>
         bool LoadDOM(string strConfigLocation)
         {
             _ScannerObject = ApplicationManager.GetManager().GetScanner(strConfigLocation);
             if (_ScannerObject != null)
             {
-                if (_ScannerObject.State == ScannerObjectStates.InvalidConfigurationFile)
+                if (_ScannerObject.State == ScannerObjectStates.InvalidConfigurationFile || _ScannerObject.State == ScannerObjectStates.ReadFailed)
                 {
                     ShowInvalidConfiguratinError(strConfigLocation);
                     _ScannerObject = null;
@@ -1235,7 +1238,7 @@ namespace NGDialogs
                             }
                             else
                             {
-
+                                _IsDone = true;
                                 ApplicationManager.GetManager().SetRSMScannerStateAsync(Scanner, RSMScannerStates.SuccessfulUpdate);
                                 UpdateScannerDataBINDER.UpdateProgressMessage = "Firmware update & configuration load complete";
                                 ucFindScannerButtons.ShowUpdateAnother();

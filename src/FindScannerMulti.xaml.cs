@@ -835,6 +835,11 @@ namespace NGDialogs
                     FindScannerDataBINDER.OnlineScannerList[i].IsFresh = false;
                     FindScannerDataBINDER.OnlineScannerList[i].IsSelected = true;
                 }
+                else
+                {
+                    // Rows left selected by an earlier batch would be loaded in its place.
+                    FindScannerDataBINDER.OnlineScannerList[i].IsSelected = false;
+                }
             }
 
             FindScannerDataBINDER.BatchProgress = 0.0;

@@ -200,6 +200,9 @@ namespace NGDialogs
         private void InitComboBox()
         {
             ADFActionValue value = new ADFActionValue(0, "blank");
+            // Read before the list is re-bound: re-binding drops the previous action's selection,
+            // and that SelectionChanged stores "no value" into this action.
+            bool HasValue = _CurrentAction.GetCurrentValueAsObject(ref value);
 
             cbmMDActionValue.Visibility = System.Windows.Visibility.Visible; 
 
@@ -210,7 +213,7 @@ namespace NGDialogs
 
             // The placeholder is replaced only when the action has a value. The selection takes
             // effect only if the returned object matches an item of the bound list.
-            if (_CurrentAction.GetCurrentValueAsObject(ref value))
+            if (HasValue)
             {
                 cbmMDActionValue.SelectedItem = value;
             } 
@@ -224,6 +227,8 @@ namespace NGDialogs
         private void InitKeyCodeList()
         {
             ADFKeyCode key = new ADFKeyCode("", 0, 0, 0, "", 0);
+            // Read before the list is re-bound, as in InitComboBox.
+            bool HasValue = _CurrentAction.GetCurrentValueAsObject(ref key);
 
             cbmMDActionValueKeyCodeList.Visibility = System.Windows.Visibility.Visible; 
 
@@ -233,7 +238,7 @@ namespace NGDialogs
             cbmMDActionValueKeyCodeList.SetBinding(ComboBox.ItemsSourceProperty, bind);
 
             // The empty key code is only a placeholder for the ref call and is never shown.
-            if (_CurrentAction.GetCurrentValueAsObject(ref key))
+            if (HasValue)
             {
                 cbmMDActionValueKeyCodeList.SelectedItem = key;
             } 

@@ -100,9 +100,8 @@ namespace NGDialogs
                     ToolTipService.SetIsEnabled(rbItem, false);
 
                     this.spFWVersion.Children.Add(rbItem);
-                    // Only the first version of the full list starts checked with its release
-                    // notes shown.
-                    if (intVisitedIndex == 0)
+                    // Only the first listed version starts checked with its release notes shown.
+                    if (this.spFWVersion.Children.Count == 1)
                     {
                         rbItem.Margin = new Thickness(4,6,0,2);
                         rbItem.IsChecked = true;

@@ -197,8 +197,9 @@ namespace NGDialogs
                 rbUpFirmScanSetLoad.IsChecked = true;
                 _ConfigurationFile = configfile;
             }
-            // Only radio buttons, the path and its text change here; _ConfigType and the path
-            // block's visibility are left as they were.
+            // The restored choice becomes the committed one; the path block's visibility is left
+            // as it was.
+            _ConfigType = ConfigType;
             tbkFilePath.Text = _ConfigurationFile;
         }
         #endregion
