@@ -434,9 +434,9 @@ namespace NGDialogs
             {
                 if (LoadDOM(this.ucFirmwareForm.ConfigurationFile))
                 {
-                    // A configuration file built for another plug-in version cannot be applied
-                    // with the selected firmware.
-                    if (NGApplicationManager.ApplicationManager.GetManager().PluginScannerCompatibility(UpdateScannerDataBINDER.PlugInVersion, this._ScannerObject) == ConfigurationCompatibilities.DifferentPluginVersion)
+                    // A configuration file built for another plug-in version, or another plug-in,
+                    // cannot be applied with the selected firmware.
+                    if (NGApplicationManager.ApplicationManager.GetManager().PluginScannerCompatibility(UpdateScannerDataBINDER.PlugInVersion, this._ScannerObject) != ConfigurationCompatibilities.SamePluginVersion)
                     {
                         MessageDialog dlgMsg = new MessageDialog();
                         dlgMsg.SetMessageDialogType(MessageDialogType.DSLConfigPlugInMismatchCanNotUpdate);

@@ -64,8 +64,8 @@ namespace NGDialogs
 
         /// <summary>
         /// Adds one radio button per version whose download capability is Optional or DesktopOnly.
-        /// Entries after the installed version are tagged older, and an older-versions header
-        /// follows the installed one.
+        /// Entries after the installed version are tagged older, whether or not that version is
+        /// listed; an older-versions header follows it when it is listed.
         /// </summary>
         public void LoadData()
         {
@@ -159,6 +159,12 @@ namespace NGDialogs
                         }
                     }
                     rbItem = null;
+                }
+                else if (this._Scanner.PlugIn == scannerpluginversion)
+                {
+                    // An installed version that is not offered for download is passed all the
+                    // same, so the versions after it still count as older firmware.
+                    boolVisitedSelected = true;
                 }
                 intVisitedIndex++;
             }
