@@ -89,6 +89,18 @@ namespace NGApplicationManager
         {
             return this.PlugInStore.RSMScannerCompatibility(rsmScanner, scanner);
         }
+
+        /// <summary>
+        /// The compatibility of the configuration with a serial scanner, by the rule of RSMScannerCompatibility
+        /// for the scanner's model and firmware.
+        /// </summary>
+        public GlobalEnumerations.ConfigurationCompatibilities SPCIScannerCompatibility(SPCIScanner spciScanner, Scanner scanner)
+        {
+            RSMScanner rsmScanner = new RSMScanner(spciScanner.SerialNumber, spciScanner.Model, null);
+            rsmScanner.Firmware = spciScanner.Firmware;
+            this.IdentifyScanner(rsmScanner);
+            return this.RSMScannerCompatibility(rsmScanner, scanner);
+        }
     }
 
     /// <summary>

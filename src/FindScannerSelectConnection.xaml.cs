@@ -321,7 +321,17 @@ namespace NGDialogs
             if (status == SPCIStatus.Success && _SPCIScanner != null)
             {
                 ucFindScannerButtons.HideRS232ContinueButton();
-                _RS232Scanner.LoadConfiguration(_SPCIScanner, GetFindScannerFlow().ConfigurationFile);
+                // The test the USB list applies to its rows: a scanner the configuration can't go
+                // into is not loaded.
+                if (ApplicationManager.GetManager().SPCIScannerCompatibility(_SPCIScanner, _ScannerObject) == GlobalEnumerations.ConfigurationCompatibilities.NoCompatibility)
+                {
+                    _RS232Scanner.ShowCompatibilityErrorMessage();
+                    ucFindScannerButtons.ShowRS232RetryButton();
+                }
+                else
+                {
+                    _RS232Scanner.LoadConfiguration(_SPCIScanner, GetFindScannerFlow().ConfigurationFile);
+                }
             }
             else if (status == SPCIStatus.NoScannerFound)
             {

@@ -146,6 +146,7 @@ namespace NGScannerCommunication
                     StartWorker(delegate()
                     {
                         Thread.Sleep(arriving.ArrivesAfter);
+                        ScannerDevice[] family;
                         lock (this.SyncRoot)
                         {
                             if (generation != this._Generation)
@@ -153,8 +154,9 @@ namespace NGScannerCommunication
                                 return;
                             }
                             arriving.Attached = true;
+                            family = GetFamily(arriving);
                         }
-                        RaiseFound(arriving);
+                        RaiseFound(family);
                     });
                 }
             }
@@ -261,7 +263,8 @@ namespace NGScannerCommunication
         }
 
         /// <summary>
-        /// The attached scanner on serial port COM{port}, or null: an empty port.
+        /// The attached serial scanner on port COM{port}, or null: an empty port. A USB scanner answers no
+        /// serial port.
         /// </summary>
         internal ScannerDevice FindSerialDevice(int port)
         {
@@ -269,7 +272,7 @@ namespace NGScannerCommunication
             {
                 foreach (ScannerDevice device in this._Devices)
                 {
-                    if (device.Attached && device.SerialPort == port)
+                    if (device.Attached && !device.IsUsb && device.SerialPort == port)
                     {
                         return device;
                     }
@@ -286,27 +289,17 @@ namespace NGScannerCommunication
         {
             StartWorker(delegate()
             {
-                List<ScannerDevice> family = new List<ScannerDevice>();
+                ScannerDevice[] family;
                 lock (this.SyncRoot)
                 {
                     if (!device.Attached)
                     {
                         return;
                     }
-                    foreach (ScannerDevice member in GetUsbDevices())
-                    {
-                        if (member == device || IsCascadedUnder(member, device))
-                        {
-                            family.Add(member);
-                        }
-                    }
+                    family = GetFamily(device);
                     device.Attached = false;
                 }
-                if (family.Count == 0)
-                {
-                    family.Add(device);
-                }
-                RaiseLost(family.ToArray());
+                RaiseLost(family);
 
                 Thread.Sleep(this._RebootDelay);
 
@@ -319,8 +312,29 @@ namespace NGScannerCommunication
                     }
                     device.Attached = true;
                 }
-                RaiseFound(family.ToArray());
+                RaiseFound(family);
             });
+        }
+
+        /// <summary>
+        /// An attached scanner and the scanners cascaded under it, or the scanner alone when it is not on
+        /// the USB link.
+        /// </summary>
+        private ScannerDevice[] GetFamily(ScannerDevice device)
+        {
+            List<ScannerDevice> family = new List<ScannerDevice>();
+            foreach (ScannerDevice member in GetUsbDevices())
+            {
+                if (member == device || IsCascadedUnder(member, device))
+                {
+                    family.Add(member);
+                }
+            }
+            if (family.Count == 0)
+            {
+                family.Add(device);
+            }
+            return family.ToArray();
         }
 
         private bool IsCascadedUnder(ScannerDevice member, ScannerDevice device)

@@ -231,5 +231,32 @@ namespace NGDialogs.Tests
             Assert.NotEqual(RSMStatus.RSM_OK, manager.RefreshConfigName(ref refreshed));
             Assert.Equal("Default", refreshed.ConfigName);
         }
+
+        [Fact]
+        public void SerialLoad_FindsOnlyASerialScannerAndRefusesItAConfigurationOfAnotherPlugIn()
+        {
+            // What the RS232 page does before it loads: ask the port, then test the configuration.
+            ApplicationManager manager = ApplicationManager.GetManager();
+            string dataFile = Path.Combine(this._Folder, "scanners.xml");
+            File.WriteAllText(dataFile,
+                "<scanners rebootDelay=\"100\" stepDelay=\"5\">\n" +
+                "  <scanner id=\"1\" model=\"CRV-500\" serial=\"TST-USB-01\" firmware=\"CRV10-008-R01\"/>\n" +
+                "  <scanner id=\"2\" model=\"AST-110\" serial=\"TST-COM-01\" firmware=\"AST00-021-R02\" connection=\"COM3\"/>\n" +
+                "</scanners>\n");
+            ScannerLink.Load(dataFile);
+
+            SPCIScanner scanner = null;
+            Assert.Equal(SPCIStatus.NoScannerFound, manager.SPCIControl.GetScanner(-1, ref scanner));
+            Assert.Null(scanner);
+            Assert.Equal(SPCIStatus.Success, manager.SPCIControl.GetScanner(3, ref scanner));
+            Assert.Equal("TST-COM-01", scanner.SerialNumber);
+
+            Scanner corvid = manager.GetScanner(FindScanner("TST-USB-01").PlugIn);
+            RSMScanner aster = new RSMScanner("S1", "AST-110", null);
+            aster.Firmware = "AST00-020-R05";
+            Scanner olderAster = manager.GetScanner(manager.GetSupportedPlugin(aster).ScannerPlugInVersionList["AST00-020-R05"]);
+            Assert.Equal(GlobalEnumerations.ConfigurationCompatibilities.NoCompatibility, manager.SPCIScannerCompatibility(scanner, corvid));
+            Assert.Equal(GlobalEnumerations.ConfigurationCompatibilities.DifferentPluginVersion, manager.SPCIScannerCompatibility(scanner, olderAster));
+        }
     }
 }
