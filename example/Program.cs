@@ -10,7 +10,7 @@ namespace NGDialogsExample
     /// <summary>
     /// The host's part: makes its window the manager's main window, opens the dialog that the
     /// command line names and writes the answer to the console.
-    /// Usage: NGDialogsExample MessageDialogType | LoadDialogType [report]
+    /// Usage: NGDialogsExample MessageDialogType | LoadDialogType [report | folder]
     /// </summary>
     public static class Program
     {
@@ -19,7 +19,7 @@ namespace NGDialogsExample
         {
             if (args.Length == 0)
             {
-                Console.WriteLine("Usage: NGDialogsExample <MessageDialogType | LoadDialogType> [report]");
+                Console.WriteLine("Usage: NGDialogsExample <MessageDialogType | LoadDialogType> [report | folder]");
                 return 1;
             }
             Application app = new Application();
@@ -28,32 +28,43 @@ namespace NGDialogsExample
             manager.MainWindowObject = mainWindow;
             mainWindow.Loaded += (sender, e) =>
             {
-                Console.WriteLine(Open(args[0], args.Length > 1 && args[1] == "report", mainWindow));
+                Console.WriteLine(Open(args[0], args.Length > 1 && args[1] == "report", args.Length > 1 ? args[1] : null, mainWindow));
                 mainWindow.Close();
             };
             app.Run(mainWindow);
             return 0;
         }
 
-        private static string Open(string name, bool report, Window owner)
+        private static string Open(string name, bool report, string folder, Window owner)
         {
-            GlobalEnumerations.MessageDialogType messageType;
-            if (Enum.TryParse(name, out messageType))
-            {
-                MessageDialog md = new MessageDialog();
-                md.SetMessageDialogType(messageType);
-                md.Owner = owner;
-                md.ShowDialog();
-                return "ActionType: " + md.ActionType;
-            }
-
-            GlobalEnumerations.LoadDialogType dialogType = (GlobalEnumerations.LoadDialogType)Enum.Parse(typeof(GlobalEnumerations.LoadDialogType), name);
             ApplicationManager manager = ApplicationManager.GetManager();
             List<RSMScanner> scanners;
             manager.RSMControl.GetLocalScanners(out scanners);
             RSMScanner scanner = scanners.Count > 0 ? scanners[0] : null;
             ScannerPlugIn plugIn = scanner != null ? manager.GetSupportedPlugin(scanner) : null;
 
+            GlobalEnumerations.MessageDialogType messageType;
+            if (Enum.TryParse(name, out messageType))
+            {
+                MessageDialog md = new MessageDialog();
+                switch (messageType)
+                {
+                    case GlobalEnumerations.MessageDialogType.DLEDATEFORMAT:
+                        md.SetMessageDialogType(messageType, manager.GetScanner(scanner));
+                        break;
+                    case GlobalEnumerations.MessageDialogType.CONFIGURATIONSUPPORTEDMODELLIST:
+                        md.SetMessageDialogType(messageType, manager.GetScanner(scanner).Plugin);
+                        break;
+                    default:
+                        md.SetMessageDialogType(messageType);
+                        break;
+                }
+                md.Owner = owner;
+                md.ShowDialog();
+                return "ActionType: " + md.ActionType;
+            }
+
+            GlobalEnumerations.LoadDialogType dialogType = (GlobalEnumerations.LoadDialogType)Enum.Parse(typeof(GlobalEnumerations.LoadDialogType), name);
             ConfigPopupDialog dialog = new ConfigPopupDialog();
             dialog.Owner = owner;
             dialog.AddActionFromLibary += action => Console.WriteLine("AddActionFromLibary: " + action.Name);
@@ -78,6 +89,13 @@ namespace NGDialogsExample
                     case GlobalEnumerations.LoadDialogType.SelectCompatibleFW:
                         dialog.SetDialogDisplayType(dialogType, scanner, plugIn);
                         break;
+                    case GlobalEnumerations.LoadDialogType.CheckForUpdates:
+                        CheckForUpdatesInfo updateInfo = new CheckForUpdatesInfo();
+                        updateInfo.UpdateType = GlobalEnumerations.CheckForUpdatesType.ScannerManual;
+                        updateInfo.PluginVersion = plugIn != null ? plugIn.LatestPlugIn : null;
+                        updateInfo.Model = scanner.Model;
+                        dialog.SetDialogDisplayType(dialogType, updateInfo);
+                        break;
                     case GlobalEnumerations.LoadDialogType.SelectScannerOfTypeCategory:
                     case GlobalEnumerations.LoadDialogType.SelectScannerOfTypeDSL:
                         dialog.SetDialogDisplayType(dialogType, scanners);
@@ -100,7 +118,7 @@ namespace NGDialogsExample
                         break;
                     case GlobalEnumerations.LoadDialogType.StatisticsImportFiles:
                     case GlobalEnumerations.LoadDialogType.FindStagingSPCI:
-                        dialog.SetDialogDisplayType(dialogType, Paths.StatisticsPath);
+                        dialog.SetDialogDisplayType(dialogType, folder);
                         break;
                     case GlobalEnumerations.LoadDialogType.HexAnalyazer:
                         dialog.SetDialogDisplayType(dialogType, new ScanData(new int[] { 0x02, 0x41, 0x42, 0x43, 0x0D }));
