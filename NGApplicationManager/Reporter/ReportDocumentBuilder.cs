@@ -251,15 +251,24 @@ namespace NGReporter
 
         private static void DrawBarcode(PageState state, ReportBarcode barcode, NGPrint options, int perPage)
         {
-            BitmapSource bitmap = Report.CreateBarcodeImage(barcode);
+            BitmapSource bitmap = null;
+            try
+            {
+                bitmap = Report.CreateBarcodeImage(barcode);
+            }
+            catch (Exception e) when (e is ArgumentException || e is ZXing.WriterException)
+            {
+                // A text the symbology can't hold (empty, a character outside it, too much data):
+                // the barcode is drawn without its picture, its caption alone.
+            }
             bool linear = BarcodeEncoder.IsLinear(barcode.Format);
 
             double module;
             double barHeight;
             BarcodeSize(options.BarcodeFormat, linear, out module, out barHeight);
 
-            double width = bitmap.PixelWidth * module;
-            double height = linear ? barHeight : bitmap.PixelHeight * module;
+            double width = bitmap == null ? 0 : bitmap.PixelWidth * module;
+            double height = bitmap == null ? 0 : linear ? barHeight : bitmap.PixelHeight * module;
             double maxWidth = state.Right - state.Left;
             if (width > maxWidth)
             {
@@ -274,15 +283,18 @@ namespace NGReporter
             }
             Room(state, height + caption);
 
-            Image image = new Image();
-            image.Source = bitmap;
-            image.Width = width;
-            image.Height = height;
-            image.Stretch = Stretch.Fill;
-            RenderOptions.SetBitmapScalingMode(image, BitmapScalingMode.NearestNeighbor);
-            FixedPage.SetLeft(image, state.Left + (maxWidth - width) / 2);
-            FixedPage.SetTop(image, state.Y);
-            state.Page.Children.Add(image);
+            if (bitmap != null)
+            {
+                Image image = new Image();
+                image.Source = bitmap;
+                image.Width = width;
+                image.Height = height;
+                image.Stretch = Stretch.Fill;
+                RenderOptions.SetBitmapScalingMode(image, BitmapScalingMode.NearestNeighbor);
+                FixedPage.SetLeft(image, state.Left + (maxWidth - width) / 2);
+                FixedPage.SetTop(image, state.Y);
+                state.Page.Children.Add(image);
+            }
             state.Y += height;
 
             if (caption > 0)

@@ -162,26 +162,38 @@ namespace NGReporter
 
         private static void AppendBarcode(StringBuilder rtf, ReportBarcode barcode)
         {
-            int width;
-            int height;
+            int width = 0;
+            int height = 0;
             int scale = BarcodeEncoder.IsLinear(barcode.Format) ? 2 : 3;
-            byte[] png = BarcodeEncoder.ToPng(barcode, scale, out width, out height);
-
-            rtf.Append("{\\pard\\qc{\\pict\\pngblip");
-            rtf.Append("\\picw").Append(width.ToString(CultureInfo.InvariantCulture));
-            rtf.Append("\\pich").Append(height.ToString(CultureInfo.InvariantCulture));
-            rtf.Append("\\picwgoal").Append((width * TWIPS_PER_PIXEL).ToString(CultureInfo.InvariantCulture));
-            rtf.Append("\\pichgoal").Append((height * TWIPS_PER_PIXEL).ToString(CultureInfo.InvariantCulture));
-            rtf.Append("\r\n");
-            for (int i = 0; i < png.Length; i++)
+            byte[] png = null;
+            try
             {
-                rtf.Append(png[i].ToString("x2", CultureInfo.InvariantCulture));
-                if (i % 64 == 63)
-                {
-                    rtf.Append("\r\n");
-                }
+                png = BarcodeEncoder.ToPng(barcode, scale, out width, out height);
             }
-            rtf.Append("}\\par}\r\n");
+            catch (Exception e) when (e is ArgumentException || e is ZXing.WriterException)
+            {
+                // A text the symbology can't hold (empty, a character outside it, too much data):
+                // the barcode is written without its picture, its caption alone.
+            }
+
+            if (png != null)
+            {
+                rtf.Append("{\\pard\\qc{\\pict\\pngblip");
+                rtf.Append("\\picw").Append(width.ToString(CultureInfo.InvariantCulture));
+                rtf.Append("\\pich").Append(height.ToString(CultureInfo.InvariantCulture));
+                rtf.Append("\\picwgoal").Append((width * TWIPS_PER_PIXEL).ToString(CultureInfo.InvariantCulture));
+                rtf.Append("\\pichgoal").Append((height * TWIPS_PER_PIXEL).ToString(CultureInfo.InvariantCulture));
+                rtf.Append("\r\n");
+                for (int i = 0; i < png.Length; i++)
+                {
+                    rtf.Append(png[i].ToString("x2", CultureInfo.InvariantCulture));
+                    if (i % 64 == 63)
+                    {
+                        rtf.Append("\r\n");
+                    }
+                }
+                rtf.Append("}\\par}\r\n");
+            }
 
             if (!string.IsNullOrEmpty(barcode.Caption))
             {

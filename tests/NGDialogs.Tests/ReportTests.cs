@@ -289,6 +289,19 @@ namespace NGDialogs.Tests
         }
 
         [Fact]
+        public void Rtf_PairingTextThatCantBeEncoded_LeavesThatBarcodeWithoutAPicture()
+        {
+            ReportModel model = ReportContent.BarcodeSheet(GlobalEnumerations.ReportTypes.Understanding1DC, string.Empty, string.Empty, new ReportOptions());
+
+            string rtf = ReportRtfWriter.ToRtf(model);
+
+            Assert.Equal(6, model.Blocks.Count(b => b.Kind == ReportBlockKind.Barcode));
+            Assert.Equal(5, Regex.Matches(rtf, @"\\pict\\pngblip").Count);
+            // The pairing barcode comes first: its caption is written with no picture before it.
+            Assert.DoesNotContain("\\pict", rtf.Substring(0, rtf.IndexOf("Pairing: ")));
+        }
+
+        [Fact]
         public void Rtf_EscapesBracesAndBackslashes()
         {
             Assert.Equal("a\\{b\\}c\\\\d\\u233?", ReportRtfWriter.Escape("a{b}c\\d\u00e9"));
