@@ -261,7 +261,7 @@ namespace NGDialogs
                     break;
                 // The file size exceeds the limit allowed and cannot be saved
                 case GlobalEnumerations.IOReturnCodes.File_FileSizeTooLarge:
-                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.FileSaveError, GlobalEnumerations.IOCategory.Save);
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningFileTooLargeToOpen, GlobalEnumerations.IOCategory.Save);
                     break;
                 default:
                     // Not shown; leaving here skips setting the owner and calling ShowDialog.
