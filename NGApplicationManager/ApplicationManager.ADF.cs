@@ -135,7 +135,7 @@ namespace NGApplicationManager
                 ADFKeyCodeGroup group = new ADFKeyCodeGroup(element.GetAttribute("name"));
                 foreach (XmlElement code in element.SelectNodes("keyCode"))
                 {
-                    ADFKeyCode keyCode = new ADFKeyCode(code.GetAttribute("name"), Number(code, "ascii"), Number(code, "scanCode"), Number(code, "modifier"), code.GetAttribute("description"), Number(code, "parameterValue"));
+                    ADFKeyCode keyCode = new ADFKeyCode(code.GetAttribute("name"), Number(code, "ascii"), 0, 0, string.Empty, 0);
                     group.KeyCodes.Add(keyCode.Name, keyCode);
                 }
                 data.KeyCodeGroups.Add(group.Name, group);
@@ -217,7 +217,7 @@ namespace NGApplicationManager
 
         private static DLParsingField ReadDLParsingField(XmlElement element, GlobalEnumerations.DLFieldTypes fieldType)
         {
-            return new DLParsingField(element.GetAttribute("name"), element.GetAttribute("value"), element.GetAttribute("description"), element.GetAttribute("parameter"), fieldType);
+            return new DLParsingField(element.GetAttribute("name"), element.GetAttribute("value"), string.Empty, element.GetAttribute("parameter"), fieldType);
         }
 
         private static int Number(XmlElement element, string attribute)

@@ -201,19 +201,11 @@ namespace NGSolutionGlobals
     {
         private string _Name = string.Empty;
         private int _KeyCodeASCII;
-        private int _ScanCode;
-        private int _Modifier;
-        private string _Description = string.Empty;
-        private int _ParameterValue;
 
         public ADFKeyCode(string name, int keyCodeASCII, int scanCode, int modifier, string description, int parameterValue)
         {
             this._Name = name;
             this._KeyCodeASCII = keyCodeASCII;
-            this._ScanCode = scanCode;
-            this._Modifier = modifier;
-            this._Description = description;
-            this._ParameterValue = parameterValue;
         }
 
         /// <summary>
@@ -229,39 +221,6 @@ namespace NGSolutionGlobals
         {
             get { return this._KeyCodeASCII; }
             set { this._KeyCodeASCII = value; }
-        }
-
-        /// <summary>
-        /// The keyboard scan code of the key
-        /// </summary>
-        public int ScanCode
-        {
-            get { return this._ScanCode; }
-            set { this._ScanCode = value; }
-        }
-
-        /// <summary>
-        /// The modifier keys pressed with the key
-        /// </summary>
-        public int Modifier
-        {
-            get { return this._Modifier; }
-            set { this._Modifier = value; }
-        }
-
-        public string Description
-        {
-            get { return this._Description; }
-            set { this._Description = value; }
-        }
-
-        /// <summary>
-        /// The value the scanner parameter stores for the key
-        /// </summary>
-        public int ParameterValue
-        {
-            get { return this._ParameterValue; }
-            set { this._ParameterValue = value; }
         }
 
         public override string ToString()

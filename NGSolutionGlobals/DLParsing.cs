@@ -12,7 +12,6 @@ namespace NGSolutionGlobals
         #region Members
         private string _Name = string.Empty;
         private string _Value = string.Empty;
-        private string _Description = string.Empty;
         private string _ParameterID = string.Empty;
         private GlobalEnumerations.DLFieldTypes _FieldType;
         #endregion
@@ -22,7 +21,6 @@ namespace NGSolutionGlobals
         {
             this._Name = name;
             this._Value = value;
-            this._Description = description;
             this._ParameterID = parameterID;
             this._FieldType = fieldType;
         }
@@ -45,12 +43,6 @@ namespace NGSolutionGlobals
         {
             get { return this._Value; }
             set { this._Value = value; }
-        }
-
-        public string Description
-        {
-            get { return this._Description; }
-            set { this._Description = value; }
         }
 
         /// <summary>
