@@ -13,7 +13,6 @@ namespace NGSolutionGlobals
         #region Members
         private string _SerialNumber = string.Empty;
         private string _Model = string.Empty;
-        private IPAddress _IPAddress;
         private string _Firmware = string.Empty;
         private string _ConfigName = string.Empty;
         private bool _IsRSM2 = false;
@@ -29,13 +28,12 @@ namespace NGSolutionGlobals
 
         #region Constructor
         /// <summary>
-        /// The address may be null or IPAddress.None for a scanner that is not on a network.
+        /// The address is not kept; callers pass null or IPAddress.None.
         /// </summary>
         public RSMScanner(string serial, string model, IPAddress address)
         {
             this._SerialNumber = serial;
             this._Model = model;
-            this._IPAddress = address;
         }
         #endregion
 
@@ -50,12 +48,6 @@ namespace NGSolutionGlobals
         {
             get { return this._Model; }
             set { this._Model = value; }
-        }
-
-        public IPAddress IPAddress
-        {
-            get { return this._IPAddress; }
-            set { this._IPAddress = value; }
         }
 
         /// <summary>

@@ -224,7 +224,7 @@ namespace NGReporter
         /// </summary>
         public static ReportModel ProgrammingBarcodeReport(GlobalEnumerations.ReportTypes type, IEnumerable<ReportParameter> parameters, ReportOptions options)
         {
-            ReportModel model = new ReportModel(type, TitleOf(type), options.ConfigName);
+            ReportModel model = new ReportModel(TitleOf(type), options.ConfigName);
             model.BarcodesPerPage = options.BarcodesPerPage;
 
             List<ReportBarcode> barcodes = ProgrammingBarcodes(parameters, options);
@@ -248,7 +248,7 @@ namespace NGReporter
         /// </summary>
         public static ReportModel SettingsReport(GlobalEnumerations.ReportTypes type, IEnumerable<ReportParameter> parameters, bool changedOnly, string configName)
         {
-            ReportModel model = new ReportModel(type, TitleOf(type), configName);
+            ReportModel model = new ReportModel(TitleOf(type), configName);
 
             List<ReportParameter> selected = SelectParameters(parameters, changedOnly);
             model.Blocks.Add(ReportBlock.Line(changedOnly ? "Parameters changed from defaults" : "All parameters"));
@@ -335,7 +335,7 @@ namespace NGReporter
         /// </summary>
         public static ReportModel ActivityReport(GlobalEnumerations.ReportTypes type, ReportConfigData data)
         {
-            ReportModel model = new ReportModel(type, TitleOf(type), string.Empty);
+            ReportModel model = new ReportModel(TitleOf(type), string.Empty);
 
             model.Blocks.Add(ReportBlock.Table(new string[] { "Session", "" }, SessionTotals(data)));
 
@@ -390,7 +390,7 @@ namespace NGReporter
         public static ReportModel StatisticsReport(StatisticsReportData data)
         {
             StatScanner scanner = data.StatScanner;
-            ReportModel model = new ReportModel(GlobalEnumerations.ReportTypes.Statistics, TitleOf(GlobalEnumerations.ReportTypes.Statistics), string.Empty);
+            ReportModel model = new ReportModel(TitleOf(GlobalEnumerations.ReportTypes.Statistics), string.Empty);
 
             List<string[]> about = new List<string[]>();
             about.Add(new string[] { "Model", scanner.Model });
@@ -487,7 +487,7 @@ namespace NGReporter
         /// </summary>
         public static ReportModel BarcodeSheet(GlobalEnumerations.ReportTypes type, string value, string serialModeBarcode, ReportOptions options)
         {
-            ReportModel model = new ReportModel(type, TitleOf(type), options.ConfigName);
+            ReportModel model = new ReportModel(TitleOf(type), options.ConfigName);
             model.BarcodesPerPage = options.BarcodesPerPage;
 
             List<ReportBarcode> barcodes = SheetBarcodes(type, value, serialModeBarcode);

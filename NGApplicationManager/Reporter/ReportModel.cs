@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NGSolutionGlobals;
 
 namespace NGReporter
 {
@@ -144,22 +143,15 @@ namespace NGReporter
     /// </summary>
     public class ReportModel
     {
-        private GlobalEnumerations.ReportTypes _ReportType;
         private string _Title = string.Empty;
         private string _ConfigName = string.Empty;
         private List<ReportBlock> _Blocks = new List<ReportBlock>();
         private int _BarcodesPerPage = 0;
 
-        public ReportModel(GlobalEnumerations.ReportTypes reportType, string title, string configName)
+        public ReportModel(string title, string configName)
         {
-            this._ReportType = reportType;
             this._Title = title;
             this._ConfigName = configName;
-        }
-
-        public GlobalEnumerations.ReportTypes ReportType
-        {
-            get { return this._ReportType; }
         }
 
         /// <summary>
