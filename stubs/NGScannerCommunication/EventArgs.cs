@@ -38,69 +38,40 @@ namespace NGScannerCommunication
     public class RSMAsyncCompletedEventArgs : AsyncCompletedEventArgs
     {
         private RSMStatus _Status;
-        private RSMScanner _Scanner;
 
-        public RSMAsyncCompletedEventArgs(RSMStatus status, RSMScanner scanner, Exception error, bool cancelled, object userState)
+        public RSMAsyncCompletedEventArgs(RSMStatus status, Exception error, bool cancelled, object userState)
             : base(error, cancelled, userState)
         {
             this._Status = status;
-            this._Scanner = scanner;
         }
 
         public RSMStatus Status
         {
             get { return this._Status; }
-        }
-
-        public RSMScanner Scanner
-        {
-            get { return this._Scanner; }
         }
     }
 
     public class ConfigureScannersProgressChangedEventArgs : ProgressChangedEventArgs
     {
         private RSMStatus _Status;
-        private RSMScanner _Scanner;
 
-        public ConfigureScannersProgressChangedEventArgs(RSMStatus status, RSMScanner scanner, int progressPercentage, object userState)
+        public ConfigureScannersProgressChangedEventArgs(RSMStatus status, int progressPercentage, object userState)
             : base(progressPercentage, userState)
         {
             this._Status = status;
-            this._Scanner = scanner;
         }
 
         public RSMStatus Status
         {
             get { return this._Status; }
-        }
-
-        public RSMScanner Scanner
-        {
-            get { return this._Scanner; }
         }
     }
 
     public class UpdateFirmwareProgressChangedEventArgs : ProgressChangedEventArgs
     {
-        private RSMStatus _Status;
-        private RSMScanner _Scanner;
-
-        public UpdateFirmwareProgressChangedEventArgs(RSMStatus status, RSMScanner scanner, int progressPercentage, object userState)
+        public UpdateFirmwareProgressChangedEventArgs(int progressPercentage, object userState)
             : base(progressPercentage, userState)
         {
-            this._Status = status;
-            this._Scanner = scanner;
-        }
-
-        public RSMStatus Status
-        {
-            get { return this._Status; }
-        }
-
-        public RSMScanner Scanner
-        {
-            get { return this._Scanner; }
         }
     }
 
@@ -110,39 +81,24 @@ namespace NGScannerCommunication
     public class SPCIAsyncCompletedEventArgs : AsyncCompletedEventArgs
     {
         private SPCIStatus _Status;
-        private SPCIScanner _Scanner;
 
-        public SPCIAsyncCompletedEventArgs(SPCIStatus status, SPCIScanner scanner, Exception error, bool cancelled, object userState)
+        public SPCIAsyncCompletedEventArgs(SPCIStatus status, Exception error, bool cancelled, object userState)
             : base(error, cancelled, userState)
         {
             this._Status = status;
-            this._Scanner = scanner;
         }
 
         public SPCIStatus Status
         {
             get { return this._Status; }
-        }
-
-        public SPCIScanner Scanner
-        {
-            get { return this._Scanner; }
         }
     }
 
     public class ConfigureSPCIScannerProgressChangedEventArgs : ProgressChangedEventArgs
     {
-        private SPCIStatus _Status;
-
-        public ConfigureSPCIScannerProgressChangedEventArgs(SPCIStatus status, int progressPercentage, object userState)
+        public ConfigureSPCIScannerProgressChangedEventArgs(int progressPercentage, object userState)
             : base(progressPercentage, userState)
         {
-            this._Status = status;
-        }
-
-        public SPCIStatus Status
-        {
-            get { return this._Status; }
         }
     }
 }

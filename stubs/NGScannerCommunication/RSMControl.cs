@@ -240,12 +240,12 @@ namespace NGScannerCommunication
                 ScannerDevice device = FindDevice(scanner);
                 if (device == null)
                 {
-                    CompleteFirmware(RSMStatus.NoScannerFound, scanner, new IOException("The scanner is not connected."), userState);
+                    CompleteFirmware(RSMStatus.NoScannerFound, new IOException("The scanner is not connected."), userState);
                     return;
                 }
                 if (string.IsNullOrEmpty(firmwarePath) || !File.Exists(firmwarePath))
                 {
-                    CompleteFirmware(RSMStatus.FileNotFound, scanner, new FileNotFoundException("Firmware image not found.", firmwarePath), userState);
+                    CompleteFirmware(RSMStatus.FileNotFound, new FileNotFoundException("Firmware image not found.", firmwarePath), userState);
                     return;
                 }
 
@@ -257,7 +257,7 @@ namespace NGScannerCommunication
                 }
                 if (imageFirmware == currentFirmware)
                 {
-                    CompleteFirmware(RSMStatus.FirmwareResident, scanner, new InvalidOperationException("The scanner already runs this firmware."), userState);
+                    CompleteFirmware(RSMStatus.FirmwareResident, new InvalidOperationException("The scanner already runs this firmware."), userState);
                     return;
                 }
 
@@ -266,18 +266,18 @@ namespace NGScannerCommunication
                 {
                     if (IsCancelRequested(userState))
                     {
-                        CompleteFirmware(RSMStatus.CmdCancelled, scanner, null, userState);
+                        CompleteFirmware(RSMStatus.CmdCancelled, null, userState);
                         return;
                     }
                     if (FindDevice(scanner) == null)
                     {
-                        CompleteFirmware(RSMStatus.TransactionFailed, scanner, new IOException("The scanner went away during the transfer."), userState);
+                        CompleteFirmware(RSMStatus.TransactionFailed, new IOException("The scanner went away during the transfer."), userState);
                         return;
                     }
                     UpdateFirmwareProgressChangedEventHandler progress = this.UpdateFirmwareProgressChanged;
                     if (progress != null)
                     {
-                        progress(this, new UpdateFirmwareProgressChangedEventArgs(RSMStatus.Success, scanner, (int)(step * 100 / steps), userState));
+                        progress(this, new UpdateFirmwareProgressChangedEventArgs((int)(step * 100 / steps), userState));
                     }
                     if (step < steps)
                     {
@@ -289,17 +289,17 @@ namespace NGScannerCommunication
                 {
                     device.PendingFirmware = imageFirmware;
                 }
-                CompleteFirmware(RSMStatus.Success, scanner, null, userState);
+                CompleteFirmware(RSMStatus.Success, null, userState);
             });
         }
 
-        private void CompleteFirmware(RSMStatus status, RSMScanner scanner, Exception error, object userState)
+        private void CompleteFirmware(RSMStatus status, Exception error, object userState)
         {
             EndOperation(userState);
             RSMAsyncCompletedEventHandler handler = this.UpdateFirmwareCompleted;
             if (handler != null)
             {
-                handler(this, new RSMAsyncCompletedEventArgs(status, scanner, error, status == RSMStatus.CmdCancelled, userState));
+                handler(this, new RSMAsyncCompletedEventArgs(status, error, status == RSMStatus.CmdCancelled, userState));
             }
         }
 
@@ -346,19 +346,19 @@ namespace NGScannerCommunication
                 ScannerDevice device = FindDevice(scanner);
                 if (device == null)
                 {
-                    CompleteConfiguration(RSMStatus.NoScannerFound, scanner, new IOException("The scanner is not connected."), userState);
+                    CompleteConfiguration(RSMStatus.NoScannerFound, new IOException("The scanner is not connected."), userState);
                     return;
                 }
                 string configName;
                 Dictionary<string, string> values;
                 if (string.IsNullOrEmpty(configPath) || !File.Exists(configPath))
                 {
-                    CompleteConfiguration(RSMStatus.FileNotFound, scanner, new FileNotFoundException("Configuration file not found.", configPath), userState);
+                    CompleteConfiguration(RSMStatus.FileNotFound, new FileNotFoundException("Configuration file not found.", configPath), userState);
                     return;
                 }
                 if (this._ConfigurationReader == null || !this._ConfigurationReader(configPath, out configName, out values))
                 {
-                    CompleteConfiguration(RSMStatus.TransactionFailed, scanner, new InvalidDataException("The configuration file cannot be read."), userState);
+                    CompleteConfiguration(RSMStatus.TransactionFailed, new InvalidDataException("The configuration file cannot be read."), userState);
                     return;
                 }
 
@@ -367,18 +367,18 @@ namespace NGScannerCommunication
                 {
                     if (IsCancelRequested(userState))
                     {
-                        CompleteConfiguration(RSMStatus.CmdCancelled, scanner, null, userState);
+                        CompleteConfiguration(RSMStatus.CmdCancelled, null, userState);
                         return;
                     }
                     if (FindDevice(scanner) == null)
                     {
-                        CompleteConfiguration(RSMStatus.TransactionFailed, scanner, new IOException("The scanner went away during the load."), userState);
+                        CompleteConfiguration(RSMStatus.TransactionFailed, new IOException("The scanner went away during the load."), userState);
                         return;
                     }
                     ConfigureScannersProgressChangedEventHandler progress = this.ConfigureScannersProgressChanged;
                     if (progress != null)
                     {
-                        progress(this, new ConfigureScannersProgressChangedEventArgs(RSMStatus.Success, scanner, step * 100 / steps, userState));
+                        progress(this, new ConfigureScannersProgressChangedEventArgs(RSMStatus.Success, step * 100 / steps, userState));
                     }
                     if (step < steps)
                     {
@@ -394,17 +394,17 @@ namespace NGScannerCommunication
                     }
                     device.ConfigName = configName;
                 }
-                CompleteConfiguration(RSMStatus.Success, scanner, null, userState);
+                CompleteConfiguration(RSMStatus.Success, null, userState);
             });
         }
 
-        private void CompleteConfiguration(RSMStatus status, RSMScanner scanner, Exception error, object userState)
+        private void CompleteConfiguration(RSMStatus status, Exception error, object userState)
         {
             EndOperation(userState);
             RSMAsyncCompletedEventHandler handler = this.ConfigureScannersCompleted;
             if (handler != null)
             {
-                handler(this, new RSMAsyncCompletedEventArgs(status, scanner, error, status == RSMStatus.CmdCancelled, userState));
+                handler(this, new RSMAsyncCompletedEventArgs(status, error, status == RSMStatus.CmdCancelled, userState));
             }
         }
 

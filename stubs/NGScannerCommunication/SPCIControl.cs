@@ -78,7 +78,7 @@ namespace NGScannerCommunication
                 ScannerDevice device = this._Link.FindSerialDevice(scanner.PortNumber);
                 if (device == null)
                 {
-                    Complete(SPCIStatus.NoScannerFound, scanner, new IOException("No scanner answers on this port."), userState);
+                    Complete(SPCIStatus.NoScannerFound, new IOException("No scanner answers on this port."), userState);
                     return;
                 }
                 string configName = null;
@@ -87,12 +87,12 @@ namespace NGScannerCommunication
                 {
                     if (string.IsNullOrEmpty(configPath) || !File.Exists(configPath))
                     {
-                        Complete(SPCIStatus.FileNotFound, scanner, new FileNotFoundException("Configuration file not found.", configPath), userState);
+                        Complete(SPCIStatus.FileNotFound, new FileNotFoundException("Configuration file not found.", configPath), userState);
                         return;
                     }
                     if (this._ConfigurationReader == null || !this._ConfigurationReader(configPath, out configName, out values))
                     {
-                        Complete(SPCIStatus.TransactionFailed, scanner, new InvalidDataException("The configuration file cannot be read."), userState);
+                        Complete(SPCIStatus.TransactionFailed, new InvalidDataException("The configuration file cannot be read."), userState);
                         return;
                     }
                 }
@@ -102,13 +102,13 @@ namespace NGScannerCommunication
                 {
                     if (this._Link.FindSerialDevice(scanner.PortNumber) == null)
                     {
-                        Complete(SPCIStatus.TransactionFailed, scanner, new IOException("The scanner stopped answering."), userState);
+                        Complete(SPCIStatus.TransactionFailed, new IOException("The scanner stopped answering."), userState);
                         return;
                     }
                     ConfigureSPCIScannerProgressChangedEventHandler progress = this.ConfigureScannerProgressChanged;
                     if (progress != null)
                     {
-                        progress(this, new ConfigureSPCIScannerProgressChangedEventArgs(SPCIStatus.Success, step * 100 / steps, userState));
+                        progress(this, new ConfigureSPCIScannerProgressChangedEventArgs(step * 100 / steps, userState));
                     }
                     if (step < steps)
                     {
@@ -127,16 +127,16 @@ namespace NGScannerCommunication
                         device.ConfigName = configName;
                     }
                 }
-                Complete(SPCIStatus.COMPLETE, scanner, null, userState);
+                Complete(SPCIStatus.COMPLETE, null, userState);
             });
         }
 
-        private void Complete(SPCIStatus status, SPCIScanner scanner, Exception error, object userState)
+        private void Complete(SPCIStatus status, Exception error, object userState)
         {
             SPCIAsyncCompletedEventHandler handler = this.ConfigureScannerCompleted;
             if (handler != null)
             {
-                handler(this, new SPCIAsyncCompletedEventArgs(status, scanner, error, false, userState));
+                handler(this, new SPCIAsyncCompletedEventArgs(status, error, false, userState));
             }
         }
     }
