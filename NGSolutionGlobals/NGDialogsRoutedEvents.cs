@@ -65,14 +65,5 @@ namespace NGSolutionGlobals
         /// for routing.
         /// </summary>
         public static readonly RoutedEvent NGDialogsRoutedEvent = EventManager.RegisterRoutedEvent("NGDialogsRouted", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(NGDialogsRoutedEvents));
-
-        /// <summary>
-        /// Lets a host connect to the event.
-        /// </summary>
-        public event RoutedEventHandler NGDialogsRouted
-        {
-            add { AddHandler(NGDialogsRoutedEvent, value); }
-            remove { RemoveHandler(NGDialogsRoutedEvent, value); }
-        }
     }
 }

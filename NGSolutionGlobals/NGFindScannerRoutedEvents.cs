@@ -44,14 +44,5 @@ namespace NGSolutionGlobals
         /// EventManager for routing.
         /// </summary>
         public static readonly RoutedEvent NGFindScannerRoutedEvent = EventManager.RegisterRoutedEvent("NGFindScannerRouted", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(NGFindScannerRoutedEvents));
-
-        /// <summary>
-        /// Lets a host connect to the event.
-        /// </summary>
-        public event RoutedEventHandler NGFindScannerRouted
-        {
-            add { AddHandler(NGFindScannerRoutedEvent, value); }
-            remove { RemoveHandler(NGFindScannerRoutedEvent, value); }
-        }
     }
 }

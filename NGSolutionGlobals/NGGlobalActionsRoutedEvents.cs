@@ -28,14 +28,5 @@ namespace NGSolutionGlobals
         /// routing.
         /// </summary>
         public static readonly RoutedEvent NGActionRoutedEvent = EventManager.RegisterRoutedEvent("NGActionRouted", RoutingStrategy.Bubble, typeof(RoutedEventHandler), typeof(NGGlobalActionsRoutedEvents));
-
-        /// <summary>
-        /// Lets a host connect to the event.
-        /// </summary>
-        public event RoutedEventHandler NGActionRouted
-        {
-            add { AddHandler(NGActionRoutedEvent, value); }
-            remove { RemoveHandler(NGActionRoutedEvent, value); }
-        }
     }
 }
