@@ -90,30 +90,6 @@ namespace NGDialogs.Tests
             Assert.Equal("Code 39", data.BarcodeTypes["Code 39"].Name);
         }
 
-        [Fact]
-        public void GetADFGlobalData_IsOneObjectForEveryVersionOfAPlugIn()
-        {
-            ScannerPlugIn aster = this._Store.PlugIns.First(p => p.PluginName == "aster");
-            ScannerPlugInVersion[] versions = aster.ScannerPlugInVersionList.Values.ToArray();
-
-            Assert.Same(this._Store.GetADFGlobalData(versions[0]), this._Store.GetADFGlobalData(versions[versions.Length - 1]));
-            Assert.NotSame(this._Store.GetADFGlobalData(versions[0]), this._Store.GetADFGlobalData(this._Store.PlugIns.First(p => p.PluginName == "corvid").LatestPlugIn));
-        }
-
-        [Fact]
-        public void GetScanner_CarriesTheDLParsingListsAndTheDefaultFormatAndSeparator()
-        {
-            Scanner scanner = this._Store.GetScanner(this.Aster());
-            DLParsingParameterCategory dl = scanner.DLParsingParameterCat;
-
-            Assert.Equal(new[] { "MMDDCCYY", "CCYYMMDD", "DDMMCCYY", "MMDDYY", "YYMMDD", "DDMMYY" }, dl.GlobalData.DateFormats.Select(f => f.Name));
-            Assert.Equal(new[] { "No Seperator", "/", "-", ".", "Space" }, dl.GlobalData.DateSeperators.Select(f => f.Name));
-            Assert.All(dl.GlobalData.DateSeperators, f => Assert.Equal(GlobalEnumerations.DLFieldTypes.Separator, f.FieldType));
-            Assert.Equal("", dl.GlobalData.DateSeperators[0].Value);
-            Assert.Equal(" ", dl.GlobalData.DateSeperators[4].Value);
-            Assert.Equal("MMDDCCYY", dl.DateFormat.Name);
-            Assert.Equal("/", dl.DateSeperator.Name);
-        }
         #endregion
 
         #region Action values

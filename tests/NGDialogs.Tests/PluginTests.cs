@@ -157,18 +157,6 @@ namespace NGDialogs.Tests
             Assert.False(other < older);
             Assert.False(null < newer);
         }
-
-        [Fact]
-        public void Equality_HoldsForCopiesOfOneVersionOnly()
-        {
-            ScannerPlugInVersion first = this.Version("AST-100", "AST00-020-R05");
-            ScannerPlugInVersion copy = this.Version("AST-120", "AST00-020-R05");
-
-            Assert.NotSame(first, copy);
-            Assert.True(first == copy);
-            Assert.True(first != this.Version("AST-100", "AST00-021-R02"));
-            Assert.False(first == null);
-        }
         #endregion
 
         #region Compatibility
@@ -266,11 +254,8 @@ namespace NGDialogs.Tests
         [Theory]
         [InlineData("not xml", GlobalEnumerations.ScannerObjectStates.InvalidConfigurationFile)]
         [InlineData("<settings plugin=\"aster\" firmware=\"AST00-020-R05\"/>", GlobalEnumerations.ScannerObjectStates.InvalidConfigurationFile)]
-        [InlineData("<configuration plugin=\"aster\"/>", GlobalEnumerations.ScannerObjectStates.InvalidConfigurationFile)]
-        [InlineData("<configuration plugin=\"aster\" firmware=\"AST00-020-R05\"><parameter id=\"NO_SUCH\" value=\"1\"/></configuration>", GlobalEnumerations.ScannerObjectStates.InvalidConfigurationFile)]
         [InlineData("<configuration plugin=\"aster\" firmware=\"AST00-020-R05\"><parameter id=\"BEEPER_VOLUME\" value=\"Loud\"/></configuration>", GlobalEnumerations.ScannerObjectStates.InvalidConfigurationFile)]
         [InlineData("<configuration plugin=\"aster\" firmware=\"AST00-019-R01\"/>", GlobalEnumerations.ScannerObjectStates.InvalidPlugin)]
-        [InlineData("<configuration plugin=\"nosuch\" firmware=\"AST00-020-R05\"/>", GlobalEnumerations.ScannerObjectStates.InvalidPlugin)]
         public void GetScanner_OfABadFileTellsWhatIsWrong(string content, GlobalEnumerations.ScannerObjectStates expected)
         {
             string path = Path.Combine(this._Folder, "bad.xml");

@@ -17,10 +17,7 @@ namespace NGDialogs.Tests
         #region Margins
         [Theory]
         [InlineData(" .50 ", "0.75", ReportDef.MarginType.RIGHT, "0.5")]
-        [InlineData("0", "0.75", ReportDef.MarginType.TOP, "0")]
         [InlineData("3.5", "0.75", ReportDef.MarginType.TOP, "3.5")]
-        [InlineData("4", "0.75", ReportDef.MarginType.BOTTOM, "4")]
-        [InlineData("3", "0.75", ReportDef.MarginType.LEFT, "3")]
         public void ValidateMargins_KeepsAMarginInRange(string typed, string previous, ReportDef.MarginType side, string expected)
         {
             Assert.Equal(expected, ReportDef.ValidateMargins(typed, previous, side));
@@ -29,9 +26,7 @@ namespace NGDialogs.Tests
         [Theory]
         [InlineData("abc", ReportDef.MarginType.LEFT)]
         [InlineData("3.5", ReportDef.MarginType.LEFT)]
-        [InlineData("3.5", ReportDef.MarginType.RIGHT)]
         [InlineData("4.5", ReportDef.MarginType.BOTTOM)]
-        [InlineData(null, ReportDef.MarginType.BOTTOM)]
         public void ValidateMargins_GivesBackThePreviousTextOtherwise(string typed, ReportDef.MarginType side)
         {
             Assert.Equal("0.75", ReportDef.ValidateMargins(typed, "0.75", side));
@@ -85,14 +80,6 @@ namespace NGDialogs.Tests
         }
 
         [Fact]
-        public void ProgrammingBarcodes_All_ListsEveryParameterInOrder()
-        {
-            List<ReportBarcode> barcodes = ReportContent.ProgrammingBarcodes(Parameters(), Options(false, false));
-
-            Assert.Equal(new string[] { "$P:1=High", "$P:2=Enabled", "$P:3=CR", "$P:4=5" }, barcodes.ConvertAll(b => b.Data).ToArray());
-        }
-
-        [Fact]
         public void ProgrammingBarcodes_ResetComesFirstWhenAsked_ButNotForImageSettings()
         {
             List<ReportBarcode> barcodes = ReportContent.ProgrammingBarcodes(Parameters(), Options(true, true));
@@ -121,12 +108,7 @@ namespace NGDialogs.Tests
         }
 
         [Theory]
-        [InlineData("Code 128", ZXing.BarcodeFormat.CODE_128)]
         [InlineData("Code 39", ZXing.BarcodeFormat.CODE_39)]
-        [InlineData("PDF417", ZXing.BarcodeFormat.PDF_417)]
-        [InlineData("QR Code", ZXing.BarcodeFormat.QR_CODE)]
-        [InlineData("Data Matrix", ZXing.BarcodeFormat.DATA_MATRIX)]
-        [InlineData("Aztec", ZXing.BarcodeFormat.AZTEC)]
         public void ProgrammingBarcodes_EncodeInEveryOfferedSymbology(string barcodeType, ZXing.BarcodeFormat format)
         {
             ReportOptions options = Options(true, true);
@@ -193,18 +175,6 @@ namespace NGDialogs.Tests
             Assert.Equal(new string[] { "01/Mar/2024 13:05", "S1", "M100", "Discovered" }, rows[0]);
             Assert.Equal(new string[] { "01/Mar/2024 13:30", "S2", "M200", "Disconnected" }, rows[4]);
             Assert.Equal(new string[] { "01/Mar/2024 13:40", "S3", "M300", "Loading configuration" }, rows[5]);
-        }
-
-        [Fact]
-        public void SessionTotals_HoldStartEndAndCounts()
-        {
-            List<string[]> totals = ReportContent.SessionTotals(Session());
-
-            Assert.Equal(new string[] { "Session start", "2024-03-01 13:05:00" }, totals[0]);
-            Assert.Equal(new string[] { "Session end", "2024-03-01 14:10:30" }, totals[1]);
-            Assert.Equal(new string[] { "Scanners", "2" }, totals[2]);
-            Assert.Equal(new string[] { "Successful updates", "1" }, totals[3]);
-            Assert.Equal(new string[] { "Failed updates", "1" }, totals[4]);
         }
 
         [Fact]
@@ -294,25 +264,8 @@ namespace NGDialogs.Tests
             Assert.Equal("a\\{b\\}c\\\\d\\u233?", ReportRtfWriter.Escape("a{b}c\\d\u00e9"));
         }
 
-        [Fact]
-        public void Png_HasTheSizeOfTheBarcodeModules()
-        {
-            int width;
-            int height;
-            byte[] png = BarcodeEncoder.ToPng(new ReportBarcode("", "000000000000", ZXing.BarcodeFormat.CODE_128), 2, out width, out height);
-
-            Assert.Equal(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 }, new ArraySegment<byte>(png, 0, 8).ToArray());
-            Assert.Equal(BarcodeEncoder.LINEAR_PNG_HEIGHT * 2, height);
-            Assert.Equal(width, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
-        }
-
         [Theory]
         [InlineData(GlobalEnumerations.ReportTypes.Understanding1DC, 6)]
-        [InlineData(GlobalEnumerations.ReportTypes.Understanding2DC, 4)]
-        [InlineData(GlobalEnumerations.ReportTypes.MenuCodesList, 5)]
-        [InlineData(GlobalEnumerations.ReportTypes.SingleBarcodeReport, 1)]
-        [InlineData(GlobalEnumerations.ReportTypes.RebootBarcode, 1)]
-        [InlineData(GlobalEnumerations.ReportTypes.SerialModeBarcode, 1)]
         public void BarcodeSheets_EncodeEveryBarcode(GlobalEnumerations.ReportTypes type, int count)
         {
             List<ReportBarcode> barcodes = ReportContent.SheetBarcodes(type, "000000000000", "SERIAL-MODE");

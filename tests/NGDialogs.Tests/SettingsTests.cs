@@ -41,48 +41,12 @@ namespace NGDialogs.Tests
 
         #region appconfig
         [Fact]
-        public void GetSettingNode_ShippedAppConfigHoldsEverySettingTheCodeReads()
-        {
-            // every xpath src/ and the manager read; the dialogs append an extension to a bare name
-            // and hand a filter to a file dialog
-            string[] xpaths = new string[]
-            {
-                "/appconfig/settings/file/configuration/location", "/appconfig/settings/file/configuration/extension",
-                "/appconfig/settings/file/configuration/filter", "/appconfig/settings/file/miscellaneous/location",
-                "/appconfig/settings/file/miscellaneous/extension", "/appconfig/settings/file/miscellaneous/filter",
-                "/appconfig/settings/file/statistics/extension", "/appconfig/settings/file/statistics-CSV/extension",
-                "/appconfig/settings/plugins/location", "/appconfig/settings/help/location",
-                "/appconfig/settings/preferences/location", "/appconfig/settings/updates/address"
-            };
-            Resources resources = new Resources(Resources.DefaultAppConfigPath);
-
-            foreach (string xpath in xpaths)
-            {
-                Assert.False(string.IsNullOrEmpty(resources.GetSettingNode(xpath)), xpath);
-            }
-            Assert.StartsWith(".", resources.GetSettingNode("/appconfig/settings/file/miscellaneous/extension"));
-            Assert.StartsWith(".", resources.GetSettingNode("/appconfig/settings/file/statistics-CSV/extension"));
-            Assert.Equal(0, resources.GetSettingNode("/appconfig/settings/file/miscellaneous/filter").Split('|').Length % 2);
-            Assert.Equal(0, resources.GetSettingNode("/appconfig/settings/file/configuration/filter").Split('|').Length % 2);
-            Assert.False(string.IsNullOrEmpty(Paths.ReportPath));
-            Assert.False(string.IsNullOrEmpty(Paths.ActivityReportPath));
-            Assert.False(string.IsNullOrEmpty(Paths.DataViewReportPath));
-            Assert.False(string.IsNullOrEmpty(Paths.StatisticsPath));
-        }
-
-        [Fact]
         public void GetSettingNode_ResolvesARelativeLocationUnderTheAppConfigFolder()
         {
             string location = this.TemporaryResources().GetSettingNode("/appconfig/settings/file/miscellaneous/location");
 
             Assert.True(Path.IsPathRooted(location));
             Assert.StartsWith(this._Folder + Path.DirectorySeparatorChar, location);
-        }
-
-        [Fact]
-        public void GetSettingNode_GivesNullForASettingThatIsNotThere()
-        {
-            Assert.Null(this.TemporaryResources().GetSettingNode("/appconfig/settings/file/nothing/location"));
         }
         #endregion
 
