@@ -37,7 +37,8 @@ namespace NGReporter
         }
 
         /// <summary>
-        /// The barcode's modules, one matrix cell per module (a linear barcode has one row)
+        /// The barcode's modules, one matrix cell per module (a linear barcode has one row), or null
+        /// when its symbology can't hold its text (empty, a character outside it, too much data)
         /// </summary>
         public static BitMatrix Encode(ReportBarcode barcode)
         {
@@ -45,16 +46,29 @@ namespace NGReporter
             hints[EncodeHintType.MARGIN] = QUIET_ZONE;
 
             MultiFormatWriter writer = new MultiFormatWriter();
-            return writer.encode(barcode.Data, barcode.Format, 0, 0, hints);
+            try
+            {
+                return writer.encode(barcode.Data, barcode.Format, 0, 0, hints);
+            }
+            catch (Exception e) when (e is ArgumentException || e is WriterException)
+            {
+                return null;
+            }
         }
 
         /// <summary>
         /// The barcode as a grayscale PNG picture: each module scale pixels wide, a linear barcode
-        /// LINEAR_PNG_HEIGHT pixels per scale high
+        /// LINEAR_PNG_HEIGHT pixels per scale high; null when Encode gives no modules
         /// </summary>
         public static byte[] ToPng(ReportBarcode barcode, int scale, out int width, out int height)
         {
             BitMatrix matrix = Encode(barcode);
+            if (matrix == null)
+            {
+                width = 0;
+                height = 0;
+                return null;
+            }
             int rows = matrix.Height == 1 ? LINEAR_PNG_HEIGHT : matrix.Height;
 
             width = matrix.Width * scale;

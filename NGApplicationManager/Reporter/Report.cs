@@ -151,11 +151,15 @@ namespace NGReporter
 
         /// <summary>
         /// A barcode as a picture, one pixel per module (a linear barcode is one pixel high: show it
-        /// stretched, without smoothing)
+        /// stretched, without smoothing); null when the barcode can't be encoded
         /// </summary>
         public static BitmapSource CreateBarcodeImage(ReportBarcode barcode)
         {
             ZXing.Common.BitMatrix matrix = BarcodeEncoder.Encode(barcode);
+            if (matrix == null)
+            {
+                return null;
+            }
 
             byte[] pixels = new byte[matrix.Width * matrix.Height];
             for (int y = 0; y < matrix.Height; y++)

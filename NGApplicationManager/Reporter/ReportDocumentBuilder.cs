@@ -251,16 +251,9 @@ namespace NGReporter
 
         private static void DrawBarcode(PageState state, ReportBarcode barcode, NGPrint options, int perPage)
         {
-            BitmapSource bitmap = null;
-            try
-            {
-                bitmap = Report.CreateBarcodeImage(barcode);
-            }
-            catch (Exception e) when (e is ArgumentException || e is ZXing.WriterException)
-            {
-                // A text the symbology can't hold (empty, a character outside it, too much data):
-                // the barcode is drawn without its picture, its caption alone.
-            }
+            // A text the symbology can't hold gives no picture: the barcode is drawn as its
+            // caption alone.
+            BitmapSource bitmap = Report.CreateBarcodeImage(barcode);
             bool linear = BarcodeEncoder.IsLinear(barcode.Format);
 
             double module;

@@ -162,20 +162,13 @@ namespace NGReporter
 
         private static void AppendBarcode(StringBuilder rtf, ReportBarcode barcode)
         {
-            int width = 0;
-            int height = 0;
+            int width;
+            int height;
             int scale = BarcodeEncoder.IsLinear(barcode.Format) ? 2 : 3;
-            byte[] png = null;
-            try
-            {
-                png = BarcodeEncoder.ToPng(barcode, scale, out width, out height);
-            }
-            catch (Exception e) when (e is ArgumentException || e is ZXing.WriterException)
-            {
-                // A text the symbology can't hold (empty, a character outside it, too much data):
-                // the barcode is written without its picture, its caption alone.
-            }
+            byte[] png = BarcodeEncoder.ToPng(barcode, scale, out width, out height);
 
+            // A text the symbology can't hold gives no picture: the barcode is written as its
+            // caption alone.
             if (png != null)
             {
                 rtf.Append("{\\pard\\qc{\\pict\\pngblip");
