@@ -46,7 +46,8 @@ namespace NGDialogs
 
         void MessageDialog_Closing(object sender, CancelEventArgs e)
         {
-
+            // Clears the arrow set with the message, so the application's own cursors show again.
+            Mouse.OverrideCursor = null;
         }
 
         /// <summary>
@@ -1515,8 +1516,8 @@ namespace NGDialogs
             // the chosen case.
             this.labDialogTitle.Content = this.Title;
             // Sets the cursor globally for the whole application, not only for this window, so a
-            // busy cursor set by the caller gives way to the arrow while the user answers. The
-            // override stays in effect after the dialog closes.
+            // busy cursor set by the caller gives way to the arrow while the user answers. Closing
+            // the dialog clears the override.
             Mouse.OverrideCursor = System.Windows.Input.Cursors.Arrow;
         }
 

@@ -586,7 +586,10 @@ namespace NGDialogs
                 {
                     if (actiongroup.ADFActions[i].Name.Equals(_Action.Name))
                     {
-                        actiongroup.ADFActions[i] = _Action;
+                        // A copy of the edited action goes into the shared library, so the value
+                        // handlers' writes to the tree item leave the rule's own action as it was
+                        // until Save hands out the working copy.
+                        actiongroup.ADFActions[i] = _Action.Clone();
                     }
                 }
 
@@ -695,7 +698,8 @@ namespace NGDialogs
         {
             _CurrentAction.SetCurrentValue((sender as System.Windows.Controls.ComboBox).SelectedItem as ADFActionValue);
             (treeAction.SelectedItem as ADFAction).SetCurrentValue((sender as System.Windows.Controls.ComboBox).SelectedItem as ADFActionValue);
-            (sender as System.Windows.Controls.ComboBox).ToolTip = ((sender as System.Windows.Controls.ComboBox).SelectedItem as ADFActionValue).Description;
+            // The selection is empty when the list is rebound to another rule's special keys.
+            (sender as System.Windows.Controls.ComboBox).ToolTip = ((sender as System.Windows.Controls.ComboBox).SelectedItem as ADFActionValue)?.Description;
         }
 
         private void lstMDActionValue_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)

@@ -38,7 +38,7 @@ namespace NGDialogs
 
         private void btnMDCodeSelectCancel_Click(object sender, RoutedEventArgs e)
         {
-            lvCodeSelectChooseFrom.IsEnabledChanged += new DependencyPropertyChangedEventHandler(lvCodeSelectChooseFrom_IsEnabledChanged);
+            lvCodeSelectChooseFrom.IsEnabledChanged -= new DependencyPropertyChangedEventHandler(lvCodeSelectChooseFrom_IsEnabledChanged);
             RaiseNGDialogRoutedEvent(new NGDialogsRoutedEventSource(GlobalEnumerations.LoadDialogType.Modify_Data_Text_Code_Select, GlobalEnumerations.ConfigDialogAction.Close, null));
         }
 
@@ -62,7 +62,7 @@ namespace NGDialogs
                     l_Result.Add((lvCodeSelectChosen.Items[i] as ListBoxItem).Content.ToString());
                 }
             }
-            lvCodeSelectChooseFrom.IsEnabledChanged += new DependencyPropertyChangedEventHandler(lvCodeSelectChooseFrom_IsEnabledChanged);
+            lvCodeSelectChooseFrom.IsEnabledChanged -= new DependencyPropertyChangedEventHandler(lvCodeSelectChooseFrom_IsEnabledChanged);
             // Save is raised through the same routed event as Cancel. Only the action and the
             // payload tell the two apart.
             RaiseNGDialogRoutedEvent(new NGDialogsRoutedEventSource(GlobalEnumerations.LoadDialogType.Modify_Data_Text_Code_Select, GlobalEnumerations.ConfigDialogAction.Save, l_Result));

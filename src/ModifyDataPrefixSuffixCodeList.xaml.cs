@@ -23,10 +23,10 @@ namespace NGDialogs
         {
             this.InitializeComponent();
 
-            // An empty handler keeps KeyCodeSelected non-null so SelectionChanged can invoke it
-            // without a check; KeyCodeSelectedExit has no such default, so a double click raises
-            // NullReferenceException until a handler is attached.
+            // Empty handlers keep both events non-null so SelectionChanged and a double click can
+            // invoke them without a check, also in a tab whose list no owner listens to.
             this.KeyCodeSelected += delegate() { return; };
+            this.KeyCodeSelectedExit += delegate() { return; };
 
             this.CreateBinder();
         }
