@@ -310,7 +310,8 @@ namespace NGDialogs
 
         /// <summary>
         /// Minutes above 59 or non-numeric text reset to "00". A complete two-digit minute moves
-        /// focus to AM and checks it if it isn't checked, so a choice is always made before Import.
+        /// focus to AM and checks it when neither AM nor PM is checked, so a choice is always made
+        /// before Import and a chosen PM is kept.
         /// </summary>
         private void tbkTimeMin_TextChanged(object sender, TextChangedEventArgs e)
         {
@@ -326,7 +327,7 @@ namespace NGDialogs
                     else if (tbkTimeMin.Text.Trim().Length == 2)
                     {
                         Keyboard.Focus(radioButton1);
-                        if (radioButton1.IsChecked == false)
+                        if (radioButton1.IsChecked == false && radioButton2.IsChecked == false)
                         {
                             radioButton1.IsChecked = true;
                         }
