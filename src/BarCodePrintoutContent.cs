@@ -358,25 +358,25 @@ namespace NGDialogs
                     if (file == null) return;
                     AppMgr.SaveSummaryReport(file); break;
                 case GlobalEnumerations.ReportTypes.ActivityReport:
-                    // The dated name has the form "Activity Report_yyyy.MM.dd_hh-mm-ss".
+                    // The dated name has the form "Activity Report_yyyy.MM.dd_HH-mm-ss".
                     // DateTime.Now is read twice, so the date and time parts come from two
                     // separate reads.
-                    string ActivityReportTitle = "Activity Report_" + DateTime.Now.ToString("yyyy.MM.dd") + "_" + DateTime.Now.ToString("hh-mm-ss");
+                    string ActivityReportTitle = "Activity Report_" + DateTime.Now.ToString("yyyy.MM.dd") + "_" + DateTime.Now.ToString("HH-mm-ss");
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ActivityReportPath, ActivityReportTitle, CSVExtension, CSVFilter);
                     if (file == null) return;
                     AppMgr.SaveStagingReport(file); break;
                 case GlobalEnumerations.ReportTypes.InventoryReport:
-                    string ScannerListReportTitle = "Inventory Report_" + DateTime.Now.ToString("yyyy.MM.dd") + "_" + DateTime.Now.ToString("hh-mm-ss");
+                    string ScannerListReportTitle = "Inventory Report_" + DateTime.Now.ToString("yyyy.MM.dd") + "_" + DateTime.Now.ToString("HH-mm-ss");
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ActivityReportPath, ScannerListReportTitle, CSVExtension, CSVFilter);
                     if (file == null) return;
                     AppMgr.SaveStagingScannerListReport(file); break;
                 case GlobalEnumerations.ReportTypes.OnlineInventoryReport:
-                    string ScannerListReportTitleOnline = "Inventory Report(Online Scanners)_" + DateTime.Now.ToString("yyyy.MM.dd") + "_" + DateTime.Now.ToString("hh-mm-ss");
+                    string ScannerListReportTitleOnline = "Inventory Report(Online Scanners)_" + DateTime.Now.ToString("yyyy.MM.dd") + "_" + DateTime.Now.ToString("HH-mm-ss");
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ActivityReportPath, ScannerListReportTitleOnline, CSVExtension, CSVFilter);
                     if (file == null) return;
                     AppMgr.SaveOnlineStagingScannerListReport(file); break;
                 case GlobalEnumerations.ReportTypes.OfflineInventoryReport:
-                    string ScannerListReportTitleOffline = "Inventory Report(Offline Scanners)_" + DateTime.Now.ToString("yyyy.MM.dd") + "_" + DateTime.Now.ToString("hh-mm-ss");
+                    string ScannerListReportTitleOffline = "Inventory Report(Offline Scanners)_" + DateTime.Now.ToString("yyyy.MM.dd") + "_" + DateTime.Now.ToString("HH-mm-ss");
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ActivityReportPath, ScannerListReportTitleOffline, CSVExtension, CSVFilter);
                     if (file == null) return;
                     AppMgr.SaveOfflineStagingScannerListReport(file); break;
@@ -429,14 +429,14 @@ namespace NGDialogs
                     // sets.
                     string DataViewErrorRptTitle = "Validation Report_" + this._ScannerConfigData.DataViewScannerObj.Family + "_" + this._ScannerConfigData.DataViewScannerObj.ConfigFileName + "_"
                                                 + DateTime.Now.ToString("yyyy.MM.dd")
-                                                + "_" + DateTime.Now.ToString("hh-mm-ss");
+                                                + "_" + DateTime.Now.ToString("HH-mm-ss");
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.DataViewReportPath, DataViewErrorRptTitle, MSWordExtension, MSWordFilter);
                     if (file == null) return;
                     AppMgr.SaveDataViewReport(file); break;
                 case GlobalEnumerations.ReportTypes.SMSReport:
                     string SMSReportTitle = "SMS Report_" + this._Scanner.ConfigName + "_"
                                                 + DateTime.Now.ToString("yyyy.MM.dd")
-                                                + "_" + DateTime.Now.ToString("hh-mm-ss");
+                                                + "_" + DateTime.Now.ToString("HH-mm-ss");
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ReportPath, SMSReportTitle, MSWordExtension, MSWordFilter);
                     if (file == null) return;
                     AppMgr.SaveSMSReport(file); break;
@@ -448,7 +448,7 @@ namespace NGDialogs
                 case GlobalEnumerations.ReportTypes.BiOpticReport:
                     string FlashDriveReportTitle = "Flash Drive Report_" + this._Scanner.ConfigName + "_"
                                                 + DateTime.Now.ToString("yyyy.MM.dd")
-                                                + "_" + DateTime.Now.ToString("hh-mm-ss");
+                                                + "_" + DateTime.Now.ToString("HH-mm-ss");
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.ReportPath, FlashDriveReportTitle, MSWordExtension, MSWordFilter);
                     if (file == null) return;
                     AppMgr.SaveBiOpticReport(file); break;
@@ -463,7 +463,7 @@ namespace NGDialogs
                     // The file name uses the scanner's own timestamp rather than the current time.
                     // It ends with the extension read from the application settings node, and
                     // CSVExtension is passed on top of that.
-                    string StatReportTitle = "Statistics CSV_" + this._StatScanner.Model + "_" + this._StatScanner.SerialNumber + "_" + this._StatScanner.TimeStamp.ToString("yyyy.MM.dd") + "_" + this._StatScanner.TimeStamp.ToString("hh-mm-ss") + 
+                    string StatReportTitle = "Statistics CSV_" + this._StatScanner.Model + "_" + this._StatScanner.SerialNumber + "_" + this._StatScanner.TimeStamp.ToString("yyyy.MM.dd") + "_" + this._StatScanner.TimeStamp.ToString("HH-mm-ss") + 
                         ApplicationManager.GetManager().Resources.GetSettingNode("/appconfig/settings/file/statistics-CSV/extension");
                     file = NGSolutionGlobals.NGCommonDialogs.SaveReport(NGApplicationManager.Paths.StatisticsPath, StatReportTitle, CSVExtension, CSVFilter);
                     if (file == null) return;
@@ -1254,10 +1254,10 @@ namespace NGDialogs
                         break;
                 }
 
-                // The cursor is reset and the busy flag cleared after the switch for every report
+                // The override cursor and the busy flag are cleared after the switch for every report
                 // type, including types with no case here. A later RefreshReport can then start
                 // again.
-                Mouse.OverrideCursor = Cursors.Arrow;
+                Mouse.OverrideCursor = null;
                 this.EnableCtrls();
                 this.GeneratingReport = false;
 
@@ -1268,7 +1268,7 @@ namespace NGDialogs
         private void RefreshReport()
         {
             // The wait cursor and wait document stay up until RefreshReportAsync or OnReportUpdate
-            // restores the arrow cursor and swaps in the real report.
+            // clears the override cursor and swaps in the real report.
             Mouse.OverrideCursor = Cursors.Wait;
             docViewer.Document = waitMsgDoc;
             System.Threading.Thread.Sleep(10);
@@ -1315,7 +1315,7 @@ namespace NGDialogs
                 // The viewer shows the fixed document held by the shared report object, not a copy
                 // owned by this dialog.
                 docViewer.Document = ((Report)AppMgr.BarcodeReportObj).fixedDoc;
-                Mouse.OverrideCursor = Cursors.Arrow;
+                Mouse.OverrideCursor = null;
                 this.GeneratingReport = false;
 
                 return null;

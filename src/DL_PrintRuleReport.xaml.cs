@@ -94,6 +94,9 @@ namespace NGDialogs
             // host has not subscribed.
             LoadDialogTitleValue += delegate(string TitleValue) { return; };
 
+            // The wait document is built before CreateBinder starts the first refresh.
+            waitMsgDoc = rptObj.GenerateWaitMessageReport();
+
             CreateBinder();
         }
 
@@ -246,8 +249,7 @@ namespace NGDialogs
         {
             Mouse.OverrideCursor = Cursors.Wait;
             
-            // waitMsgDoc stays null until DisplayWaitMsg runs, and in that case the viewer is
-            // simply cleared.
+            // The viewer shows the wait document built in the constructor until the report is ready.
             docViewer.Document = waitMsgDoc;
             Thread.Sleep(10);
 
@@ -283,7 +285,7 @@ namespace NGDialogs
                 // The flag is reset here as well as in OnReportUpdate. That way a report type with
                 // no refresh path, or a refresh that raises no completion event, does not leave
                 // later refreshes blocked.
-                Mouse.OverrideCursor = Cursors.Arrow;
+                Mouse.OverrideCursor = null;
                 GeneratingReport = false;
                 return null;
             }), null);
@@ -337,7 +339,7 @@ namespace NGDialogs
             {
                 NGApplicationManager.ApplicationManager AppMngr = NGApplicationManager.ApplicationManager.GetManager();
                 docViewer.Document = AppMngr.BarcodeReportObj.fixedDoc;
-                Mouse.OverrideCursor = Cursors.Arrow;
+                Mouse.OverrideCursor = null;
                 GeneratingReport = false;
                 return null;
             }), null);
