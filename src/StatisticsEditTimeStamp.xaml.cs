@@ -207,8 +207,8 @@ namespace NGDialogs
                 {
                     tbkTimeHours.Text = "00";
                 }
+                CheckToEnableOKOption();
             }
-            CheckToEnableOKOption();
         }
 
         private void tbkTimeMin_TextChanged(object sender, TextChangedEventArgs e)
@@ -226,19 +226,18 @@ namespace NGDialogs
                 {
                     tbkTimeMin.Text = "00";
                 }
+                CheckToEnableOKOption();
             }
-            CheckToEnableOKOption();
         }
 
 
         /// <summary>
-        /// OK needs a month from 1 to 12, a day from 1 to 31, a year from 1900 to the current year,
-        /// an hour from 0 to 12 and a minute from 0 to 59, plus a selected AM or PM.
+        /// OK needs a month from 1 to 12, a day from 1 to 31 and a year from 1900 to the current
+        /// year, plus a selected AM or PM. Hour and minute may be empty.
         /// </summary>
         private void CheckToEnableOKOption()
         {
             if (IsInRange(tbkMon.Text, 1, 12) && IsInRange(tbkDate.Text, 1, 31) && IsInRange(tbkYear.Text, 1900, DateTime.Now.Year) && 
-                IsInRange(tbkTimeHours.Text, 0, 12) && IsInRange(tbkTimeMin.Text, 0, 59) &&
                 ((radioButton1.IsChecked == true) || (radioButton2.IsChecked == true)))
                 btnOK.IsEnabled = true;
             else
