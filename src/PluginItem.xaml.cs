@@ -259,6 +259,10 @@ namespace NGDialogs
                 case GlobalEnumerations.IOReturnCodes.PathNotFound:
                     messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningInvalidPath, GlobalEnumerations.IOCategory.Save);
                     break;
+                // any other read or write failure, such as a file another program holds open
+                case GlobalEnumerations.IOReturnCodes.Error:
+                    messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.FileError, GlobalEnumerations.IOCategory.Save);
+                    break;
                 // The file size exceeds the limit allowed and cannot be saved
                 case GlobalEnumerations.IOReturnCodes.File_FileSizeTooLarge:
                     messageDialog.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningFileTooLargeToOpen, GlobalEnumerations.IOCategory.Save);

@@ -35,11 +35,13 @@ namespace NGDialogs
                 Result = ApplicationManager.GetManager().SaveAsTextFile(FilePath, txtModelList.Text);
                 switch(Result)
                 {
-                    // Success and the path and file not-found results pass without a message. Every
-                    // other result, including any code not listed here, shows the same error.
+                    // Only success passes without a message. Every other result, including any
+                    // code not listed here, shows the same error.
                     case GlobalEnumerations.IOReturnCodes.Success:
+                        break;
                     case GlobalEnumerations.IOReturnCodes.Path_Not_Found:
                     case GlobalEnumerations.IOReturnCodes.File_Not_Found:
+                        MessageBox.Show("File save error");
                         break;
                     case GlobalEnumerations.IOReturnCodes.Failure:
                         MessageBox.Show("File save error");
