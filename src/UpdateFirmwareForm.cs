@@ -236,10 +236,10 @@ namespace NGDialogs
             }
             else
             {
-                // A cancelled picker falls back to KEEP even when LOAD was active before, because
-                // the earlier file path is not kept; the KEEP handler is called by hand because
-                // setting IsChecked does not raise Click.
-                if ((_ConfigType == GlobalEnumerations.ConfigurationTypes.KEEP) || (_ConfigType == GlobalEnumerations.ConfigurationTypes.LOAD))
+                // A cancelled picker keeps the committed choice. LOAD keeps its earlier file and
+                // its button, which the click has already checked; for KEEP the handler is called
+                // by hand because setting IsChecked does not raise Click.
+                if (_ConfigType == GlobalEnumerations.ConfigurationTypes.KEEP)
                 {
                     rbUpFirmScanSetKeep.IsChecked = true;
                     rbUpFirmScanSetKeep_Click(sender, e);
