@@ -501,9 +501,9 @@ namespace NGDialogs
         /// <param name="e"></param>
         private void rsmCtrl_ConfigureScannersCompleted(object sender, RSMAsyncCompletedEventArgs e)
         {
-            // On an error, the failing row and every row after it are marked failed and their
-            // pending uploads are cancelled, then the parent gets ActionCompleted(false). A
-            // cancelled event changes nothing here.
+            // On an error, the failing row and every later row of the batch not yet loaded are
+            // marked failed and their pending uploads are cancelled, then the parent gets
+            // ActionCompleted(false). A cancelled event changes nothing here.
             autoEvent.Reset();
             if (!e.Cancelled)
             {
@@ -531,6 +531,11 @@ namespace NGDialogs
 
                             for (int failFastCount = scannerIndex + 1; failFastCount < FindScannerDataBINDER.OnlineScannerList.Count; failFastCount++)
                             {
+                                // Only rows of this batch still waiting for their upload are selected.
+                                if (!FindScannerDataBINDER.OnlineScannerList[failFastCount].IsSelected)
+                                {
+                                    continue;
+                                }
                                 // activity
                                 RecordActivity("Upload error", FindScannerDataBINDER.OnlineScannerList[failFastCount].Scanner.Clone());
                                 _ActivityData.UpdateFailTotal += 1;
@@ -611,7 +616,7 @@ namespace NGDialogs
         private void rsmCtrl_ConfigureScannersProgressChanged(object sender, ConfigureScannersProgressChangedEventArgs e)
         {
             // Updates the row and overall progress. A status other than success fails this row and
-            // all later ones, and cancels their pending uploads.
+            // the later rows of the batch not yet loaded, and cancels their pending uploads.
             autoEvent.Reset();
             for (int i = 0; i < this.lvFindScannerMulti.Items.Count; i++)
             {
@@ -636,6 +641,10 @@ namespace NGDialogs
 
                         for (int failFastCount = i + 1; failFastCount < FindScannerDataBINDER.OnlineScannerList.Count; failFastCount++)
                         {
+                            if (!FindScannerDataBINDER.OnlineScannerList[failFastCount].IsSelected)
+                            {
+                                continue;
+                            }
                             // activity
                             RecordActivity("Upload error", FindScannerDataBINDER.OnlineScannerList[failFastCount].Scanner.Clone());
                             _ActivityData.UpdateFailTotal += 1;
