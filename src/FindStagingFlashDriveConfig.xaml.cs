@@ -164,8 +164,8 @@ namespace NGDialogs
         }
 
         /// <summary>
-        /// An error while resolving the selected tree item is written to the console and swallowed.
-        /// Note that the wait cursor set here is not cleared in this handler.
+        /// An error while resolving or opening the selected tree item is written to the console and
+        /// shown as an application error, which clears the wait cursor set here.
         /// </summary>
         private void btnOpenStagingFile_Click(object sender, RoutedEventArgs e)
         {
@@ -185,6 +185,11 @@ namespace NGDialogs
             catch (Exception exp)
             {
                 Console.WriteLine(exp.ToString());
+                // The message also puts the arrow back in place of the wait cursor set above.
+                MessageDialog md = new MessageDialog();
+                md.SetMessageDialogType(GlobalEnumerations.MessageDialogType.APPLICATIONERROR, null);
+                md.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
+                md.ShowDialog();
             }
         }
 
@@ -308,6 +313,11 @@ namespace NGDialogs
             catch (Exception exp)
             {
                 Console.WriteLine(exp.ToString());
+                // The message also puts the arrow back in place of the wait cursor set above.
+                MessageDialog md = new MessageDialog();
+                md.SetMessageDialogType(GlobalEnumerations.MessageDialogType.APPLICATIONERROR, null);
+                md.Owner = ApplicationManager.GetManager().MainWindowObject as Window;
+                md.ShowDialog();
             }
         }
 

@@ -354,12 +354,16 @@ namespace NGDialogs
             // Stopping the timer keeps it from firing again; System.Timers.Timer is periodic, so
             // without this the timeout would repeat every 180000 ms until StopRebootTimer runs.
             // This handler runs on a thread-pool thread, not the UI thread, so subscribers
-            // touching WPF objects must marshal to the dispatcher.
-            _RebootTimer.Stop();
-            IsRebooting = false;
-            // The event is raised without a null check, so a subscriber must be attached before
-            // StartRebootTimer; otherwise the elapsed handler throws on the timer thread.
-            ScanerRebootTimeout(SerialNumber, ScannerModel);
+            // touching WPF objects must marshal to the dispatcher. As with the auto-config timer,
+            // an Elapsed call still queued after StopRebootTimer finds the field cleared.
+            if (_RebootTimer != null)
+            {
+                _RebootTimer.Stop();
+                IsRebooting = false;
+                // The event is raised without a null check, so a subscriber must be attached before
+                // StartRebootTimer; otherwise the elapsed handler throws on the timer thread.
+                ScanerRebootTimeout(SerialNumber, ScannerModel);
+            }
         }
         #endregion
 
