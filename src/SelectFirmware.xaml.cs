@@ -346,6 +346,12 @@ namespace NGDialogs
                 case GlobalEnumerations.IOReturnCodes.AlreadyExists:
                     Message.SetMessageDialogType(GlobalEnumerations.MessageDialogType.FileAlreadyExists, GlobalEnumerations.IOCategory.Save);
                     break;
+                case GlobalEnumerations.IOReturnCodes.PathNotFound:
+                    Message.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningInvalidPath, GlobalEnumerations.IOCategory.Save);
+                    break;
+                case GlobalEnumerations.IOReturnCodes.File_InvalidName:
+                    Message.SetMessageDialogType(GlobalEnumerations.MessageDialogType.WarningInvalidFileName, GlobalEnumerations.IOCategory.Save);
+                    break;
                 case GlobalEnumerations.IOReturnCodes.Error:
                     Message.SetMessageDialogType(GlobalEnumerations.MessageDialogType.FileError, GlobalEnumerations.IOCategory.Save);
                     break;
