@@ -41,8 +41,6 @@ namespace NGDialogs
                         break;
                     case GlobalEnumerations.IOReturnCodes.Path_Not_Found:
                     case GlobalEnumerations.IOReturnCodes.File_Not_Found:
-                        MessageBox.Show("File save error");
-                        break;
                     case GlobalEnumerations.IOReturnCodes.Failure:
                         MessageBox.Show("File save error");
                         break;
