@@ -1,4 +1,3 @@
-using System;
 using NGReporter;
 using NGSolutionGlobals;
 
