@@ -358,8 +358,7 @@ namespace NGReporter
 
         private static IEnumerable<object> ScanItems(ReportConfigData data)
         {
-            List<object> items = data.ReportScanItem as List<object>;
-            return items ?? new List<object>();
+            return data.ReportScanItem ?? new List<object>();
         }
 
         /// <summary>

@@ -277,7 +277,7 @@ namespace NGScannerCommunication
                     UpdateFirmwareProgressChangedEventHandler progress = this.UpdateFirmwareProgressChanged;
                     if (progress != null)
                     {
-                        progress(this, new UpdateFirmwareProgressChangedEventArgs((int)(step * 100 / steps), userState));
+                        progress(this, new UpdateFirmwareProgressChangedEventArgs(step * 100 / steps, userState));
                     }
                     if (step < steps)
                     {
