@@ -30,7 +30,7 @@ namespace NGApplicationManager
     public partial class PlugInStore
     {
         #region ADF and DL parsing Members
-        private List<ScannerPlugIn> _PlugInDataOf;
+        private List<ScannerPlugIn> _DataReadForPlugIns;
         private Dictionary<string, ADFGlobalData> _ADFGlobalData = new Dictionary<string, ADFGlobalData>();
         private Dictionary<string, DLParsingGlobalData> _DLParsingGlobalData = new Dictionary<string, DLParsingGlobalData>();
         #endregion
@@ -81,13 +81,13 @@ namespace NGApplicationManager
         private void ReadPlugInData()
         {
             List<ScannerPlugIn> plugins = this.PlugIns;
-            if (plugins == this._PlugInDataOf)
+            if (plugins == this._DataReadForPlugIns)
             {
                 return;
             }
             this._ADFGlobalData = new Dictionary<string, ADFGlobalData>();
             this._DLParsingGlobalData = new Dictionary<string, DLParsingGlobalData>();
-            this._PlugInDataOf = plugins;
+            this._DataReadForPlugIns = plugins;
             if (string.IsNullOrEmpty(this._PluginFolder) || !Directory.Exists(this._PluginFolder))
             {
                 return;

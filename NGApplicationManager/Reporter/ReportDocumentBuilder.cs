@@ -269,12 +269,12 @@ namespace NGReporter
                 width = maxWidth;
             }
 
-            double caption = string.IsNullOrEmpty(barcode.Caption) ? 0 : CAPTION_HEIGHT;
+            double captionHeight = string.IsNullOrEmpty(barcode.Caption) ? 0 : CAPTION_HEIGHT;
             if (perPage > 0 && state.Barcodes == perPage)
             {
                 NewPage(state);
             }
-            Room(state, height + caption);
+            Room(state, height + captionHeight);
 
             if (bitmap != null)
             {
@@ -290,11 +290,11 @@ namespace NGReporter
             }
             state.Y += height;
 
-            if (caption > 0)
+            if (captionHeight > 0)
             {
                 TextBlock text = AddText(state, barcode.Caption, 11, FontWeights.Normal, state.Left, state.Y + 2, maxWidth);
                 text.TextAlignment = TextAlignment.Center;
-                state.Y += caption;
+                state.Y += captionHeight;
             }
 
             state.Y += BLOCK_GAP;
