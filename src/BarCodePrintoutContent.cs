@@ -912,7 +912,7 @@ namespace NGDialogs
         {
             ApplicationManager AppMgr = ApplicationManager.GetManager();
 
-            ((Report)AppMgr.BarcodeReportObj).ReportGenCompleteEvent += new ReportGenEventHandler(OnReportUpdate);
+            AppMgr.BarcodeReportObj.ReportGenCompleteEvent += new ReportGenEventHandler(OnReportUpdate);
 
             switch (this._BarcodeReportType)
             {
@@ -1048,7 +1048,7 @@ namespace NGDialogs
         /// </summary>
         private void PrintDialog_Unloaded(object sender, RoutedEventArgs e)
         {
-            ((Report)ApplicationManager.GetManager().BarcodeReportObj).ReportGenCompleteEvent -= new ReportGenEventHandler(OnReportUpdate);
+            ApplicationManager.GetManager().BarcodeReportObj.ReportGenCompleteEvent -= new ReportGenEventHandler(OnReportUpdate);
         }
 
         public GlobalEnumerations.ReportTypes BarcodeReportType
@@ -1314,7 +1314,7 @@ namespace NGDialogs
 
                 // The viewer shows the fixed document held by the shared report object, not a copy
                 // owned by this dialog.
-                docViewer.Document = ((Report)AppMgr.BarcodeReportObj).fixedDoc;
+                docViewer.Document = AppMgr.BarcodeReportObj.fixedDoc;
                 Mouse.OverrideCursor = null;
                 this.GeneratingReport = false;
 

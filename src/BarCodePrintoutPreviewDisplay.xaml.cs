@@ -61,7 +61,7 @@ namespace NGDialogs {
         public void GenReport() {
             // BeginInvoke queues the update on this control's dispatcher and returns at once.
             // UpdateReportUI then runs later on the UI thread that owns the DocumentViewer.
-            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, (Delegate)new UpdateUI(UpdateReportUI), fDoc);
+            this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new UpdateUI(UpdateReportUI), fDoc);
         }
 
         private void UpdateReportUI(FixedDocument fixedDoc) {
