@@ -147,10 +147,10 @@ namespace NGDialogs
             {
                 try
                 {
-                    int month = int.Parse(tbkDate.Text);
+                    int day = int.Parse(tbkDate.Text);
                     // Only the range 0 to 31 is checked, with no tie to the month. A day of 31 in
                     // a 30-day month is kept.
-                    if (month < 0 || month > 31)
+                    if (day < 0 || day > 31)
                         tbkDate.Text = "01";
                     else if (tbkDate.Text.Trim().Length == 2)
                         Keyboard.Focus(tbkYear);
@@ -197,8 +197,8 @@ namespace NGDialogs
             {
                 try
                 {
-                    int month = int.Parse(tbkTimeHours.Text);
-                    if (month < 0 || month > 12)
+                    int hours = int.Parse(tbkTimeHours.Text);
+                    if (hours < 0 || hours > 12)
                         tbkTimeHours.Text = "00";
                     else if (tbkTimeHours.Text.Trim().Length == 2)
                         Keyboard.Focus(tbkTimeMin);
@@ -217,9 +217,9 @@ namespace NGDialogs
             {
                 try
                 {
-                    int month = int.Parse(tbkTimeMin.Text);
+                    int minutes = int.Parse(tbkTimeMin.Text);
                     // There is no focus advance, since minutes is the last field.
-                    if (month < 0 || month > 59)
+                    if (minutes < 0 || minutes > 59)
                         tbkTimeMin.Text = "00";
                 }
                 catch (Exception ex)
