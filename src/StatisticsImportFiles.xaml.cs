@@ -410,13 +410,10 @@ namespace NGDialogs
         {
             try
             {
-                List<String> Value = new List<string>();
                 char[] charSeparators = new char[] { '/', ':', ',', ' ' };
-                String temp;
-                temp = Date;
-                String PartResult = (temp.Split(charSeparators[2]))[0];
+                String PartResult = (Date.Split(charSeparators[2]))[0];
                 String[] Result = PartResult.Split(charSeparators[0]);
-                String PartResult2 = (temp.Split(charSeparators[2]))[1];
+                String PartResult2 = (Date.Split(charSeparators[2]))[1];
                 String[] Result2 = PartResult2.Split(charSeparators[1]);
                 tbkMon.Text = Result[0];
                 tbkDate.Text = Result[1];
@@ -426,11 +423,11 @@ namespace NGDialogs
                 tbkTimeMin.Text = ((Result2[1]).Split(charSeparators[3]))[0];
                 // With no AM or PM marker, as with the placeholder text, both radio buttons are
                 // cleared so Import stays disabled.
-                if (temp.Contains("pm") || temp.Contains("PM"))
+                if (Date.Contains("pm") || Date.Contains("PM"))
                 {
                     radioButton2.IsChecked = true;
                 }
-                else if (temp.Contains("am") || temp.Contains("AM"))
+                else if (Date.Contains("am") || Date.Contains("AM"))
                 {
                     radioButton1.IsChecked = true;
                 }
