@@ -51,7 +51,7 @@ namespace NGDialogs
         /// Backing delegate for LoadDialogTitleValue; it starts with an empty handler so that
         /// invoking it in Update_Loaded never throws when no one has subscribed.
         /// </summary>
-        LoadDialogTitleValueDelegate dr;
+        LoadDialogTitleValueDelegate _LoadDialogTitleValue;
         NGCheckForUpdates.CheckForUpdatesData CheckForUpdatesDataBINDER = null;
         private string DialogTitle = "123Scan² Updater";
         // Set when the first step starts by itself; it runs once the control is loaded.
@@ -64,9 +64,9 @@ namespace NGDialogs
         public CheckForUpdates()
         {
             InitializeComponent();
-            // The empty handler keeps dr non-null so that dr(DialogTitle) is safe without
-            // subscribers.
-            dr += delegate(string TitleValue) { };
+            // The empty handler keeps _LoadDialogTitleValue non-null so that raising it is safe
+            // without subscribers.
+            _LoadDialogTitleValue += delegate(string TitleValue) { };
             GenerateEventHandlers();
             // The binder must exist before CreateBinder, which hooks its events and makes it the
             // grid's DataContext.
@@ -83,7 +83,7 @@ namespace NGDialogs
         public CheckForUpdates(NGSolutionGlobals.CheckForUpdatesInfo cInfo)
         {
             InitializeComponent();
-            dr += delegate(string TitleValue) { };
+            _LoadDialogTitleValue += delegate(string TitleValue) { };
             GenerateEventHandlers();
             CheckForUpdatesDataBINDER = new NGCheckForUpdates.CheckForUpdatesData(cInfo);
             CreateBinder();
@@ -213,7 +213,7 @@ namespace NGDialogs
         {
             // Sends the dialog title to whoever subscribed to LoadDialogTitleValue, for example a
             // host window that shows it.
-            dr(DialogTitle);
+            _LoadDialogTitleValue(DialogTitle);
 
             CheckBox();
 
@@ -237,17 +237,18 @@ namespace NGDialogs
         /// </summary>
         public delegate void LoadDialogTitleValueDelegate(string TitleValue);
         /// <summary>
-        /// Custom accessors forward to dr, which keeps the always-present empty handler in place.
+        /// Custom accessors forward to _LoadDialogTitleValue, which keeps the always-present empty
+        /// handler in place.
         /// </summary>
         public event LoadDialogTitleValueDelegate LoadDialogTitleValue
         {
             add
             {
-                dr += value;
+                _LoadDialogTitleValue += value;
             }
             remove
             {
-                dr -= value;
+                _LoadDialogTitleValue -= value;
             }
         }
 
