@@ -1327,8 +1327,7 @@ namespace NGDialogs
         }
         private void ShowFirmwareUpdateError(RSMStatus status)
         {
-            RSMStatus error = (RSMStatus)status;
-            switch (error)
+            switch (status)
             {
                 case RSMStatus.TransactionFailed:
                     {

@@ -330,17 +330,17 @@ namespace NGDialogs
                 exists = false;
                 // The scan runs from the end so the first match found is the scanner's most recent
                 // entry.
-                for (int i = (_ActivityData.ReportScanItem as List<object>).Count - 1; i >= 0; i--)
+                for (int i = _ActivityData.ReportScanItem.Count - 1; i >= 0; i--)
                 {
                     // for a later discovery since we cannot do a reverse search
-                    if (((_ActivityData.ReportScanItem as List<object>)[i] as RSMScanner).SerialNumber.Trim()
+                    if ((_ActivityData.ReportScanItem[i] as RSMScanner).SerialNumber.Trim()
                         == scanner.SerialNumber.Trim() &&
-                        ((_ActivityData.ReportScanItem as List<object>)[i] as RSMScanner).Model.Trim()
+                        (_ActivityData.ReportScanItem[i] as RSMScanner).Model.Trim()
                         == scanner.Model.Trim())
                     {
-                        if (((_ActivityData.ReportScanItem as List<object>)[i] as RSMScanner).Activity == "Disconnected")
+                        if ((_ActivityData.ReportScanItem[i] as RSMScanner).Activity == "Disconnected")
                         {
-                            (_ActivityData.ReportScanItem as List<object>).Add(scanner);
+                            _ActivityData.ReportScanItem.Add(scanner);
                         }
                         exists = true;
                         break;
@@ -348,12 +348,12 @@ namespace NGDialogs
                 }
                 if (!exists)
                 {
-                    (_ActivityData.ReportScanItem as List<object>).Add(scanner);
+                    _ActivityData.ReportScanItem.Add(scanner);
                 }
             }
             else
             {
-                (_ActivityData.ReportScanItem as List<object>).Add(scanner);
+                _ActivityData.ReportScanItem.Add(scanner);
             }
         }
 

@@ -72,7 +72,7 @@ namespace NGDialogs
             if (lvDeviceList.Items.Count > 0)
             {
                  lvDeviceList.SelectedItem = lvDeviceList.Items[0];
-                 StagingFlashDriveHeader sfdhead = (StagingFlashDriveHeader)lvDeviceList.Items[0] as StagingFlashDriveHeader;
+                 StagingFlashDriveHeader sfdhead = (StagingFlashDriveHeader)lvDeviceList.Items[0];
                  setlvDevice(sfdhead);
                  
             }
