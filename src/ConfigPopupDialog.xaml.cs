@@ -247,8 +247,7 @@ namespace NGDialogs
                         // "DSL" is a marker the caller reads from ReturnDataObject to start the
                         // multi-scanner flow. The listeners are removed before Close, while the
                         // child control is still present.
-                        string _ReturnSelScanner = "DSL";
-                        ReturnDataObject = _ReturnSelScanner;
+                        ReturnDataObject = "DSL";
                         RemoveFindScannerHandlers();
                         this.Close();
                     }
@@ -995,8 +994,7 @@ namespace NGDialogs
                     this.Close();
                     break;
                 case GlobalEnumerations.FindScannerAction.FindUSBScanners:
-                    string _ReturnSelScanner = "DSL";
-                    ReturnDataObject = _ReturnSelScanner;
+                    ReturnDataObject = "DSL";
                     RemoveFindScannerHandlers();
                     this.Close();
                     break;

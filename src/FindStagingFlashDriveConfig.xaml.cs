@@ -174,10 +174,8 @@ namespace NGDialogs
                 if (tvDeviceList.SelectedItem != null)
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
-                    StagingFlashDriveCascadedModel CascadedModel = new StagingFlashDriveCascadedModel();
-                    CascadedModel = (StagingFlashDriveCascadedModel)tvDeviceList.SelectedItem;
-                    NGSolutionGlobals.RSMScanner selectedSFDScanner = new RSMScanner("",  "", System.Net.IPAddress.None);
-                    selectedSFDScanner = ((NGSolutionGlobals.RSMScanner)(CascadedModel.SFDExpandedItem.DataContext));
+                    StagingFlashDriveCascadedModel CascadedModel = (StagingFlashDriveCascadedModel)tvDeviceList.SelectedItem;
+                    NGSolutionGlobals.RSMScanner selectedSFDScanner = ((NGSolutionGlobals.RSMScanner)(CascadedModel.SFDExpandedItem.DataContext));
 
                     OpenStagingFlashDrive(selectedSFDScanner.Activity);
                 }
@@ -302,10 +300,8 @@ namespace NGDialogs
                 if (tvDeviceList.SelectedItem != null)
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
-                    StagingFlashDriveCascadedModel CascadedModel = new StagingFlashDriveCascadedModel();
-                    CascadedModel = (StagingFlashDriveCascadedModel)tvDeviceList.SelectedItem;
-                    NGSolutionGlobals.RSMScanner selectedSFDScanner = new RSMScanner("", "", System.Net.IPAddress.None);
-                    selectedSFDScanner = ((NGSolutionGlobals.RSMScanner)(CascadedModel.SFDExpandedItem.DataContext));
+                    StagingFlashDriveCascadedModel CascadedModel = (StagingFlashDriveCascadedModel)tvDeviceList.SelectedItem;
+                    NGSolutionGlobals.RSMScanner selectedSFDScanner = ((NGSolutionGlobals.RSMScanner)(CascadedModel.SFDExpandedItem.DataContext));
 
                     OpenStagingFlashDrive(selectedSFDScanner.Activity);
                 }
