@@ -122,7 +122,7 @@ namespace NGDialogs
                     TempDialog.LoadDialogTitleValue += new FindScannerFirmwareSingleFound.LoadDialogTitleValueDelegate(Dialog_LoadDialogTitleValue);
                     // Only this variant subscribes to UpdateAnother, so only the new-firmware flow
                     // can start a fresh USB scan from inside the dialog.
-                    TempDialog.UpdateAnother += new FindScannerFirmwareSingleFound.UpdateAnotherDelegate(TempDialog2_UpdateAnother);
+                    TempDialog.UpdateAnother += new FindScannerFirmwareSingleFound.UpdateAnotherDelegate(FindScannerFirmwareSingleFound_UpdateAnother);
                     gdChildContainer.Children.Add(TempDialog);
                     this.DataObject = DataObject1;
                     break;
@@ -181,7 +181,7 @@ namespace NGDialogs
         /// Raised by the firmware dialog when the user asks to update another scanner. The USB
         /// search starts again from scratch.
         /// </summary>
-        private void TempDialog2_UpdateAnother()
+        private void FindScannerFirmwareSingleFound_UpdateAnother()
         {
             FindUSBScanners();
         }

@@ -793,14 +793,14 @@ namespace NGDialogs
 
                 _IsDone = false;
                 _IsDone = true;
-                RSMScanner _Serialnumber = this.Scanner.Clone();
+                RSMScanner refreshedScanner = this.Scanner.Clone();
 
                 // Reads the configuration name back from the device. If that fails, the old name
                 // is kept and " *" is appended once to mark it unconfirmed.
-                if (NGApplicationManager.ApplicationManager.GetManager().RefreshConfigName(ref _Serialnumber) == NGScannerCommunication.RSMStatus.RSM_OK)
+                if (NGApplicationManager.ApplicationManager.GetManager().RefreshConfigName(ref refreshedScanner) == NGScannerCommunication.RSMStatus.RSM_OK)
                 {
-                    Scanner.ConfigName = _Serialnumber.ConfigName;
-                    Scanner.IsRSM2 = _Serialnumber.IsRSM2;
+                    Scanner.ConfigName = refreshedScanner.ConfigName;
+                    Scanner.IsRSM2 = refreshedScanner.IsRSM2;
                 }
                 else
                 {
@@ -848,12 +848,12 @@ namespace NGDialogs
                     // Blocks the calling thread for 2 s after the defaults command before reading
                     // the configuration name back.
                     Thread.Sleep(2000);
-                    RSMScanner _Serialnumber = this.Scanner.Clone();
+                    RSMScanner refreshedScanner = this.Scanner.Clone();
 
-                    if (NGApplicationManager.ApplicationManager.GetManager().RefreshConfigName(ref _Serialnumber) == NGScannerCommunication.RSMStatus.RSM_OK)
+                    if (NGApplicationManager.ApplicationManager.GetManager().RefreshConfigName(ref refreshedScanner) == NGScannerCommunication.RSMStatus.RSM_OK)
                     {
-                        Scanner.ConfigName = _Serialnumber.ConfigName;
-                        Scanner.IsRSM2 = _Serialnumber.IsRSM2;
+                        Scanner.ConfigName = refreshedScanner.ConfigName;
+                        Scanner.IsRSM2 = refreshedScanner.IsRSM2;
                     }
                     else
                     {
@@ -910,11 +910,11 @@ namespace NGDialogs
             {
 
                 ApplicationManager.GetManager().SetRSMScannerStateAsync(Scanner, RSMScannerStates.SuccessfulUpdate);
-                RSMScanner _Serialnumber = this.Scanner.Clone();
-                if (NGApplicationManager.ApplicationManager.GetManager().RefreshConfigName(ref _Serialnumber) == NGScannerCommunication.RSMStatus.RSM_OK)
+                RSMScanner refreshedScanner = this.Scanner.Clone();
+                if (NGApplicationManager.ApplicationManager.GetManager().RefreshConfigName(ref refreshedScanner) == NGScannerCommunication.RSMStatus.RSM_OK)
                 {
-                    Scanner.ConfigName = _Serialnumber.ConfigName;
-                    Scanner.IsRSM2 = _Serialnumber.IsRSM2;
+                    Scanner.ConfigName = refreshedScanner.ConfigName;
+                    Scanner.IsRSM2 = refreshedScanner.IsRSM2;
                 }
                 else 
                 {
@@ -1395,10 +1395,10 @@ namespace NGDialogs
         {
             RSMScanner[] scannersFound = e.Scanners;
             autoEvent.WaitOne();
-            foreach (RSMScanner _Serialnumber in scannersFound)
+            foreach (RSMScanner foundScanner in scannersFound)
             {
-                if (_Serialnumber.ScannerType != ScannerCommunicationMode.Serial && UpdateScannerDataBINDER.SerialNumber == _Serialnumber.SerialNumber &&
-                    UpdateScannerDataBINDER.ScannerModel == _Serialnumber.Model && !_IsDone)
+                if (foundScanner.ScannerType != ScannerCommunicationMode.Serial && UpdateScannerDataBINDER.SerialNumber == foundScanner.SerialNumber &&
+                    UpdateScannerDataBINDER.ScannerModel == foundScanner.Model && !_IsDone)
                 {
                     
                     // Settings or a file: the reboot is over, so stop the reboot timer and load

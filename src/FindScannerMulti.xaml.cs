@@ -437,7 +437,7 @@ namespace NGDialogs
         /// calls this again for the next row, so a batch is uploaded one scanner at a time in list
         /// order.
         /// </summary>
-        private void ucFindScannerMultiButtonBar_LoadConfiguration()
+        private void LoadConfiguration()
         {
             autoEvent.Reset();
             for (int i = 0; i < FindScannerDataBINDER.OnlineScannerList.Count; i++)
@@ -600,7 +600,7 @@ namespace NGDialogs
                     {
                         // more to go
                         this.Dispatcher.Invoke(DispatcherPriority.SystemIdle,
-                            (OnLoadConfiguration)ucFindScannerMultiButtonBar_LoadConfiguration);
+                            (OnLoadConfiguration)LoadConfiguration);
                     }
                 }
             }
@@ -856,7 +856,7 @@ namespace NGDialogs
             FindScannerDataBINDER.FileName = this.FileName;
             FindScannerDataBINDER.Mode = GlobalEnumerations.FindScannerMode.FindScannerToLoad;
 
-            ucFindScannerMultiButtonBar_LoadConfiguration();
+            LoadConfiguration();
 
         }
 
@@ -993,7 +993,7 @@ namespace NGDialogs
                 FindScannerDataBINDER.FileName = this.FileName;
                 FindScannerDataBINDER.Mode = GlobalEnumerations.FindScannerMode.FindScannerToLoad;
 
-                ucFindScannerMultiButtonBar_LoadConfiguration();
+                LoadConfiguration();
             }
         }
 

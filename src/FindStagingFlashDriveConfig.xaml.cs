@@ -80,10 +80,10 @@ namespace NGDialogs
 
         private void GenerateEventHandlers()
         {
-            this.Loaded += new RoutedEventHandler(FindScannerSelectConnection_Loaded);
+            this.Loaded += new RoutedEventHandler(FindStagingFlashDriveConfig_Loaded);
         }
 
-        private void FindScannerSelectConnection_Loaded(object sender, RoutedEventArgs e)
+        private void FindStagingFlashDriveConfig_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
         }

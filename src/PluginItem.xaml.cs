@@ -96,7 +96,7 @@ namespace NGDialogs
         private void LoadVersionList()
         {
             int firmwareCounter = 0;
-            bool isLatest = false;
+            bool hasUnavailableVersion = false;
             //display Firmware Version
             stkVersionList.Children.Clear();            
             // Children are added in dictionary value order, so child index i matches the loop
@@ -107,9 +107,9 @@ namespace NGDialogs
                 tempVersion.PluginSelected += tempVersion_PluginSelected;
                 //if a version is not available, expand firmware selection
                 
-              if (!isLatest && (_CurrentPlugin.ScannerPlugInVersionList.Count > 1 && tempFirmwareVersion.IsAvailable == false))
+              if (!hasUnavailableVersion && (_CurrentPlugin.ScannerPlugInVersionList.Count > 1 && tempFirmwareVersion.IsAvailable == false))
                 {
-                    isLatest = true;
+                    hasUnavailableVersion = true;
                 }
 
               // Example: with three versions, rows 1 and 2 are collapsed and row 0 stays visible.
@@ -122,7 +122,7 @@ namespace NGDialogs
                 tempVersion = null;
                 firmwareCounter++;
             }
-            if (isLatest)
+            if (hasUnavailableVersion)
             {
                 // Called with null arguments; the handler ignores them, and because the list
                 // starts collapsed this call expands it.

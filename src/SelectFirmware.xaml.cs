@@ -202,14 +202,14 @@ namespace NGDialogs
         /// </summary>
         private ScannerPlugInVersion GetPlugInVersion(int index)
         {
-            int intVisitedInk = 0;
+            int intVisitedIndex = 0;
             foreach (var scannerpluginversion in _ScannerPlugIn.ScannerPlugInVersionList.Values)
             {
-                if (intVisitedInk == index)
+                if (intVisitedIndex == index)
                 {
                     return scannerpluginversion;
                 }
-                intVisitedInk++;
+                intVisitedIndex++;
             }
             return null;
         }
