@@ -122,7 +122,7 @@ namespace NGDialogs
                     TempDialog.LoadDialogTitleValue += new FindScannerFirmwareSingleFound.LoadDialogTitleValueDelegate(Dialog_LoadDialogTitleValue);
                     // Only this variant subscribes to UpdateAnother, so only the new-firmware flow
                     // can start a fresh USB scan from inside the dialog.
-                    TempDialog.UpdateAnother += new FindScannerFirmwareSingleFound.UpdateAnotherDelegate(TempDialog2_UpdateAnother);
+                    TempDialog.UpdateAnother += new FindScannerFirmwareSingleFound.UpdateAnotherDelegate(FindScannerFirmwareSingleFound_UpdateAnother);
                     gdChildContainer.Children.Add(TempDialog);
                     this.DataObject = DataObject1;
                     break;
@@ -181,7 +181,7 @@ namespace NGDialogs
         /// Raised by the firmware dialog when the user asks to update another scanner. The USB
         /// search starts again from scratch.
         /// </summary>
-        private void TempDialog2_UpdateAnother()
+        private void FindScannerFirmwareSingleFound_UpdateAnother()
         {
             FindUSBScanners();
         }
@@ -247,8 +247,7 @@ namespace NGDialogs
                         // "DSL" is a marker the caller reads from ReturnDataObject to start the
                         // multi-scanner flow. The listeners are removed before Close, while the
                         // child control is still present.
-                        string _ReturnSelScanner = "DSL";
-                        ReturnDataObject = _ReturnSelScanner;
+                        ReturnDataObject = "DSL";
                         RemoveFindScannerHandlers();
                         this.Close();
                     }
@@ -995,8 +994,7 @@ namespace NGDialogs
                     this.Close();
                     break;
                 case GlobalEnumerations.FindScannerAction.FindUSBScanners:
-                    string _ReturnSelScanner = "DSL";
-                    ReturnDataObject = _ReturnSelScanner;
+                    ReturnDataObject = "DSL";
                     RemoveFindScannerHandlers();
                     this.Close();
                     break;

@@ -330,17 +330,17 @@ namespace NGDialogs
                 exists = false;
                 // The scan runs from the end so the first match found is the scanner's most recent
                 // entry.
-                for (int i = (_ActivityData.ReportScanItem as List<object>).Count - 1; i >= 0; i--)
+                for (int i = _ActivityData.ReportScanItem.Count - 1; i >= 0; i--)
                 {
                     // for a later discovery since we cannot do a reverse search
-                    if (((_ActivityData.ReportScanItem as List<object>)[i] as RSMScanner).SerialNumber.Trim()
+                    if ((_ActivityData.ReportScanItem[i] as RSMScanner).SerialNumber.Trim()
                         == scanner.SerialNumber.Trim() &&
-                        ((_ActivityData.ReportScanItem as List<object>)[i] as RSMScanner).Model.Trim()
+                        (_ActivityData.ReportScanItem[i] as RSMScanner).Model.Trim()
                         == scanner.Model.Trim())
                     {
-                        if (((_ActivityData.ReportScanItem as List<object>)[i] as RSMScanner).Activity == "Disconnected")
+                        if ((_ActivityData.ReportScanItem[i] as RSMScanner).Activity == "Disconnected")
                         {
-                            (_ActivityData.ReportScanItem as List<object>).Add(scanner);
+                            _ActivityData.ReportScanItem.Add(scanner);
                         }
                         exists = true;
                         break;
@@ -348,12 +348,12 @@ namespace NGDialogs
                 }
                 if (!exists)
                 {
-                    (_ActivityData.ReportScanItem as List<object>).Add(scanner);
+                    _ActivityData.ReportScanItem.Add(scanner);
                 }
             }
             else
             {
-                (_ActivityData.ReportScanItem as List<object>).Add(scanner);
+                _ActivityData.ReportScanItem.Add(scanner);
             }
         }
 
@@ -437,7 +437,7 @@ namespace NGDialogs
         /// calls this again for the next row, so a batch is uploaded one scanner at a time in list
         /// order.
         /// </summary>
-        private void ucFindScannerMultiButtonBar_LoadConfiguration()
+        private void LoadConfiguration()
         {
             autoEvent.Reset();
             for (int i = 0; i < FindScannerDataBINDER.OnlineScannerList.Count; i++)
@@ -600,7 +600,7 @@ namespace NGDialogs
                     {
                         // more to go
                         this.Dispatcher.Invoke(DispatcherPriority.SystemIdle,
-                            (OnLoadConfiguration)ucFindScannerMultiButtonBar_LoadConfiguration);
+                            (OnLoadConfiguration)LoadConfiguration);
                     }
                 }
             }
@@ -856,7 +856,7 @@ namespace NGDialogs
             FindScannerDataBINDER.FileName = this.FileName;
             FindScannerDataBINDER.Mode = GlobalEnumerations.FindScannerMode.FindScannerToLoad;
 
-            ucFindScannerMultiButtonBar_LoadConfiguration();
+            LoadConfiguration();
 
         }
 
@@ -993,7 +993,7 @@ namespace NGDialogs
                 FindScannerDataBINDER.FileName = this.FileName;
                 FindScannerDataBINDER.Mode = GlobalEnumerations.FindScannerMode.FindScannerToLoad;
 
-                ucFindScannerMultiButtonBar_LoadConfiguration();
+                LoadConfiguration();
             }
         }
 

@@ -72,7 +72,7 @@ namespace NGDialogs
             if (lvDeviceList.Items.Count > 0)
             {
                  lvDeviceList.SelectedItem = lvDeviceList.Items[0];
-                 StagingFlashDriveHeader sfdhead = (StagingFlashDriveHeader)lvDeviceList.Items[0] as StagingFlashDriveHeader;
+                 StagingFlashDriveHeader sfdhead = (StagingFlashDriveHeader)lvDeviceList.Items[0];
                  setlvDevice(sfdhead);
                  
             }
@@ -80,10 +80,10 @@ namespace NGDialogs
 
         private void GenerateEventHandlers()
         {
-            this.Loaded += new RoutedEventHandler(FindScannerSelectConnection_Loaded);
+            this.Loaded += new RoutedEventHandler(FindStagingFlashDriveConfig_Loaded);
         }
 
-        private void FindScannerSelectConnection_Loaded(object sender, RoutedEventArgs e)
+        private void FindStagingFlashDriveConfig_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
         }
@@ -174,10 +174,8 @@ namespace NGDialogs
                 if (tvDeviceList.SelectedItem != null)
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
-                    StagingFlashDriveCascadedModel CascadedModel = new StagingFlashDriveCascadedModel();
-                    CascadedModel = (StagingFlashDriveCascadedModel)tvDeviceList.SelectedItem;
-                    NGSolutionGlobals.RSMScanner selectedSFDScanner = new RSMScanner("",  "", System.Net.IPAddress.None);
-                    selectedSFDScanner = ((NGSolutionGlobals.RSMScanner)(CascadedModel.SFDExpandedItem.DataContext));
+                    StagingFlashDriveCascadedModel CascadedModel = (StagingFlashDriveCascadedModel)tvDeviceList.SelectedItem;
+                    NGSolutionGlobals.RSMScanner selectedSFDScanner = ((NGSolutionGlobals.RSMScanner)(CascadedModel.SFDExpandedItem.DataContext));
 
                     OpenStagingFlashDrive(selectedSFDScanner.Activity);
                 }
@@ -302,10 +300,8 @@ namespace NGDialogs
                 if (tvDeviceList.SelectedItem != null)
                 {
                     Mouse.OverrideCursor = Cursors.Wait;
-                    StagingFlashDriveCascadedModel CascadedModel = new StagingFlashDriveCascadedModel();
-                    CascadedModel = (StagingFlashDriveCascadedModel)tvDeviceList.SelectedItem;
-                    NGSolutionGlobals.RSMScanner selectedSFDScanner = new RSMScanner("", "", System.Net.IPAddress.None);
-                    selectedSFDScanner = ((NGSolutionGlobals.RSMScanner)(CascadedModel.SFDExpandedItem.DataContext));
+                    StagingFlashDriveCascadedModel CascadedModel = (StagingFlashDriveCascadedModel)tvDeviceList.SelectedItem;
+                    NGSolutionGlobals.RSMScanner selectedSFDScanner = ((NGSolutionGlobals.RSMScanner)(CascadedModel.SFDExpandedItem.DataContext));
 
                     OpenStagingFlashDrive(selectedSFDScanner.Activity);
                 }
