@@ -44,11 +44,11 @@ namespace NGDialogs
 
         private void RaiseNGMessageDialogRoutedEvent(MessageActionType action)
             {
-            NGMessageRoutedEventArgs routedEvents = new NGMessageRoutedEventArgs();
-            routedEvents.Action = action;
-            routedEvents.RoutedEvent = NGMessageRoutedEvents.NGMessageRoutedEvent;
+            NGMessageRoutedEventArgs messageArgs = new NGMessageRoutedEventArgs();
+            messageArgs.Action = action;
+            messageArgs.RoutedEvent = NGMessageRoutedEvents.NGMessageRoutedEvent;
             // The host window handles this routed event to get the Yes or No answer.
-            this.RaiseEvent(routedEvents);
+            this.RaiseEvent(messageArgs);
             }
         }
     }
