@@ -26,7 +26,8 @@ namespace NGDialogs
         string selectedCustomDate;
         string selectedDateSeparator;
         DLParsingField SelectedDateItem = new DLParsingField("", "", "", "", GlobalEnumerations.DLFieldTypes.Separator);
-        DLParsingField SelectedSepItem = new DLParsingField("", "", "", "", GlobalEnumerations.DLFieldTypes.Separator);        public Scanner DOMScannerObj;
+        DLParsingField SelectedSepItem = new DLParsingField("", "", "", "", GlobalEnumerations.DLFieldTypes.Separator);
+        public Scanner DOMScannerObj;
         private bool _IsCheckedDate = false;
         public bool IsCheckedDate 
         {
@@ -78,7 +79,8 @@ namespace NGDialogs
                 i++;
             }
             DList = DOMScannerObj.DLParsingParameterCat.GlobalData.DateFormats;
-            CreateDateList();        }
+            CreateDateList();
+        }
         #endregion
         /// <summary>
         /// Splits the formats into two columns. The counter is raised before the test, so the first
@@ -104,7 +106,8 @@ namespace NGDialogs
 
             this.DateFields1.ItemsSource = temp1;
             this.DateFields2.ItemsSource = temp2;
-        }        private void rb_Checked(object sender, RoutedEventArgs e)
+        }
+        private void rb_Checked(object sender, RoutedEventArgs e)
         {
             RadioButton temp = ((RadioButton)sender);
             SelectedDateItem = (DLParsingField)temp.DataContext;
@@ -169,7 +172,8 @@ namespace NGDialogs
                 PreviewDate.Text = HeaderFormat.ToString();
                 ExampleDate.Text = ExampleFormat.ToString();
             }
-        }        public event PropertyChangedEventHandler PropertyChanged;
+        }
+        public event PropertyChangedEventHandler PropertyChanged;
         public void OnPropertyChanged(PropertyChangedEventArgs e)
         {
             if (PropertyChanged != null)
@@ -190,7 +194,8 @@ namespace NGDialogs
                 DOMScannerObj.DLParsingParameterCat.DateSeperator = SelectedSepItem;
             }
             RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.DateFormatSaveClick);
-        }        private void CancelButton_Click(object sender, RoutedEventArgs e)
+        }
+        private void CancelButton_Click(object sender, RoutedEventArgs e)
         {
             RaiseNGMessageDialogRoutedEvent(GlobalEnumerations.MessageActionType.CancelClick);
         }
