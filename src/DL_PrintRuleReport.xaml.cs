@@ -60,7 +60,7 @@ namespace NGDialogs
         private bool basicCableReport = false;
         private bool imageSettingsReport = false;
 
-        private string _DefaultPairingBarcode = "000000000000";
+        private string _DefaultPairingBarcode = DEFAULT_PAIRING_VALUE;
         private string _SingleBarcode = string.Empty;
 
         private NGSolutionGlobals.NGPrint PrintBINDER;
