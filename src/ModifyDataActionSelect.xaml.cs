@@ -277,7 +277,7 @@ namespace NGDialogs
             // spinner value.
             _CurrentAction.GetCurrentValueAsObject(out nValue);
 
-            spnMDActionValue.Value = (double)nValue;
+            spnMDActionValue.Value = nValue;
         }
 
 
