@@ -51,7 +51,7 @@ namespace NGDialogs
             // Supplies the dialog result as the names of the chosen code types.
             List<string>l_Result = new List<string>();
             
-            if(optMDCodeSelectSpecific.IsChecked == true && optMDCodeSelectSpecific.IsChecked == true)
+            if(optMDCodeSelectSpecific.IsChecked == true)
             {
                 // Items are read in their displayed order, which is sorted by Content, so the
                 // result is alphabetical rather than in the order items were added.
@@ -155,7 +155,7 @@ namespace NGDialogs
             // are ready. This guard skips those early calls.
             if (this.IsLoaded)
             {
-                if (optMDCodeSelectSpecific.IsChecked == true && optMDCodeSelectSpecific.IsChecked == true)
+                if (optMDCodeSelectSpecific.IsChecked == true)
                 {
                     gdModifyDataCodeSelectList.IsEnabled = true;
                 }
