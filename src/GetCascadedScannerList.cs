@@ -85,7 +85,8 @@ namespace NGDialogs
 
         private void btnCancel_Click(object sender, RoutedEventArgs e)
         {
-            CloseDialog();        }
+            CloseDialog();
+        }
 
         /// <summary>
         /// Each scanner is wrapped in its own item control with the scanner as DataContext;
