@@ -40,17 +40,17 @@ namespace NGDialogs
         {
             // WPF can raise Loaded more than once, each time the control is added to a visual
             // tree, so listeners may receive the title repeatedly.
-            Loaded += this.ActionSelectActionsTree_Loaded;
+            Loaded += this.BarCodePrintoutButtonBar_Loaded;
         }
         //--------------------------------------------------------------------------------
         /// <summary>
-        /// ActionSelectActionsTree_Loaded This function handles the load event of the
+        /// BarCodePrintoutButtonBar_Loaded This function handles the load event of the
         /// button bar and fires the LoadDialogTitleValue event with the dialog title.
         /// </summary>
         /// <param name="sender">Object that caused the event</param>
         /// <param name="e">The even arguments</param>
         //--------------------------------------------------------------------------------
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e)
+        private void BarCodePrintoutButtonBar_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
         }

@@ -28,14 +28,14 @@ namespace NGDialogs
 
         private void GenerateEventHandlers()
         {
-            this.Loaded += new RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new RoutedEventHandler(BarCodePrintoutConfigOptionBarcodeLayout_Loaded);
         }
 
         /// <summary>
         /// Raised on Loaded, so the host gets the title only after the panel is in the tree. A host
         /// that subscribes later misses it.
         /// </summary>
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e)
+        private void BarCodePrintoutConfigOptionBarcodeLayout_Loaded(object sender, RoutedEventArgs e)
         {
             // when the control loads trigger the event to notify owning controls that the title is to be send.
             LoadDialogTitleValue(DialogTitle);

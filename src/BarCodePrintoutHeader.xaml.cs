@@ -29,9 +29,9 @@ namespace NGDialogs
 
         private void GenerateEventHandlers()
         {
-            this.Loaded += new RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new RoutedEventHandler(BarCodePrintoutHeader_Loaded);
         }
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e)
+        private void BarCodePrintoutHeader_Loaded(object sender, RoutedEventArgs e)
         {
             // Fires on every Loaded, which can happen more than once if the control is removed
             // from and re-added to the visual tree.

@@ -33,9 +33,9 @@ namespace NGDialogs
 
         private void GenerateEventHandlers()
         {
-            this.Loaded += new RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new RoutedEventHandler(BarCodePrintoutOptionBarcodeLayout_Loaded);
         }
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e)
+        private void BarCodePrintoutOptionBarcodeLayout_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
         }

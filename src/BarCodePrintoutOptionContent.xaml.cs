@@ -26,7 +26,7 @@ namespace NGDialogs
         #endregion
         private void GenerateEventHandlers()
         {
-            this.Loaded += new RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new RoutedEventHandler(BarCodePrintoutOptionContent_Loaded);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace NGDialogs
         }
 
         #region Events
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e)
+        private void BarCodePrintoutOptionContent_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
         }

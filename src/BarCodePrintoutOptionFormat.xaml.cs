@@ -28,9 +28,9 @@ namespace NGDialogs
         #endregion
         private void GenerateEventHandlers()
         {
-            this.Loaded += new RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new RoutedEventHandler(BarCodePrintoutOptionFormat_Loaded);
         }
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e)
+        private void BarCodePrintoutOptionFormat_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
         }

@@ -29,10 +29,10 @@ namespace NGDialogs
 
         private void GenerateEventHandlers()
         {
-            this.Loaded += new RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new RoutedEventHandler(BarCodePrintoutOptionType_Loaded);
         }
 
-         private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e)
+         private void BarCodePrintoutOptionType_Loaded(object sender, RoutedEventArgs e)
         {
             // Raised on each Loaded with this control's fixed title string.
             LoadDialogTitleValue(DialogTitle);

@@ -41,13 +41,13 @@ namespace NGDialogs {
         /// Subscribes to the control's load event.
         /// </summary>
         void GenerateEventHandlers() {
-            this.Loaded += new System.Windows.RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new System.Windows.RoutedEventHandler(BarCodePrintoutPageLayout_Loaded);
         }
 
         /// <summary>
         /// Handles the load event and passes the dialog title on.
         /// </summary>
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e) {
+        private void BarCodePrintoutPageLayout_Loaded(object sender, RoutedEventArgs e) {
             // WPF can raise Loaded more than once, for example when the control is re-added to the
             // tree, so the host may receive the title repeatedly.
             LoadDialogTitleValue(DialogTitle);

@@ -37,13 +37,13 @@ namespace NGDialogs {
         /// Subscribes to the control's load event.
         /// </summary>
         void GenerateEventHandlers() {
-            this.Loaded += new System.Windows.RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new System.Windows.RoutedEventHandler(BarCodePrintoutPageNavigation_Loaded);
         }
 
         /// <summary>
         /// Handles the load event and passes the dialog title on.
         /// </summary>
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e) {
+        private void BarCodePrintoutPageNavigation_Loaded(object sender, RoutedEventArgs e) {
             // The host may receive the title more than once if Loaded fires again.
             LoadDialogTitleValue(DialogTitle);
         }

@@ -36,13 +36,13 @@ namespace NGDialogs {
         /// Subscribes to the control's load event.
         /// </summary>
         void GenerateEventHandlers() {
-            this.Loaded += new System.Windows.RoutedEventHandler(ActionSelectActionsTree_Loaded);
+            this.Loaded += new System.Windows.RoutedEventHandler(BarCodePrintoutPreviewDisplay_Loaded);
         }
 
         /// <summary>
         /// Handles the load event and passes the dialog title on.
         /// </summary>
-        private void ActionSelectActionsTree_Loaded(object sender, RoutedEventArgs e) {
+        private void BarCodePrintoutPreviewDisplay_Loaded(object sender, RoutedEventArgs e) {
             LoadDialogTitleValue(DialogTitle);
         }
 

@@ -43,7 +43,7 @@ namespace NGDialogs
         {
             
             InitializeComponent();
-            this.Loaded += new RoutedEventHandler(FindScannerSelectConnection_Loaded);
+            this.Loaded += new RoutedEventHandler(StatisticsEditTimeStamp_Loaded);
             if (TimeStampInfo != null) 
             {
                 tbkMon.Text = TimeStampInfo[0];
@@ -63,7 +63,7 @@ namespace NGDialogs
 
         
 
-        private void FindScannerSelectConnection_Loaded(object sender, RoutedEventArgs e)
+        private void StatisticsEditTimeStamp_Loaded(object sender, RoutedEventArgs e)
         {
             // Raised on Loaded rather than in the constructor, so the host has time to subscribe.
             // It throws if no handler is attached.

@@ -79,12 +79,12 @@ namespace NGDialogs
 
         private void GenerateEventHandlers()
         {
-            Loaded += FindScannerSelectConnection_Loaded;
+            Loaded += StatisticsImportFiles_Loaded;
         }
 
         #endregion
 
-        private void FindScannerSelectConnection_Loaded(object sender, RoutedEventArgs e)
+        private void StatisticsImportFiles_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
         }

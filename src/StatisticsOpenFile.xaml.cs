@@ -61,13 +61,13 @@ namespace NGDialogs
 
         private void GenerateEventHandlers()
         {
-            Loaded += FindScannerSelectConnection_Loaded;
+            Loaded += StatisticsOpenFile_Loaded;
         }
        #endregion
 
        #region Event handlers
 
-        private void FindScannerSelectConnection_Loaded(object sender, RoutedEventArgs e)
+        private void StatisticsOpenFile_Loaded(object sender, RoutedEventArgs e)
         {
             LoadDialogTitleValue(DialogTitle);
         }
