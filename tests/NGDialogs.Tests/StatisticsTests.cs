@@ -37,7 +37,7 @@ namespace NGDialogs.Tests
             File.WriteAllText(path,
                 "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n" +
                 "<statistics>\n" +
-                "  <model>DS8178</model>\n" +
+                "  <model>AST-110</model>\n" +
                 "  <serialnumber>S0001</serialnumber>\n" +
                 timeStampElement +
                 "  <statistic name=\"Decodes\">1520</statistic>\n" +
@@ -83,17 +83,17 @@ namespace NGDialogs.Tests
         public void ExportStatisticsToCSV_WritesTheScannerAndEachStatistic()
         {
             StatScanner scanner = new StatScanner();
-            scanner.Model = "DS8178";
+            scanner.Model = "AST-110";
             scanner.SerialNumber = "S0001";
             scanner.TimeStamp = new DateTime(2021, 3, 7, 21, 5, 0);
             scanner.Statistics.Add(new KeyValuePair<string, string>("Decodes", "1520"));
             scanner.Statistics.Add(new KeyValuePair<string, string>("Power-ups, total", "12"));
-            string path = Path.Combine(this._Folder, "Statistics CSV_DS8178_S0001" + ApplicationManager.GetManager().Resources.GetSettingNode("/appconfig/settings/file/statistics-CSV/extension"));
+            string path = Path.Combine(this._Folder, "Statistics CSV_AST-110_S0001" + ApplicationManager.GetManager().Resources.GetSettingNode("/appconfig/settings/file/statistics-CSV/extension"));
 
             ApplicationManager.GetManager().ExportStatisticsToCSV(scanner, path);
 
             List<string> lines = new List<string>(File.ReadAllLines(path));
-            Assert.Contains("Model,DS8178", lines);
+            Assert.Contains("Model,AST-110", lines);
             Assert.Contains("Serial Number,S0001", lines);
             Assert.Contains("Time Stamp,2021-03-07 21:05:00", lines);
             Assert.Contains("Decodes,1520", lines);
@@ -106,8 +106,8 @@ namespace NGDialogs.Tests
         [Fact]
         public void GetSFDScannerTreeFromPath_ReadsEachDeviceWithItsFiles()
         {
-            string first = Path.Combine(this._Folder, "DS8178", "S0001");
-            string second = Path.Combine(this._Folder, "MP7000", "M0002");
+            string first = Path.Combine(this._Folder, "AST-110", "S0001");
+            string second = Path.Combine(this._Folder, "CRV-500", "M0002");
             Directory.CreateDirectory(first);
             Directory.CreateDirectory(second);
             File.WriteAllText(Path.Combine(first, "b.xml"), "b");
@@ -119,16 +119,16 @@ namespace NGDialogs.Tests
 
             List<RSMScanner> devices = new List<RSMScanner>(tree.Keys);
             Assert.Equal(2, devices.Count);
-            Assert.Equal("DS8178", devices[0].Model);
+            Assert.Equal("AST-110", devices[0].Model);
             Assert.Equal("S0001", devices[0].SerialNumber);
-            Assert.Equal("MP7000", devices[1].Model);
+            Assert.Equal("CRV-500", devices[1].Model);
             Assert.Equal("M0002", devices[1].SerialNumber);
 
             List<RSMScanner> files = tree[devices[0]];
             Assert.Equal(2, files.Count);
             Assert.Equal(Path.Combine(first, "a.xml"), files[0].Activity);
             Assert.Equal(Path.Combine(first, "b.xml"), files[1].Activity);
-            Assert.All(files, file => Assert.Equal("DS8178", file.Model));
+            Assert.All(files, file => Assert.Equal("AST-110", file.Model));
             Assert.All(files, file => Assert.Equal("S0001", file.SerialNumber));
             Assert.Equal(Path.Combine(second, "lane.xml"), Assert.Single(tree[devices[1]]).Activity);
         }
